@@ -1,0 +1,11 @@
+#region Using
+
+
+#endregion
+
+/// <summary>
+/// Has no members; nothing in it runs.
+/// </summary>
+internal class ILLicenseModule
+{
+}

@@ -1,0 +1,284 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using SheetPileWallClassModel;
+using SheetPileWallClassModel.CharacteristicPoints;
+using CharacteristicPoint = SheetPileWallClassModel.CharakteristicPoints.CharacteristicPoint;
+
+namespace SheetPileWallAlgorithm
+{
+    public partial class Engine
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Point_e_aghd(
+        CharacteristicPoint point,   // Current point
+        double aboveSoilWeight,      //  Earth's weights above current point
+        bool isDownPoint)            // Designates whether this is a 
+                                     // underground point or not
+        {
+            double weiTemp;
+
+            // If this is a down point
+            if (isDownPoint)
+            {
+                // A down point sits at the base of its layer, so this layer's own weight γ·h is
+                // added on top of the weight above it.
+                aboveSoilWeight += point.SoilParameters.gamma * point.SoilParameters.h;
+            }
+
+            // Point on the surface with active and passive pressures taken into account
+            weiTemp = point.SoilParameters.rho * aboveSoilWeight -
+                2 * point.SoilParameters.c * Math.Sqrt(point.SoilParameters.rho);
+
+            // When cohesion drives the pressure below zero, the cohesion term is dropped and only
+            // ρ times the weight is scaled by ф.
+            point.ehd = weiTemp < 0 ?
+                point.SoilParameters.rho * aboveSoilWeight * this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.ф :
+                weiTemp * this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.ф;
+
+            // Earth's specific weight above this point
+            point.aghd = aboveSoilWeight;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool DesignResultantForceCalculation()
+        {
+            for (int layerNumber = 0; layerNumber < this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.Count; ++layerNumber)
+            {
+                // Dividing source layer into two layers if we have uderground point here
+                if (this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd *
+                    this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].DownPoint.ehd < 0)
+                {
+                    // This branch runs only when the two ends have opposite signs. For up = 10,
+                    // down = -5 and L = 3, the denominator is 15 and z0 = 10·3/15 = 2 from the
+                    // top.
+                    double denominator = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd +
+                        Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].DownPoint.ehd);
+
+                    double z0 = 0;
+                    // The guard keeps the division finite. With a zero denominator, z0 stays 0 and
+                    // DividePlasticLayer leaves the list unchanged.
+                    if (denominator != 0)
+                    {
+                        z0 = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd *
+                            this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].L / denominator;
+                    }
+
+                    // The split removes this layer and appends both parts at the end of the list,
+                    // so the list is reassigned.
+                    this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers = this.DividePlasticLayer(
+                        this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers, layerNumber, z0);
+                    layerNumber++;
+                }
+                else
+                {
+                    this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber] =
+                        this.GetSoilLayerWithPoints(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber]);
+                }
+            }
+
+            // Sort the collection
+            this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers =
+                this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.OrderByDescending(x => x.Number).ToList();
+
+            // Shear accumulates across layers in the sorted order above, so every layer's T
+            // depends on all layers before it.
+            double shearForce = 0;
+            for (int layerNumber = 0; layerNumber < this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.Count; layerNumber++)
+            {
+                this.AnchorProcess(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber], ref shearForce);
+            }
+
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool ShearForceCalculation()
+        {
+            // Layers are ordered by base depth, deepest z first.
+            List<SoilLayer> sortedLayers = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.OrderByDescending(y => y.DownPoint.z).ToList();
+            int pointsCount = this.mPoints.Count;
+
+            // An index loop with ElementAt is used because mPoints values are written inside the
+            // loop. Writing through the indexer while a foreach enumerates the dictionary would
+            // throw.
+            for (int row = 0; row < pointsCount; row++)
+            {
+                KeyValuePair<double, double> point = this.mPoints.ElementAt(row);
+
+                foreach (SoilLayer layer in sortedLayers)
+                {
+                    // This is the depth at which the layer's resultant acts. Only resultants above
+                    // the point contribute a moment to it.
+                    double forcePosition = Math.Abs(layer.UpPoint.z) + layer.Ead.z;
+                    if (forcePosition < Math.Abs(point.Key))
+                    {
+                        // Soil pressure on this layer
+                        layer.Ead.a = Math.Abs(point.Key) - forcePosition;
+                        // Moment equals the resultant Ead.Value times its lever arm a down to the
+                        // point.
+                        this.mPoints[point.Key] -= layer.Ead.Value * layer.Ead.a;
+                    }
+                }
+
+                // The load P acts only on points below level z1. Its moment grows linearly with
+                // the distance below z1.
+                if (Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.z1) < Math.Abs(point.Key))
+                {
+                    double temp = Math.Abs(point.Key) - Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.z1);
+                    this.mPoints[point.Key] += this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Load.P * temp;
+                }
+            }
+
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private double CalculateZ0(SoilLayer layer)
+        {
+            double z0 = 0, A, B, C, determinant, t1, t2, t, x;
+
+            // The pressure over the layer is solved as A·t² + B·t + C = 0 in the distance t from
+            // the top. A is minus half the pressure gradient.
+            A = -(0.5 * ((layer.DownPoint.ehd - layer.UpPoint.ehd) / layer.L));
+            B = -layer.UpPoint.ehd;
+            C = -layer.UpPoint.aghd;
+
+            if (A == 0)
+            {
+                // If layer is linear
+                if (B == 0)
+                {
+                    // With A and B both zero the expression is constant. It returns 0 when C is
+                    // also zero and NaN when no root exists.
+                    return C == 0 ? z0 : double.NaN;
+                }
+
+                x = C / B;
+                double y = layer.UpPoint.z - Math.Abs(x);
+                // A root outside the layer's depth range is ignored, and 0 is returned.
+                if (y <= layer.UpPoint.z && y >= layer.DownPoint.z)
+                {
+                    z0 = y;
+                }
+
+                return z0;
+            }
+
+            // Discrimenant calculation
+            determinant = B * B - 4 * (A * C);
+            if (determinant == 0)
+            {
+                // There are maximum 1 solution
+                t = -B / (2 * A);
+                return layer.UpPoint.z - Math.Abs(t);
+            }
+
+            // The negated test also returns NaN when the determinant is NaN, not only when it is
+            // negative.
+            if (!(determinant > 0))
+            {
+                return double.NaN;
+            }
+
+            double root = Math.Sqrt(determinant);
+            t1 = (-B - root) / (2 * A);
+            t2 = (-B + root) / (2 * A);
+
+            double firstZ = layer.UpPoint.z - Math.Abs(t1);
+            double secondZ = layer.UpPoint.z - Math.Abs(t2);
+
+            // When both roots lie in the layer, the higher one (larger z) is taken.
+            if (firstZ >= secondZ && firstZ <= layer.UpPoint.z && firstZ >= layer.DownPoint.z)
+            {
+                return firstZ;
+            }
+
+            if (secondZ <= layer.UpPoint.z && secondZ >= layer.DownPoint.z)
+            {
+                return secondZ;
+            }
+
+            return z0;
+        }
+
+        /// <summary>
+        /// Dividing for plastic theory
+        /// </summary>
+        /// <param name="solutionRoot"></param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private List<SoilLayer> DividePlasticLayer(List<SoilLayer> layers, int layerNumber, double solutionRoot)
+        {
+            // Only a positive root splits the layer. Zero or negative leaves the list as is.
+            if (solutionRoot > 0)
+            {
+                SoilLayer layer = layers[layerNumber];
+
+                // Each part is built from its own clone, so the two halves and the original share
+                // no object.
+                SoilLayer layerUpPart = layers[layerNumber].Clone();
+
+                var aboveSurfacePart = this.DivideLayerinTwo(layerUpPart, solutionRoot);
+
+                SoilLayer layerDownPart = layers[layerNumber].Clone();
+
+                var underSurfacePart = this.DivideLayerBellowZero(layerDownPart,
+                                                             solutionRoot, aboveSurfacePart.DownPoint);
+                layers.Remove(layer);
+                // Layers numbered after the split layer move down by one to make room for the
+                // extra part, and their points follow the new number.
+                for (int index = 0; index < layers.Count; index++)
+                {
+                    layers[index].Number =
+                        layers[index].Number > layer.Number ?
+                        layers[index].Number + 1 : layers[index].Number;
+                    layers[index].UpPoint.layerNumber = layers[index].Number;
+                    layers[index].DownPoint.layerNumber = layers[index].Number;
+                }
+
+                aboveSurfacePart = GetSoilLayerWithPoints(aboveSurfacePart);
+                layers.Add(aboveSurfacePart);
+                underSurfacePart = GetSoilLayerWithPoints(underSurfacePart);
+                // The lower part takes the number right after the upper part, which keeps the
+                // descending sort consistent.
+                underSurfacePart.Number += 1;
+                layers.Add(underSurfacePart);
+            }
+
+            return layers;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AnchorProcess(SoilLayer layer, ref double t)
+        {
+            double loadForce = Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Load.P);
+            double loadLevel = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.z1;
+            // The anchor force and offset are always read from the first layer in the list,
+            // whichever layer is being processed.
+            double anchorForce = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[0].anchorPoint.Value;
+            double anchorLevel = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.z0 -
+                this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[0].anchorPoint.a;
+
+            layer.UpPoint.T = layer.UpPoint.z < loadLevel ? t - loadForce : t;
+            layer.UpPoint.T = layer.UpPoint.z < anchorLevel ? t - anchorForce : t;
+
+            t = t + layer.Ead.Value;
+
+            layer.DownPoint.T = layer.DownPoint.z < loadLevel ? t + loadForce : t;
+            layer.DownPoint.T = layer.DownPoint.z < anchorLevel ? t + anchorForce : t;
+
+            // A product ≤ 0 means aghd changes sign or reaches zero within this layer, so a
+            // zero-pressure depth is looked for.
+            if (layer.UpPoint.aghd * layer.DownPoint.aghd <= 0)
+            {
+                double z0 = this.CalculateZ0(layer);
+                // The check prevents Add from throwing when two layers yield the same z0 key.
+                if (!this.mPoints.ContainsKey(z0))
+                {
+                    this.mPoints.Add(z0, 0);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Runtime.CompilerServices;
+
+internal partial class ILLicenseModule
+{
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public ILLicenseModule()
+    {
+        // Runtime initialisation runs before the instance is passed on, on every construction.
+        InitializeRuntime();
+        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(this);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal static void InitializeRuntime()
+    {
+        PDPHLLHNKJMIDMCAEKLBNDDOBDBNNAPHNCKH.OOLGACIPNHKMMHEGJDGFLKCBAHHMBKHANPGO.SLV0fFIsptsZtjvFft17();
+    }
+}

@@ -1,0 +1,27 @@
+using BIMCommonUtils.Texts;
+using System;
+using System.Globalization;
+using System.Windows.Controls;
+
+namespace BIMCommonUtils.Validators {
+	public class NaNValidationRule : ValidationRule {
+		public override ValidationResult Validate(object value, CultureInfo cultureInfo) {
+			double parsedValue;
+			ValidationResult result;
+			bool isNaN;
+
+			parsedValue = Convert.ToDouble(value);
+			isNaN = Double.IsNaN(parsedValue);
+
+			if (isNaN) {
+				result = new ValidationResult(false,
+			ValidationMessages.ValueLength);
+			}
+			else {
+				result = new ValidationResult(true, null);
+			}
+
+			return result;
+		}
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Holds no state, and its constructor does nothing.
+/// </summary>
+internal class ILLicenseModule
+{
+	public ILLicenseModule()
+	{
+	}
+}

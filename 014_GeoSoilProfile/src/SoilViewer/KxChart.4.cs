@@ -1,0 +1,160 @@
+#pragma warning disable 1591
+
+namespace GeoSoilProfile.SoilViewer
+{
+    #region Using Directives
+
+    using System.Linq;
+    using System.Runtime.CompilerServices;
+    using System.Windows.Controls;
+    using System.Windows.Media;
+    using System.Windows.Shapes;
+
+    using GeoSoilProfile.SoilViewer.Resource;
+
+    #endregion
+
+    /// <summary>
+    /// 図を作成するクラス
+    /// </summary>
+    public partial class KxChart
+    {
+        #region Private Method
+
+        /// <summary>
+        /// 図を更新する
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void UpdateChart()
+        {
+            if (OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(120))
+                return;
+
+            bool skipBottom = false;
+            int e = 0;
+            // Visits every second entry of the point list, starting at index 1, so e counts
+            // odd-indexed points: 0, 1, 2 and so on. With 7 entries, x takes 1, 3 and 5, and e
+            // ends at 3.
+            for (int x = 1; x < dy(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM); x += 2, e++)
+            {
+                Ellipse ellipse = AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[x];
+
+                if (ChartMode != ChartMode.Ks)
+                {
+                    if (ChartMode != ChartMode.Kw)
+                    {
+                        // In modes other than Ks and Kw, only the two shapes at index e are moved
+                        // to this point's vertical centre. The second one sits 1 unit to the right
+                        // of the first.
+                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse));
+                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) + 1d);
+                        continue;
+                    }
+
+                    // In Kw mode a false result ends the loop and also skips placing the bottom
+                    // shapes after it.
+                    if (!DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM())
+                    {
+                        skipBottom = true;
+                        break;
+                    }
+                }
+
+                // Points pass the ChartMode.Ks checks and the ChartMode.Kw checks, except that in
+                // Kw mode the loop stops here when the gate call returns false.
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[e], Canvas.TopProperty, (double) ellipse.GetValue(Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL();
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) - 10d);
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL();
+                if (!DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM())
+                    break;
+
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) - 10d);
+
+                // Once e reaches the count from ed, there is no line left at this index. Slot 0 of
+                // both shape lists is moved to this point instead, so a later point overwrites an
+                // earlier one.
+                if (e >= ed(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN))
+                {
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[0], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + ellipse.Height / 2d + 0.5);
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[0], Canvas.LeftProperty, (double) ellipse.GetValue(Canvas.LeftProperty) + ds(ellipse));
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC[0], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC[0], Canvas.LeftProperty, (double) ellipse.GetValue(Canvas.LeftProperty) + ds(ellipse) + 1d);
+                }
+                else
+                {
+                    // The line is drawn horizontally at the point's vertical centre plus 0.05. It
+                    // starts at the point's left plus ds and runs 51 units to the right of that
+                    // start.
+                    de(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[e], (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.05);
+                    df(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[e], (double) ellipse.GetValue(Canvas.TopProperty) + dq(ellipse) / 2d + 0.05);
+                    CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[e].X1 = (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse);
+                    dd(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[e], dr(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[e]) + 51d);
+                }
+            }
+
+            // Last() throws on an empty list, so the method needs at least one point.
+            Ellipse lastEllipse = AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last();
+
+            if (!skipBottom)
+            {
+                // The second-last shape sits at the bottom edge of the last point and is centred
+                // on it horizontally. The last shape goes 15 units lower and 14 units further
+                // left.
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[ee(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL) - 2], Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse));
+                GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[ee(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL) - 2].SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5);
+
+                // The body runs once and then repeats while the call returns false. Setting the
+                // same values again does not move the shapes any further.
+                do
+                {
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last(), Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse) + 15d);
+                    GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last().SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5 - 14d);
+                }
+                while (!DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM());
+            }
+
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last(), Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse));
+            FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last().SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5);
+            // The bottom marker uses the same 15-unit drop and 14-unit left shift as the last
+            // shape above. It is placed even when skipBottom is set.
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB, Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse) + 15d);
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB, Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + lastEllipse.Width / 2d + 0.5 - 14d);
+        }
+
+        /// <summary>
+        /// 深度目盛りを配置する
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ArrangeDepthScale()
+        {
+            // The test is reversed here compared with UpdateChart, so this method returns when the
+            // check is false.
+            if (!OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(124))
+                return;
+
+            HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL();
+            if (DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM())
+                el(KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP, new SolidColorBrush(Color.FromRgb(145, 145, 145)));
+
+            dg(KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP, 9d);
+            // The scale bar covers the vertical span from the first point's top to the last
+            // point's top. The 1.5 added to the height matches the 1.5 offset of its top edge.
+            // Tops at 20 and 220 give a bar at 21.5 with height 201.5.
+            KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.Height = (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last(), Canvas.TopProperty) - (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0], Canvas.TopProperty) + 1.5;
+            KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.SetValue(Canvas.TopProperty, (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0], Canvas.TopProperty) + 1.5);
+            // Bar width is 9, and moving it 4.5 left of X1 centres it on that line.
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP, Canvas.LeftProperty, HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL.X1 - 4.5);
+            DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM();
+            // A ZIndex of 80 keeps the bar above canvas children with lower ZIndex values.
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP, Panel.ZIndexProperty, 80);
+        }
+
+        #endregion
+    }
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,210 @@
+using System.Windows.Controls;
+using System.Windows;
+using System.Collections.Generic;
+using BIMCommonUtils.Controls;
+using BIMCommonUtils.Converters.Units;
+using System.Linq;
+using System;
+
+namespace GeoSoilProfile.SoilViewer
+{
+    public partial class KxChart
+    {
+        /// <summary>
+        /// Scans in list order and returns the first entry whose negated Z exceeds z, so the order
+        /// of the list decides which entry wins. X is that negated Z; Y comes from the entry's
+        /// index.
+        /// </summary>
+        private Point CalculateKy(double z)
+        {
+            for (int i = 0; i < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count; i++)
+            {
+                
+                if (-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[i].Z > z)
+                {
+                    return new Point(-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[i].Z, NNEKPLBNCDJCHLNHFPIAOAFCCBPGNHIALLGJ(i));
+                }
+               
+            }
+            // Reached when the list is empty or no entry qualifies, giving (0,0).
+            return new Point();
+        }
+
+        public List<FrameworkElement> GetShapes()
+        {
+            List<FrameworkElement> shapeList = new List<FrameworkElement>();
+
+            shapeList.Add(HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL);
+            shapeList.Add(JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI);
+             
+            for (int i = 0; i < AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Count; i++)
+            {
+                shapeList.Add(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[i]);
+            }
+
+            for (int i = 0; i < FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO.Count; i++)
+            {
+                shapeList.Add(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i]);
+            }
+
+            for (int i = 0; i < PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI.Count; i++)
+            {
+                shapeList.Add(PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI[i]);
+            }
+            for (int i = 0; i < LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC.Count; i++)
+            {
+                
+                    foreach (FrameworkElement shape in LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC[i].GetLevelLineShapes())
+                    {
+                        shapeList.Add(shape);
+                    }
+               
+            }
+
+            for (int i = 0; i < NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL.Count; i++)
+            {
+                shapeList.Add(NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[i]);
+            }
+
+            for (int i = 0; i < MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG.Count; i++)
+            {
+                shapeList.Add(MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[i]);
+            }
+
+           if (this.ChartMode == Resource.ChartMode.Ks || this.ChartMode == Resource.ChartMode.Kw)
+                {
+                    for (int i = 0; i < CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN.Count; i++)
+                    {
+                        shapeList.Add(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[i]);
+                    }
+                    // Stops one short, so the last item of AKEGALJ... is never added here.
+                    // BDDAPGI... is read at the same index and needs at least Count - 1 items.
+                    for (int i = 0; i < AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK.Count - 1; i++)
+                   {
+                          shapeList.Add(AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[i]);
+                          shapeList.Add(BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[i]);                    
+                 
+                    }
+                }    
+            // Reads GADHMMK... at each index of FAKEAJH..., so it needs at least as many items.
+            for (int i = 0; i < FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Count; i++)
+            {
+                    shapeList.Add(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC[i]);
+                    shapeList.Add(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[i]);
+            }
+
+            for (int i = 0; i < PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL.Count; i++)
+            {
+                shapeList.Add(PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[i]);
+            }
+            for (int i = 0; i < BPAKEHFBCEHJHIDAINPJJINGAKEGMICIMKPJ.Count; i++)
+            {
+                shapeList.Add(BPAKEHFBCEHJHIDAINPJJINGAKEGMICIMKPJ[i]);
+            }
+            // Exactly three items are read, so DCIPIJO... must hold at least three.
+            for (int i = 0; i < 3; i++)
+            {
+                shapeList.Add(DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[i]);
+            }
+
+           
+            shapeList.Add(NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN);
+            shapeList.Add(KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP);
+
+            // The Count check keeps Last() from throwing on an empty list.
+            if (GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Count > 0)
+            {
+                shapeList.Add(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last());
+            }
+            shapeList.Add(FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB);
+            shapeList.Add(KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP);
+            
+            return shapeList;
+        }
+
+        public void Resize(double maxPixelWidth, double viewerSegmentation, List<LevelLine> mainLevelLines)
+        {
+            // Holds the value from before the recalculation below; PMFJGID... receives this
+            // earlier value.
+            double maxwidth = AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL;
+            FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI = -viewerSegmentation;
+            MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF = maxPixelWidth;
+
+            bool resizeIt = true;
+
+            // A single NaN Kxx skips the whole resize and leaves the current layout as it is. An
+            // empty list still resizes.
+            for (int i = 0; i < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count; i++)
+            {
+                if (double.IsNaN(DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[i].Kxx))
+                {
+                    resizeIt = false;
+                    break;
+                }
+            }
+
+            if (resizeIt)
+            {
+                IEKAELEIFKOFPPGKOMJENFNJPLFBGPGKOKCC();
+               
+                // Checked after IEKAELE... runs, so a zero or negative result stops the layout
+                // steps.
+                if (AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL > 0 )
+                {
+                    APMDJIOPBPJNDGCEJNOBBBNIHDPOKEBJLCDG();
+                    MBFPHHKNPAPDAPJMKBDOCGAMNLDGIPGJGEFG();
+                    EJBPDCGIFFOICLGCCOJMGBPJPEHBFCKIBIHB();
+                    CAHGLJADPHNNILNCBILNKLHFBLGGGDLLJANF();
+                    
+                    // Spans the Canvas.Top of the first and last AFMAMEA... items plus 1.5; for
+                    // tops of 10 and 210 the height is 201.5. The list must not be empty.
+                    KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.Height = (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().GetValue(Canvas.TopProperty) - (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0].GetValue(Canvas.TopProperty) + 1.5;
+                    // Sits 4.5 left of HJKGGNL...'s X1.
+                    KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.SetValue(Canvas.LeftProperty, HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL.X1 - 4.5);
+                    KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.SetValue(Canvas.TopProperty, (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0].GetValue(Canvas.TopProperty) + 1.5);
+                    this.GEJAHNIPPNJCHKMFJAJNOAHOHLBNGDFKABOF();
+                    KFIIFNELIOJAIFJILNPIBHEGEIPAGMMFAACC();
+                    NFCOJKOFDKOKBJFGKBMJBAHNGIGCEMFBMDBJ(mainLevelLines);
+                    GKDMINHDICHMIGLOMMFNJCBJDAPECPGJFEAD();
+                    HKJHOBCDCHMCNDAIOKBLFIJPPHAEDDIPMHAP();
+                    PMFJGIDFFCHGCDNNMGIJGAOJNGLLILEBAGOE(mainLevelLines, maxwidth);
+                    NCGEJFCIICCFLFHKDMMOEJENPKHDCJNBEDHJ();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns the magnitude, so negative and positive Kxx give the same value.
+        /// </summary>
+        private static double GetAbsoluteKxx(KResults resultRecord)
+        {
+           
+            return Math.Abs(resultRecord.Kxx);
+        }
+
+        private static double GetKxx(KResults resultRecord)
+        {
+            return resultRecord.Kxx;
+        }
+
+        private static double GetKxy(KResults resultRecord)
+        {
+            return resultRecord.Kxy;
+        }
+
+        private static double GetKxxValue(KResults resultRecord)
+        {
+            return resultRecord.Kxx;
+        }
+
+        private static double GetKxyValue(KResults resultRecord)
+        {
+            return resultRecord.Kxy;
+        }
+
+        private static double GetKxxResult(KResults resultRecord)
+        {
+            return resultRecord.Kxx;
+        }
+    }
+}

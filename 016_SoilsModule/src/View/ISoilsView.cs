@@ -1,0 +1,14 @@
+namespace SoilsModule.View
+{
+    /// <summary>
+    /// Paired with ISoilsViewModel, each side holding a reference to the other.
+    /// </summary>
+    public interface ISoilsView
+    {
+        SoilsModule.ViewModel.ISoilsViewModel CurrentViewModel
+        {
+            set;
+            get;
+        }
+    }
+}
