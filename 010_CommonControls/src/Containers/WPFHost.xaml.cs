@@ -8,6 +8,12 @@ namespace CommonControls.Containers
 	public class WPFHost<T> : WPFHostBase where T : Control
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public WPFHost(T control, string title, Icon ico)
+		{
+			Initialize(control, title, ico);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Initialize(Control c, string text, Icon ico)
 		{
 			Text = text;

@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Media;
 using System.Runtime.CompilerServices;
+using static ObfuscatorRuntime.CommonControlsHooks;
 
 namespace CommonControls.Containers
 {
