@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SheetPileWallClassModel.Enums;
-using SheetPileWallClassModel.Standards;
 
 namespace SheetPileWallClassModel.Results
 {
