@@ -9,7 +9,6 @@ using System.Windows;
 using BIM.PlatformAccessLayer;
 using System.Windows.Controls;
 using Platform.Helpers;
-using Platform.Views.Dialogs.ViewModel;
 using Platform.Assets.Resources;
 
 namespace Platform
@@ -117,7 +116,7 @@ namespace Platform
         }
         internal static void ManageTags()
         {
-            ManageTags dialog = new ManageTags();
+            Window dialog = new Window { Content = new Views.ManageTags() };
             dialog.ShowDialog();
 
         }

@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using BIM.PlatformAccessLayer.BimWarePlatform;
+using BIM.PlatformAccessLayer.NorvaRoPlatform;
 using Platform.ViewModel.TreeView;
 
 namespace Platform.Interfaces {
@@ -16,7 +16,7 @@ namespace Platform.Interfaces {
 
     internal interface IDataContext {
         void SetButtonVisibility(Buttons buttonId, bool visibility);
-        void ShowBimWareMessageBox(string caption, string message, MessageBoxButton messageButtons, MessageBoxImage icon);
+        void ShowNorvaRoMessageBox(string caption, string message, MessageBoxButton messageButtons, MessageBoxImage icon);
     }
 
     internal interface IDocumentDataContext : IDataContext {

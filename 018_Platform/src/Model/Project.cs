@@ -2,7 +2,7 @@
 
 using System.Collections.ObjectModel;
 
-using BIM.PlatformAccessLayer.BimWarePlatform;
+using BIM.PlatformAccessLayer.NorvaRoPlatform;
 using System.Windows;
 
 #endregion

@@ -1,5 +1,5 @@
 using BIM.PlatformAccessLayer;
-using BIM.PlatformAccessLayer.BimWarePlatform;
+using BIM.PlatformAccessLayer.NorvaRoPlatform;
 using Platform.Helpers;
 
 using System;
@@ -111,9 +111,9 @@ namespace Platform.ViewModel
       _proxy = new PlatformProxy();
       if (LoginHelper.Login(_proxy, parentWindow))
       {
-        IEnumerable<BIM.PlatformAccessLayer.BimWarePlatform.ProjectInfo> projects = _proxy.GetProjects();
+        IEnumerable<BIM.PlatformAccessLayer.NorvaRoPlatform.ProjectInfo> projects = _proxy.GetProjects();
 
-        foreach (BIM.PlatformAccessLayer.BimWarePlatform.ProjectInfo pi in projects)
+        foreach (BIM.PlatformAccessLayer.NorvaRoPlatform.ProjectInfo pi in projects)
         {
           Projects.Add(pi);
         }

@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using BIM.PlatformAccessLayer;
-using BIM.PlatformAccessLayer.BimWarePlatform;
+using BIM.PlatformAccessLayer.NorvaRoPlatform;
 using Platform.Assets.Resources;
 using Platform.Helpers;
 using Platform.Interfaces;
@@ -227,7 +227,7 @@ namespace Platform.ViewModel
         private ObservableCollection<ProjectViewModel> _projectsObservationFiltered = new ObservableCollection<ProjectViewModel>();
         private bool _isNetworkOnline; // level property for network availability
 
-        private BimWarePlatform.UserStatus _userStatus; // level property for status object 
+        private UserStatus _userStatus; // level property for status object 
 
         private PlatformProxy _proxy = null; // level property for proxy instance
         private System.EventHandler<GetUserProjectsCompletedEventArgs> _getUserProjestsHandler = null; // level property for event handler instance 
@@ -514,14 +514,14 @@ namespace Platform.ViewModel
         /// <summary>
         /// Observable level property - used in object data binding in MainWindow.xaml - result of proxy mapping - shows data on the screen.
         /// </summary>
-        public BimWarePlatform.UserStatus UserStatus
+        public UserStatus UserStatus
         {
             get
             {
                 // When no status has been loaded yet, a placeholder object with zero values and
                 // empty strings is returned, so bindings never receive null.
                 return _userStatus == null
-                           ? new BimWarePlatform.UserStatus
+                           ? new UserStatus
                                  {
                                      AvailableSpace = 0,
                                      Credits = 0,
@@ -692,22 +692,22 @@ namespace Platform.ViewModel
                     return;
                 // CASE 1 - WRONG DOCUMENT FOR TH CU
                 case 1:
-                    var emb1 = new BimWareMessageBox(rp.Labels["OpenFromPlatform_WrongCalculatorDocument"], rp.Labels["Common_ErrorWindowTitle"],MessageBoxButton.OK, MessageBoxImage.Exclamation );
+                    var emb1 = new NorvaRoMessageBox(rp.Labels["OpenFromPlatform_WrongCalculatorDocument"], rp.Labels["Common_ErrorWindowTitle"],MessageBoxButton.OK, MessageBoxImage.Exclamation );
                     emb1.ShowDialog();
                     break;
                 // CASE 2 - PLATFORM CONNECTION FAILED
                 case 2:
-                    var emb2 = new BimWareMessageBox(rp.Labels["ConnectionFail"], rp.Labels["Common_ErrorWindowTitle"], MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    var emb2 = new NorvaRoMessageBox(rp.Labels["ConnectionFail"], rp.Labels["Common_ErrorWindowTitle"], MessageBoxButton.OK, MessageBoxImage.Exclamation);
                     emb2.ShowDialog();
                     break;
                 //CASE 3 - NO INTERNET CONNECTIVITY
                 case 3:
-                    var emb3 = new BimWareMessageBox(rp.Labels["Info_InternetConnectivity"], rp.Labels["Common_ErrorWindowTitle"], MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    var emb3 = new NorvaRoMessageBox(rp.Labels["Info_InternetConnectivity"], rp.Labels["Common_ErrorWindowTitle"], MessageBoxButton.OK, MessageBoxImage.Exclamation);
                     emb3.ShowDialog();
                     break;
                 //CASE 4 - NOT LOGGED IN
                 case 4:
-                    var emb4 = new BimWareMessageBox(rp.Labels["Info_NotLoggedIn"], rp.Labels["Common_ErrorWindowTitle"], MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    var emb4 = new NorvaRoMessageBox(rp.Labels["Info_NotLoggedIn"], rp.Labels["Common_ErrorWindowTitle"], MessageBoxButton.OK, MessageBoxImage.Exclamation);
                     emb4.ShowDialog();
                     break;
             }
@@ -899,7 +899,7 @@ namespace Platform.ViewModel
                             // document names have to be unique
                             if (Projects.SelectMany(p => p.Documents).Where(docVM => docVM.DocumentName == renameWnd.newNameTextBox.Text).FirstOrDefault() != null)
                             {
-                                var emb = new BimWareMessageBox(Labels.AddDocument_AddingUniqueTaskName, Labels.AddDocument_AddingTaskName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                                var emb = new NorvaRoMessageBox(Labels.AddDocument_AddingUniqueTaskName, Labels.AddDocument_AddingTaskName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                                 emb.ShowDialog();
                             }
                             else
@@ -1197,7 +1197,7 @@ namespace Platform.ViewModel
                                 }, null);
         }
 
-        void IDataContext.ShowBimWareMessageBox(String caption, String message, MessageBoxButton messageButtons, MessageBoxImage icon)
+        void IDataContext.ShowNorvaRoMessageBox(String caption, String message, MessageBoxButton messageButtons, MessageBoxImage icon)
         {
             if (ParentWindow != null)
             {
@@ -1205,7 +1205,7 @@ namespace Platform.ViewModel
                 // worker threads. It does nothing when no parent window is set.
                 ParentWindow.Dispatcher.BeginInvoke(new Action(delegate()
                                                                    {
-                                                                       var emb = new BimWareMessageBox(message, caption,
+                                                                       var emb = new NorvaRoMessageBox(message, caption,
                                                                                                        messageButtons,
                                                                                                        icon);
                                                                        emb.ShowDialog();

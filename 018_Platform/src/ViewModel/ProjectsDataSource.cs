@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using BIM.PlatformAccessLayer.BimWarePlatform;
+using BIM.PlatformAccessLayer.NorvaRoPlatform;
 
 using Platform.ViewModel.TreeView;
 

@@ -118,11 +118,4 @@ namespace Platform.Views
 
         #endregion
     }
-
-    public class SelectedFilterEventArgs : RoutedEventArgs
-    {
-        public SelectedFilterEventArgs()
-        {
-        }
-    }  
 }

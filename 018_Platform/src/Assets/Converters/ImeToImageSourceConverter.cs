@@ -10,8 +10,12 @@ namespace Platform.Assets.Converters
     {
       // Returns a pack URI string, not an ImageSource, so the binding target has to accept a path.
       string result;
-      // Matching is exact and case-sensitive, so ".JPG" or a null value falls to the default icon.
-      switch (value as string)
+      // An IME comes with or without its dot ("pdf" or ".pdf"). Matching is case-sensitive, so
+      // ".JPG" or a null value falls to the default icon.
+      string ime = value as string;
+      if (ime != null && !ime.StartsWith("."))
+        ime = "." + ime;
+      switch (ime)
       {
         case ".jpg":
         case ".gif":

@@ -98,9 +98,11 @@ namespace Platform.Views.Dialogs
         {
             Button btn = e.OriginalSource as Button;
             string color = btn.DataContext as string;
-            // Only the display name is removed; ContentPaths keeps its full path, and if two files
-            // share a name, the first match is removed.
-            SelectedFiles.Remove(color);   
+            // The display name and its full path leave together, as they were added at the same
+            // index; if two files share a name, the first match is removed.
+            int index = SelectedFiles.IndexOf(color);
+            SelectedFiles.RemoveAt(index);
+            ContentPaths.RemoveAt(index);
         }
 
         public void OKButton_Click(object sender, RoutedEventArgs e)
