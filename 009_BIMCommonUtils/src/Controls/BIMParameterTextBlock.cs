@@ -1,6 +1,7 @@
 namespace BIMCommonUtils.Controls
 {
     using System;
+    using static ObfuscatorRuntime.BIMCommonUtilsHooks;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media;

@@ -1,3 +1,4 @@
+using static ObfuscatorRuntime.BIMCommonUtilsHooks;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

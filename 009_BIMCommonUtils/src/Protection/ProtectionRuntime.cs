@@ -1,3 +1,4 @@
+using static ObfuscatorRuntime.BIMCommonUtilsHooks;
 using System.Runtime.CompilerServices;
 
 namespace BIMCommonUtils.Protection

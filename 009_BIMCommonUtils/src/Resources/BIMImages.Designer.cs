@@ -104,6 +104,12 @@ namespace BIMCommonUtils.Resources {
         /// <summary>
         ///   Looks up a localized string.
         /// </summary>
+        public static string About_NavigateCompany {
+            get {
+                return ((string)(ResourceManager.GetString("About_NavigateCompany", resourceCulture)));
+            }
+        }
+        
         public static string About_NavigateMail {
             get {
                 return ((string)(ResourceManager.GetString("About_NavigateMail", resourceCulture)));

@@ -135,6 +135,16 @@ namespace BIMCommonUtils.Resources
 
         #endregion events
 
+        /// <summary>
+        /// Creates a manager for a resource class and keeps the class's culture field in step with CultureInfo.
+        /// </summary>
+        public CultureInfoResourceManager(string baseName, Assembly assembly, FieldInfo resourceCultureField)
+            : base(baseName, assembly)
+        {
+            _resourceCultureField = resourceCultureField;
+            CultureInfoChanged += OnCultureInfoChanged;
+        }
+
         #region methods
 
         /// <summary>

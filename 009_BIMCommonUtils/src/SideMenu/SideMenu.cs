@@ -81,7 +81,7 @@ namespace BIMCommonUtils.SideMenu
             // assembly "BIMCommonUtils" and type "BIMCommonUtils.SideMenu.SideMenu" give
             // "/SideMenu/SideMenu".
             string typePath = GetType().FullName.Replace(assembly.Name, null).Replace('.', '/');
-            string path = (string.Format("/{0};v{1};{2};{3}/SideMenu/Templates/TreeViewItemSelectedStyleTemplate.xaml",
+            string path = (string.Format("/{0};v{1};component{2}.xaml",
                 assembly.Name, assembly.Version, typePath));
 
             Application.LoadComponent(this, new Uri(path, UriKind.Relative));

@@ -79,7 +79,7 @@ namespace BIMCommonUtils.Validators
            //---
            // Setting up validation rule default.
            //---
-           UnitDefinitionGroupName = UnitDefinitionGroupIdentifiers.NOT_DEFINED;
+           UnitDefinitionGroupName = NOT_DEFINED;
 
            // Empty rather than null, so reading the message before it is set never yields null.
            ErrorMessage = String.Empty;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 
 namespace BIMCommonUtils.Controls.Tree
 {
+    public delegate void TreeItemSelected(ITreeNode treeItem);
+
     /// <summary>
     /// Contract for a node in a hierarchical selection list; implementers link each node to its
     /// parent and expose its children.

@@ -252,8 +252,7 @@ namespace BIMCommonUtils.Converters.Units
         }
 
         /// <summary>
-        /// Announced through Symbol.Force rather than RobotUnitProviderEnum, so Symbol.Force must
-        /// render as "Force" for bindings on this property to refresh.
+        /// Announced under the property's own name rather than RobotUnitProviderEnum.
         /// </summary>
         public XElement Force
         {
@@ -261,14 +260,13 @@ namespace BIMCommonUtils.Converters.Units
             set
             {
                 robotUnitSettings.Force = value;
-                NotifyPropertyChanged(Symbol.Force.ToString());
+                NotifyPropertyChanged(nameof(Force));
             }
         }
 
         /// <summary>
         /// The property is named Volume but stores into VolumeUnit. The event carries
-        /// Symbol.Volume's name, which must read "Volume", the property name, rather than the
-        /// settings field name.
+        /// the property name "Volume" rather than the settings field name.
         /// </summary>
         public XElement Volume
         {
@@ -276,7 +274,7 @@ namespace BIMCommonUtils.Converters.Units
             set
             {
                 robotUnitSettings.VolumeUnit = value;
-                NotifyPropertyChanged(Symbol.Volume.ToString());
+                NotifyPropertyChanged(nameof(Volume));
             }
         }
 

@@ -478,7 +478,7 @@ namespace BIMCommonUtils.Converters.Units
             Double.TryParse(
                 value2,
                 NumberStyles.Number,
-                CultureInfo.CreateSpecificCulture(StringTable.Get(1340)),
+                CultureInfo.CreateSpecificCulture("en-US"),
                 out value);
             // Callers get -1 for an unknown group, an unknown unit, an unparsable factor, or a
             // factor that is zero or negative. Dividing by the result without checking for -1
@@ -519,9 +519,9 @@ namespace BIMCommonUtils.Converters.Units
             {
                 throw new UnitsHelperException(
                     String.Concat(
-                        StringTable.Get(1362),
+                        "Element for group: ",
                         groupName,
-                        StringTable.Get(1388)
+                        " does not exists!"
                     )
                  );
             }
@@ -541,7 +541,7 @@ namespace BIMCommonUtils.Converters.Units
                 // The unit element must carry a precision attribute, or Value is read on null and
                 // throws.
                 unitByName.Attribute(UnitAttributes.Precision.ToString()).Value = String.Concat(
-                    StringTable.Get(1354),
+                    "0.",
                     unitPrecision.ToString()
                  );
             }

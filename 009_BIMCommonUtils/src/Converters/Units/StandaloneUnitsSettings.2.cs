@@ -6,6 +6,8 @@ using System.Xml.Linq;
 
 namespace BIMCommonUtils.Converters.Units
 {
+    public delegate void UnitsSettingsChangedEventHandler(object sender, EventArgs e);
+
     public partial class StandaloneUnitsSettings : IAbstractSettings, INotifyPropertyChanged
     {
         public Dictionary<string, XElement> ListOfProperties

@@ -20,9 +20,9 @@ namespace BIMCommonUtils.Converters.Units
             string s = parameter as string;
             if (element != null && s != null)
             {
-                // Only a parameter that exactly matches a UnitAttributeNames member name, case
+                // Only a parameter that exactly matches a UnitAttributes member name, case
                 // included, is read as an attribute.
-                if (Enum.IsDefined(typeof(UnitAttributeNames), s))
+                if (Enum.IsDefined(typeof(UnitAttributes), s))
                 {
                     return element.Attribute(XName.Get(s)).Value;
                 }

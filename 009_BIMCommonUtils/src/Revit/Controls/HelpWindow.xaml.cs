@@ -27,7 +27,7 @@ namespace BIMCommonUtils.Revit.Controls
 
             AssemblyName appEntryName = GetType().Assembly.GetName();
             string str = GetType().FullName.Replace(appEntryName.Name, string.Empty).Replace('.', '/');
-            Application.LoadComponent(this, new Uri(string.Format("/{0}{1};component/BIMCommonUtils/GlyphsCollection.xaml", appEntryName.Name, appEntryName.Version, str), UriKind.Relative));
+            Application.LoadComponent(this, new Uri(string.Format("/{0};v{1};component{2}.xaml", appEntryName.Name, appEntryName.Version, str), UriKind.Relative));
 
             InitializeComponent();
         }
