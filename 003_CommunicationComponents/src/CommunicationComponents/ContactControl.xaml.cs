@@ -13,12 +13,14 @@ namespace CommunicationComponents
     using System.Text;
     using System.Reflection;
     using System.Threading;
+    using static ObfuscatorRuntime.CommunicationComponentsHooks;
     
 
 
     public partial class ContactControl : UserControl, IComponentConnector
     {
         private ICommonAppSettings _appSettings;
+        public delegate string GetAddressDelegate();
         public event GetAddressDelegate GetAddress;
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ContactControl(ICommonAppSettings _settings)

@@ -27,6 +27,18 @@ namespace CommunicationComponents
 		public LicenseModeWindow(Configuration.CommonLicenseSettings.ICommonLicenseSettings Settings, string Title, System.Drawing.Icon Ico) : this(Settings, Title, Ico, true)
 		{
 		}
+		public LicenseModeWindow(Configuration.CommonLicenseSettings.ICommonLicenseSettings Settings, string Title, System.Drawing.Icon Ico, bool EnableDemoOrTrial) : this()
+		{
+			this.Title = Title;
+			if (Ico != null)
+			{
+				this.Icon = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(Ico.Handle, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+			}
+			this.licenseControl = new LicenseMode(Settings, Ico);
+			this.licenseControl.EnableDemoOrTrial = EnableDemoOrTrial;
+			this.licenseControl.SetParentWindow(this);
+			this.wp.Children.Add(this.licenseControl);
+		}
 		protected void Window_Loaded(object sender, RoutedEventArgs e)
 		{
 		}

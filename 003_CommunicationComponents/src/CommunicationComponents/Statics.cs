@@ -80,5 +80,10 @@ namespace CommunicationComponents
         /// Updates status
         /// </summary>
         public static string UPDATES_STATUS = Resources.Resources.UpdatesStatus;
+
+        /// <summary>
+        /// Prefix of the licence pages' log lines.
+        /// </summary>
+        public static string LLOG_WINDOW = Resources.Resources.LLogWindow;
     }
 }

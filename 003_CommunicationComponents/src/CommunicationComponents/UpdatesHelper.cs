@@ -15,9 +15,10 @@ namespace CommunicationComponents
     {
         /// <summary>
         /// This single window is shared by every caller. It is reset only when the previous one has
-        /// been disposed.
+        /// been disposed. It is typed as the plain form, so the update check loads this class
+        /// where WPF is absent (Mono).
         /// </summary>
-        private static WPFHost<ContactControl> updatesForm;
+        private static Form updatesForm;
         /// <summary>
         /// Shows the updates form.
         /// </summary>
@@ -66,11 +67,12 @@ namespace CommunicationComponents
                 return;
             }
             ContactControl cc = new ContactControl(addressProvider.settings);
-            updatesForm = new WPFHost<ContactControl>(cc, Resources.UpdatesFormTitle, ico);
+            WPFHost<ContactControl> host = new WPFHost<ContactControl>(cc, Properties.Resources.UpdatesFormTitle, ico);
+            updatesForm = host;
 
-            if (updatesForm.HostedControl != null)
+            if (host.HostedControl != null)
             {
-                ContactControl hc = updatesForm.HostedControl;
+                ContactControl hc = host.HostedControl;
                 // The address is resolved each time the control asks for it, so it reflects the
                 // settings at that moment.
                 hc.GetAddress += new ContactControl.GetAddressDelegate(addressProvider.GetUpdatesAddress);

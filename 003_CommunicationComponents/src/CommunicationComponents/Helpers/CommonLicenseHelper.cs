@@ -355,7 +355,7 @@ namespace CommunicationComponents.Helpers
         {
             // The failing URL is appended directly after the resource text, with no separator
             // added here.
-            System.Windows.Forms.MessageBox.Show(Resources.NavigationProblem + e.Url, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            System.Windows.Forms.MessageBox.Show(Properties.Resources.NavigationProblem + e.Url, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace CommunicationComponents.Helpers
         /// <param name="e">The <see cref="WebBrowserNavigateErrorEventArgs"/> instance containing the event data.</param>
         private void HandleActivateTrialLicenseWebBrowserNavigateError(object sender, WebBrowserNavigateErrorEventArgs e)
         {
-            System.Windows.Forms.MessageBox.Show(Resources.NavigationProblem + e.Url, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            System.Windows.Forms.MessageBox.Show(Properties.Resources.NavigationProblem + e.Url, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         /// <summary>
@@ -408,10 +408,10 @@ namespace CommunicationComponents.Helpers
                     // touched.
                     File.WriteAllText(TrialLicenseFilePath, license);
 
-                    System.Windows.Forms.MessageBox.Show(Resources.LicenseDelivered, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    System.Windows.Forms.MessageBox.Show(Properties.Resources.LicenseDelivered, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 else
-                    System.Windows.Forms.MessageBox.Show(Resources.LicenseDeliveredEmpty, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    System.Windows.Forms.MessageBox.Show(Properties.Resources.LicenseDeliveredEmpty, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)
             {
@@ -473,10 +473,10 @@ namespace CommunicationComponents.Helpers
                     // left on disk, even when the pattern matched it.
                     File.WriteAllText(LicenseFilePath, license);
 
-                    System.Windows.Forms.MessageBox.Show(Resources.LicenseDelivered, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    System.Windows.Forms.MessageBox.Show(Properties.Resources.LicenseDelivered, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 else
-                    System.Windows.Forms.MessageBox.Show(Resources.LicenseDeliveredEmpty, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    System.Windows.Forms.MessageBox.Show(Properties.Resources.LicenseDeliveredEmpty, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)
             {
@@ -497,7 +497,7 @@ namespace CommunicationComponents.Helpers
         /// <param name="e">The <see cref="WebBrowserNavigateErrorEventArgs"/> instance containing the event data.</param>
         private void HandleActivateNodelockedLicenseWebBrowserNavigateError(object sender, WebBrowserNavigateErrorEventArgs e)
         {
-            System.Windows.Forms.MessageBox.Show(Resources.NavigationProblem + e.Url, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            System.Windows.Forms.MessageBox.Show(Properties.Resources.NavigationProblem + e.Url, CommunicationComponents.Properties.Resources.InformationTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         /// <summary>

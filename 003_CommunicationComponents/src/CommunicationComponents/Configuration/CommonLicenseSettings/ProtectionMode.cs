@@ -1,0 +1,13 @@
+namespace CommunicationComponents.Configuration.CommonLicenseSettings
+{
+    /// <summary>
+    /// How the program is licensed.
+    /// </summary>
+    public enum ProtectionMode
+    {
+        TrialMode,
+        NetworkMode,
+        StandAloneMode,
+        DongleMode
+    }
+}
