@@ -58,10 +58,15 @@ namespace BIM.PlatformAccessLayer
         {
             get
             {
-                if (_user == null)
-                    throw new InvalidOperationException("Not logged in.");
+                RequireLogin();
                 return _user;
             }
+        }
+
+        private void RequireLogin()
+        {
+            if (_user == null)
+                throw new InvalidOperationException("Not logged in.");
         }
 
         public bool Login(string login, string password)
@@ -157,7 +162,7 @@ namespace BIM.PlatformAccessLayer
 
         public ProjectInfo[] GetProjects()
         {
-            string[] user = User;
+            RequireLogin();
             string projects = Store("projects");
             if (!Directory.Exists(projects))
                 return new ProjectInfo[0];
@@ -186,7 +191,7 @@ namespace BIM.PlatformAccessLayer
 
         private string DocumentFile(DocumentInfo info)
         {
-            string[] user = User;
+            RequireLogin();
             string projects = Store("projects");
             return Directory.Exists(projects)
                 ? Directory.GetFiles(projects, info.ID + ".xml", SearchOption.AllDirectories).FirstOrDefault()
@@ -301,7 +306,7 @@ namespace BIM.PlatformAccessLayer
 
         public string[] GetTableLabels()
         {
-            string[] user = User;
+            RequireLogin();
             return Directory.Exists(Store("tables"))
                 ? Directory.GetFiles(Store("tables"), "*.xml").Select(Path.GetFileNameWithoutExtension).ToArray()
                 : new string[0];
@@ -309,13 +314,13 @@ namespace BIM.PlatformAccessLayer
 
         public string GetGlobalTable(string label)
         {
-            string[] user = User;
+            RequireLogin();
             return ReadTable(Store("tables", label + ".xml"), label);
         }
 
         public string GetProjectTable(string label, ProjectInfo project)
         {
-            string[] user = User;
+            RequireLogin();
             return ReadTable(Store("projects", project.Owner, project.Name, "tables", label + ".xml"), label);
         }
 
