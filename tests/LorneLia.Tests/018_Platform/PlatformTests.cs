@@ -122,7 +122,7 @@ namespace LorneLia.Tests
         }
 
         [Fact]
-        public void ProjectsLoadOnTheCallersContextAndDocumentsRenameAndRemove()
+        public void ProjectsLoadSortedAndDocumentsRenameAndRemove()
         {
             DocumentInfo pier = AddDocument("Pier");
             AddDocument("Berth");
