@@ -149,9 +149,24 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
             TryAttach(element);
         }
 
+        // Set on the shell after its regions exist: the regions below it are attached at once.
         private static void OnRegionManagerChanged(DependencyObject element, DependencyPropertyChangedEventArgs e)
         {
+            if (DependencyPropertyHelper.GetValueSource(element, RegionManagerProperty).BaseValueSource == BaseValueSource.Local)
+                AttachTree(element);
+            else
+                TryAttach(element);
+        }
+
+        private static void AttachTree(DependencyObject element)
+        {
             TryAttach(element);
+            foreach (object child in LogicalTreeHelper.GetChildren(element))
+            {
+                DependencyObject childElement = child as DependencyObject;
+                if (childElement != null)
+                    AttachTree(childElement);
+            }
         }
 
         private static void OnLoaded(object sender, RoutedEventArgs e)
