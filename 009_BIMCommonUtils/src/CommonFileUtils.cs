@@ -5,7 +5,7 @@ namespace BIMCommonUtils
 {
     public class CommonFileUtils
     {
-        static string GetAuthorFolder()
+        internal static string GetAuthorFolder()
         {
             // Machine-wide folder shared by all users, unlike the user-profile variant.
             string folderName = Path.Combine(

@@ -38,7 +38,7 @@ namespace BIMCommonUtils.Controls
 
             // The URI is built from this assembly's name and version, so the style file always
             // comes from the same assembly build. A missing key leaves Style null.
-            resourceFilesDictionary.Source = new Uri($"{assemblyName.Name};V{assemblyName.Version}/Styles/Controls.xaml", UriKind.RelativeOrAbsolute);
+            resourceFilesDictionary.Source = new Uri($"/{assemblyName.Name};v{assemblyName.Version};component/Styles/Controls.xaml", UriKind.RelativeOrAbsolute);
 
             Style = resourceFilesDictionary["BimValidatedTextBoxStyle"] as Style;
 

@@ -18,7 +18,7 @@ namespace BIMCommonUtils.Resources
                     ResourceDictionary rd = new ResourceDictionary();
                     // Naming the assembly version in the component path loads the XAML from this
                     // build of the assembly, even when the host has other versions of it loaded.
-                    rd.Source = new Uri(string.Format("/{0};v{1};component/Resources/ButtonStyles.xaml", assemblyName.Name, assemblyName.Version), UriKind.Absolute);
+                    rd.Source = new Uri(string.Format("/{0};v{1};component/Resources/ButtonStyles.xaml", assemblyName.Name, assemblyName.Version), UriKind.Relative);
                     resourceDictionary = rd;
                 }
 

@@ -23,7 +23,7 @@ namespace BIMCommonUtils.Validators
             bool bIsError = double.IsNaN(d);
 
             if (bIsError)
-                return new ValidationResult(false, Texts.ValidationMessages.ValueLength);
+                return new ValidationResult(false, Texts.ValidationMessages.ValueNaN);
             else
                 return new ValidationResult(true, null);
         }

@@ -43,7 +43,7 @@ namespace BIMCommonUtils.Controls.Tree
             // /Controls/Tree/TreeControl.
             string file = GetType().FullName.Replace(assemblyName.Name, null).Replace('.', '/');
             Application.LoadComponent(this,
-                                      new Uri(String.Format ("/{0};v{1};{2}/{3}",
+                                      new Uri(String.Format ("/{0};v{1};component{2}.xaml",
                                                              assemblyName.Name,
                                                              assemblyName.Version,
                                                              file),

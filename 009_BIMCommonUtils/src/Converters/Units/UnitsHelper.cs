@@ -252,6 +252,11 @@ namespace BIMCommonUtils.Converters.Units
 			return text;
 		}
 
+		public static string GetFormattedValue(double value, XElement element)
+		{
+			return GetDisplay(value, element);
+		}
+
 		public static string GetDisplayNameUnit(XElement element)
 		{
 			string text = element.Attribute(UnitAttributes.UnitSymbol.ToString()).Value.ToString();
