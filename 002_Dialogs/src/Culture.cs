@@ -27,6 +27,7 @@ namespace Dialogs
 		public static event EventHandler<CultureChangingEventArgs> CultureChanging;
 
 		private static readonly string RegistryRootKey = "Software\\";
+		private static readonly string RegistryProductKey = "LorneLia";
 		private static readonly string RegistryCultureKey = "\\Culture";
 		private static CultureInfo uiCulture = null;
 		private static CultureInfo reportCulture = null;
@@ -358,11 +359,11 @@ namespace Dialogs
 			String langInt = cultureInfo.Name;
 			if (langInt == null)
 				return CultureInfo.GetCultureInfo(en_US);
-			if (langInt == "1")
+			if (langInt == en_US)
 				return cultureInfo;
-			else if (langInt == "32")
+			else if (langInt == fr_FR)
 				return cultureInfo;
-			else if (langInt == "46")
+			else if (langInt == pl_PL)
 				return cultureInfo;
 			return CultureInfo.GetCultureInfo(en_US);
 		}
@@ -496,10 +497,10 @@ namespace Dialogs
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				// The key path is built on each access from the root and culture segments under
-				// HKEY_CURRENT_USER.
+				// The key path is built on each access from the root, product and culture segments
+				// under HKEY_CURRENT_USER.
 				StringBuilder stringBuilder = new StringBuilder(RegistryRootKey);
-				stringBuilder.Append(RegistryCultureKey);
+				stringBuilder.Append(RegistryProductKey);
 				stringBuilder.Append(RegistryCultureKey);
 				return stringBuilder.ToString();
 			}

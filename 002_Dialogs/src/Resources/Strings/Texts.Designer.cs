@@ -246,5 +246,41 @@ namespace Dialogs.Resources.Strings {
                 return ((string)(ResourceManager.GetString("Version", resourceCulture)));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Description.
+        /// </summary>
+        public static string Description {
+            get {
+                return ((string)(ResourceManager.GetString("Description", resourceCulture)));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Element.
+        /// </summary>
+        public static string ElementName {
+            get {
+                return ((string)(ResourceManager.GetString("ElementName", resourceCulture)));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Project name.
+        /// </summary>
+        public static string ProjectName {
+            get {
+                return ((string)(ResourceManager.GetString("ProjectName", resourceCulture)));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Report Language.
+        /// </summary>
+        public static string ReportLanguage {
+            get {
+                return ((string)(ResourceManager.GetString("ReportLanguage", resourceCulture)));
+            }
+        }
     }
 }
