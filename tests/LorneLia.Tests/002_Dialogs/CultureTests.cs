@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using Dialogs;
 using Microsoft.Win32;
@@ -51,6 +52,35 @@ namespace LorneLia.Tests
             }
             finally
             {
+                Registry.CurrentUser.DeleteSubKeyTree(Culture.CultureRegKey, false);
+                Thread.CurrentThread.CurrentUICulture = threadCulture;
+            }
+        }
+
+        [Fact]
+        public void LocalizedFileIsChosenByCultureThenLanguageThenPlainName()
+        {
+            CultureInfo threadCulture = Thread.CurrentThread.CurrentUICulture;
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            try
+            {
+                Culture.CurrentReportCulture = CultureInfo.GetCultureInfo(Culture.fr_FR);
+                File.WriteAllText(Path.Combine(folder, "Report.rtf"), "");
+                Assert.Equal(Path.Combine(folder, "Report.rtf"), Culture.GetLocalizedFileName(folder, "Report.rtf", CultureType.ReportCulture));
+
+                File.WriteAllText(Path.Combine(folder, "Report.fr.rtf"), "");
+                Assert.Equal(Path.Combine(folder, "Report.fr.rtf"), Culture.GetLocalizedFileName(folder, "Report.rtf", CultureType.ReportCulture));
+
+                File.WriteAllText(Path.Combine(folder, "Report.fr-FR.rtf"), "");
+                Assert.Equal(Path.Combine(folder, "Report.fr-FR.rtf"), Culture.GetLocalizedFileName(folder, "Report.rtf", CultureType.ReportCulture));
+
+                Assert.Equal(string.Empty, Culture.GetLocalizedFileName(folder, "Missing.rtf", CultureType.ReportCulture));
+                Assert.Equal(string.Empty, Culture.GetLocalizedFileName(Path.Combine(folder, "none"), "Report.rtf", CultureType.ReportCulture));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
                 Registry.CurrentUser.DeleteSubKeyTree(Culture.CultureRegKey, false);
                 Thread.CurrentThread.CurrentUICulture = threadCulture;
             }
