@@ -2,6 +2,7 @@ using System;
 using PartialSafetyFactorsModule.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
+using static ObfuscatorRuntime.ProtectionHooks;
 
 namespace PartialSafetyFactorsModule.View
 {

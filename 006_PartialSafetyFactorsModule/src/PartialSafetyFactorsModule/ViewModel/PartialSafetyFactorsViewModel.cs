@@ -32,7 +32,7 @@ namespace PartialSafetyFactorsModule.ViewModel
         #region CTOR
 
         public PartialSafetyFactorsViewModel() {
-            _model = Application.Current.Properties["ComepleteModel"] as SheetPileWallModel;
+            _model = Application.Current.Properties["SheetPileWallModel"] as SheetPileWallModel;
             // The clone is the restore point for Cancel; the setters below edit
             // _model.CalculationCriteria directly, so without this copy the previous values would
             // be lost.
@@ -193,7 +193,7 @@ namespace PartialSafetyFactorsModule.ViewModel
             // Reference value for comparison only. First() throws if no item in the collection has
             // this symbol, so the symbols must match the entries in SafetyFactorsCollections
             // exactly.
-            get { return SafetyFactorsCollections.InfluenceColl.Where(item => item.Symbol == "1.35").First().ValueB; }
+            get { return SafetyFactorsCollections.InfluenceColl.Where(item => item.Symbol == "0").First().ValueB; }
         }
 
         public double GammaGnA1
@@ -207,7 +207,7 @@ namespace PartialSafetyFactorsModule.ViewModel
 
         public double GammaGnA2
         {
-            get { return SafetyFactorsCollections.InfluenceColl.Where(item => item.Symbol == "1.0").First().ValueB; }
+            get { return SafetyFactorsCollections.InfluenceColl.Where(item => item.Symbol == "18").First().ValueB; }
         }
 
         public double GammaQpA1
@@ -222,7 +222,7 @@ namespace PartialSafetyFactorsModule.ViewModel
 
         public double GammaQpA2
         {
-            get { return SafetyFactorsCollections.InfluenceColl.Where(item => item.Symbol == "1.35").First().ValueB; }
+            get { return SafetyFactorsCollections.InfluenceColl.Where(item => item.Symbol == "36").First().ValueB; }
         }
 
         public double GammaQnA1
@@ -236,7 +236,7 @@ namespace PartialSafetyFactorsModule.ViewModel
 
         public double GammaQnA2
         {
-            get { return SafetyFactorsCollections.InfluenceColl.Where(item => item.Symbol == "1.0").First().ValueB; }
+            get { return SafetyFactorsCollections.InfluenceColl.Where(item => item.Symbol == "54").First().ValueB; }
         }
 
         #endregion First approach
@@ -256,8 +256,8 @@ namespace PartialSafetyFactorsModule.ViewModel
 
         public double GammaFiPrimM2
         {
-            // The three M2 reference values read the same row's ValueB.
-            get { return SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "< 1.0 >").First().ValueB; }
+            // Each M2 reference value is ValueB of its own factor's row.
+            get { return SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "72").First().ValueB; }
         }
 
         public double GammaCPrimM1
@@ -271,7 +271,7 @@ namespace PartialSafetyFactorsModule.ViewModel
 
         public double GammaCPrimM2
         {
-            get { return SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "< 1.0 >").First().ValueB; }
+            get { return SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "100").First().ValueB; }
         }
 
         public double GammaGammaM1
@@ -285,14 +285,14 @@ namespace PartialSafetyFactorsModule.ViewModel
 
         public double GammaGammaM2
         {
-            get { return SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "< 1.0 >").First().ValueB; }
+            get { return SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "124").First().ValueB; }
         }
 
         public double GammaRvR1
         {
-            // Reference columns: R1 reads ValueA and R4 reads ValueD of the same row, while R3
-            // reads ValueC of a different row. R2 is the editable factor stored in the model.
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.1R0.0").First().ValueA; }
+            // Reference columns: R1, R3 and R4 read ValueA, ValueC and ValueD of the factor's own
+            // row. R2 is the editable factor stored in the model.
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "148").First().ValueA; }
         }
 
         public double GammaRvR2
@@ -306,17 +306,17 @@ namespace PartialSafetyFactorsModule.ViewModel
 
         public double GammaRvR3
         {
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.2R0.0").First().ValueC; }
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "148").First().ValueC; }
         }
 
         public double GammaRvR4
         {
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.1R0.0").First().ValueD; }
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "148").First().ValueD; }
         }
 
         public double GammaRhR1
         {
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.1R0.0").First().ValueA; }
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "166").First().ValueA; }
         }
 
         public double GammaRhR2
@@ -330,17 +330,17 @@ namespace PartialSafetyFactorsModule.ViewModel
 
         public double GammaRhR3
         {
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.2R0.0").First().ValueC; }
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "166").First().ValueC; }
         }
 
         public double GammaRhR4
         {
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.1R0.0").First().ValueD; }
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "166").First().ValueD; }
         }
 
         public double GammaReR1
         {
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.1R0.0").First().ValueA; }
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "184").First().ValueA; }
         }
 
         public double GammaReR2
@@ -354,17 +354,17 @@ namespace PartialSafetyFactorsModule.ViewModel
 
         public double GammaReR3
         {
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.2R0.0").First().ValueC; }
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "184").First().ValueC; }
         }
 
         public double GammaReR4
         {
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.1R0.0").First().ValueD; }
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "184").First().ValueD; }
         }
 
         public double Gamma_aR1
         {
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.1R0.0").First().ValueA; }
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "202").First().ValueA; }
         }
 
         public double Gamma_aR2
@@ -378,12 +378,12 @@ namespace PartialSafetyFactorsModule.ViewModel
 
         public double Gamma_aR3
         {
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.2R0.0").First().ValueC; }
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "202").First().ValueC; }
         }
 
         public double Gamma_aR4
         {
-            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "M0.1R0.0").First().ValueD; }
+            get { return SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "202").First().ValueD; }
         }
 
         #endregion Second approach
