@@ -1,7 +1,5 @@
 using System;
-using GeoSoilDatabase.Class.CPT;
 using GeoSoilDatabase.DB;
-using GeoSoilDatabase.DB.Context.CPT;
 
 namespace GeoSoilDatabase
 {

@@ -59,3 +59,15 @@ namespace PDPHLLHNKJMIDMCAEKLBNDDOBDBNNAPHNCKH
         }
     }
 }
+
+namespace ObfuscatorRuntime
+{
+    /// <summary>The hooks that obfuscated classes call on themselves: the stand-in has nothing to do in them.</summary>
+    public static class Hooks
+    {
+        /// <summary>GeoSoilCollection's construction hook.</summary>
+        public static void InitializeItems(object instance)
+        {
+        }
+    }
+}

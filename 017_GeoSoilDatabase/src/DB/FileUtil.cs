@@ -11,7 +11,7 @@ namespace GeoSoilDatabase.DB
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetApplicationDataBasesFolder()
         {
-            string dataBasesFolderPath= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "GeoSoilDB");
+            string dataBasesFolderPath= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "GeoSoilDB");
             dataBasesFolderPath = Path.Combine(dataBasesFolderPath, ResourceGeoDB.DataBasesFolder);
             CreateFolder(dataBasesFolderPath);
             return dataBasesFolderPath;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using GeoSoilDatabase;
 using GeoSoilDatabase.DB.Norm;
-using BIMCommonUtils.BIMGlobalizationManager;
 
 using System.Runtime.CompilerServices;
 

@@ -3,6 +3,7 @@ using GeoSoilDatabase.DB.Norm;
 using System.Collections.ObjectModel;
 using System.Data.Objects;
 using System.Data.Objects.DataClasses;
+using static ObfuscatorRuntime.Hooks;
 using System.Runtime.CompilerServices;
 
 namespace GeoSoilDatabase.DB
@@ -12,7 +13,7 @@ namespace GeoSoilDatabase.DB
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public GeoSoilCollection()
 		{
-			// Fills the collection from the database when it is constructed.
+			// The obfuscator's construction hook; the catalogue fills the collection.
 			InitializeItems(this);
 		}
 	}

@@ -12,6 +12,14 @@ namespace GeoSoilDatabase.DB
 
         private GeoSoilDataModel PreviousModel;
 
+        /// <summary>
+        /// A layer below <paramref name="previous"/>, or the first layer when it is null.
+        /// </summary>
+        public GeoSoilDataModel(GeoSoilDataModel previous)
+        {
+            this.SetNewPreviousModel(previous);
+        }
+
         public bool IsLastLayer
         {
             get

@@ -529,7 +529,7 @@ namespace GeoSoilDatabase.DB
                 if (g_Zc != value)
                 {
                     g_Zc = value;
-                    NotifyPropertyChanged("g_Zc");
+                    NotifyPropertyChanged("G_Zc");
                 }
             }
         }

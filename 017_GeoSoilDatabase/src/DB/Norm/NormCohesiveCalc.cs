@@ -137,7 +137,7 @@ namespace GeoSoilDatabase.DB.Norm
             {
                 switch (g_Consolid)
                 {
-                    case ("正常固结"):
+                    case ("正常固结土"):
                         A = -133600;
                         B = 257474;
                         C = -191824;
@@ -160,7 +160,7 @@ namespace GeoSoilDatabase.DB.Norm
 
                         break;
 
-                    case ("宁波深圳地区"):
+                    case ("宁波、深圳地区"):
                         A = -21043;
                         B = 52149;
                         C = -52131;
@@ -173,7 +173,7 @@ namespace GeoSoilDatabase.DB.Norm
 
             // If flag 56 is set or g_Consolid matches no case, every coefficient is 0 and the
             // result is 0. The case strings must match the stored text exactly. The polynomial is
-            // cubic in IL and is scaled by 1000 to return Pa. For example, "正常固结" at IL=0 gives
+            // cubic in IL and is scaled by 1000 to return Pa. For example, "正常固结土" at IL=0 gives
             // 67231000.
             return (A * IL * IL * IL + B * IL * IL + C * IL + D) * 1000; //返回值：Pa
 
@@ -227,8 +227,7 @@ namespace GeoSoilDatabase.DB.Norm
                 }
             }
 
-            // The labels here differ from GetCohesiveE0: "正常固结土" and "宁波、深圳地区". An unmatched type
-            // or flag 60 yields 0. For example, "上海地区" at IL=0.5 gives 1000*(12.63*0.25 -
+            // The labels are those of GetCohesiveE0. An unmatched type or flag 60 yields 0. For example, "上海地区" at IL=0.5 gives 1000*(12.63*0.25 -
             // 42.72*0.5 + 40) = 21797.5 Pa.
             return 1000 * (E * IL * IL * IL * IL + D * IL * IL * IL + C * IL * IL + B * IL + A);  //返回值：Pa
 
@@ -243,7 +242,7 @@ namespace GeoSoilDatabase.DB.Norm
         /// <param name="isInputIL"></param>
         /// <returns></returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static int GetCohesiveCampSoilID(ObjectQuery<SoilState> soilStateCollection, double IDL, bool isInputIL)
+        public static int GetCohesiveCampSoilID(IQueryable<SoilState> soilStateCollection, double IDL, bool isInputIL)
         {
             // When env flag 64 is set, the lookup is skipped and 0 is returned, the same value as
             // "not found".

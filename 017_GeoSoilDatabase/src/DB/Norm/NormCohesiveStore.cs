@@ -86,13 +86,13 @@ namespace GeoSoilDatabase.DB.Norm
             // coefficient reads it back from the result object.
             SetFiU(result, GetFiU(cohesiveProperty, IL));
             // The friction coefficient is computed with a fixed first argument of 1.0 and the
-            // angle in degrees, as the parameter name of GetMiFrictionCoef states.
+            // angle in radians, as GetMiFrictionCoef takes it.
             SetMi(result, GetMiFrictionCoef(1.0, ReadFiU(result)));
             SetCu(result, GetCu(cohesiveProperty, IL));
-            // Moisture type and calculation method get fixed text keys, not values from the soil
-            // rows.
-            SetMoistureType(result, "MOISTURE_TYPE_TEXT");
-            SetCalcMet(result, "CALC_METHOD_TEXT");
+            // A cohesive soil has no moisture type, shown as "-" as for special soils; a norm soil
+            // takes the norm calculation method.
+            SetMoistureType(result, "-");
+            SetCalcMet(result, Resource.Strings.CalcMet_MAN);
             // This marks the record as cohesive so that consumers can tell it apart from other
             // soil kinds.
             SetIsCohesive(result, true);
@@ -327,9 +327,9 @@ namespace GeoSoilDatabase.DB.Norm
         /// The first argument is passed through unchanged; Get always supplies 1.0.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static double GetMiFrictionCoef(double Sn, double FIU_inDegree)
+        internal static double GetMiFrictionCoef(double Sn, double FIU_inRadian)
         {
-            return NormCommonCalc.GetMiFrictionCoef(Sn, FIU_inDegree);
+            return NormCommonCalc.GetMiFrictionCoef(Sn, FIU_inRadian);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -2,7 +2,6 @@ using System;
 using System.Data.Objects;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using System.Windows.Media;
 
 namespace GeoSoilDatabase.DB.Norm
 {
@@ -12,6 +11,15 @@ namespace GeoSoilDatabase.DB.Norm
 	/// </summary>
 	public static class NormCommonCalc
 	{
+		/// <summary>
+		/// A hidden switch of the norm tables, answered by the obfuscator's runtime.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static bool IfEnvFlagOK(int flag)
+		{
+			return OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(flag);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static double GetLineY(double x, double A, double B)
 		{
@@ -19,7 +27,7 @@ namespace GeoSoilDatabase.DB.Norm
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static SoilState GetSoilState(ObjectQuery<SoilState> soilStateCollection, double IDL, bool isSet_IL)
+		public static SoilState GetSoilState(IQueryable<SoilState> soilStateCollection, double IDL, bool isSet_IL)
 		{
 			SoilState soilState = null;
 			if (soilStateCollection != null)
@@ -72,24 +80,18 @@ namespace GeoSoilDatabase.DB.Norm
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static double GetMiFrictionCoef(double Sn, double FIU_inDegree)
+		public static double GetMiFrictionCoef(double Sn, double FIU_inRadian)
 		{
-			// The friction angle is reduced by 0.8*Sn before conversion to radians; for example Sn
-			// 1, 30 degrees gives tan(24 deg) = 0.445.
-			return Math.Tan(0.8 * Sn * FIU_inDegree * 3.1415926535897931 / 180.0);
+			// The friction angle, in radians as every soil carries it, is reduced by 0.8*Sn; for
+			// example Sn 1, 30 degrees gives tan(24 deg) = 0.445.
+			return Math.Tan(0.8 * Sn * FIU_inRadian);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static int GetUserColor(byte colourR, byte colourG, byte colourB)
 		{
-			int result = 0;
-			Color color = Color.FromRgb(colourR, colourG, colourB);
-			// Color.ToString gives "#AARRGGBB"; removing three characters drops '#' and alpha, so
-			// red 255,0,0 yields 0xFF0000.
-			string text = color.ToString();
-			text = text.Remove(0, 3);
-			result = int.Parse(text, System.Globalization.NumberStyles.HexNumber);
-			return result;
+			// The colour as 0xRRGGBB, so red 255,0,0 yields 0xFF0000.
+			return (colourR << 16) | (colourG << 8) | colourB;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -76,7 +76,7 @@ namespace GeoSoilDatabase.DB.Norm
             geoSoilEntity.G_Cu = 0;
             geoSoilEntity.G_C = 0;
             geoSoilEntity.G_MoistureType = (string)moistureType.MoistureType1;
-            geoSoilEntity.G_CalcMet = "";
+            geoSoilEntity.G_CalcMet = Resource.Strings.CalcMet_MAN;
             geoSoilEntity.G_IsCohesive = false;
             var result = geoSoilEntity;
             return result;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using GeoSoilDatabase.DB;
-using GeoSoilDatabase.PhysTable;
 namespace GeoSoilDatabase.DB.Norm
 {
 	public static class NormSpecialStore

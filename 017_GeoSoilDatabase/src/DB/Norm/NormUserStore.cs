@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
-using GeoSoilDatabase.Common;
 
 namespace GeoSoilDatabase.DB.Norm
 {
