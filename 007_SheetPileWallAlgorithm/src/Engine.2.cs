@@ -2,6 +2,7 @@ using SheetPileWallClassModel.CharakteristicPoints;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using SheetPileWallAlgorithm.SoilManipulation;
 
 namespace SheetPileWallAlgorithm
 {
@@ -49,12 +50,12 @@ namespace SheetPileWallAlgorithm
                     if (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.isWaterLevelDifference
                         && Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwL) < Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP))
                     {
-                        points[i].e_awh = 0;
-                        points[i].e_awhd = 0;
+                        points[i].eawhk = 0;
+                        points[i].eawhd = 0;
                     }
                     else
                     {
-                        this.Point_e_awh(points[i]);
+                        this.SetPointValue_awh(points[i]);
                         this.Point_e_awhd(points[i]);
                     }
                 }
@@ -63,7 +64,7 @@ namespace SheetPileWallAlgorithm
                 {
                     // Passive pressure uses its own running weight built from the left-side soil,
                     // and it grows only at points under the dredge level.
-                    this.Point_e_ph(points[i], passiveSoilWeight, false);
+                    this.SetPointValue_ph(points[i], passiveSoilWeight, false);
                     this.Point_e_phd(points[i], passiveSoilWeightDesign, false);
                     if (layerNumber != points[i].layerNumber)
                     {
@@ -92,28 +93,26 @@ namespace SheetPileWallAlgorithm
 
         private void CalculateDesignSoilParameters(ref CharacteristicPoint charPoint)
         {
-            charPoint.SoilParameters.SetWallType(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.WallType);
-            charPoint.SoilParameters.CalculateKa();
-            charPoint.SoilParameters.CalculateKp();
-            // The design friction angle reduces tan(phi), not the angle itself. For example, phi'k
-            // = 30 degrees and gamma_phi = 1.25 give atan(0.577 / 1.25), about 24.8 degrees.
-            charPoint.SoilParameters.phiPrimd = Math.Atan(Math.Tan(charPoint.SoilParameters.phiPrimk) / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gamma_phi);
-            charPoint.SoilParameters.cPrimd = charPoint.SoilParameters.cPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gamma_c;
+            charPoint.SoilParameters.CalculateDeltak(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.WallType);
+            charPoint.SoilParameters.CalculateKah();
+            charPoint.SoilParameters.CalculateKph();
+            // The design friction angle reduces tan(phi), not the angle itself; angles are in
+            // degrees. For example, phi'k = 30 degrees and gamma_phi = 1.25 give atan(0.577 /
+            // 1.25), about 24.8 degrees.
+            charPoint.SoilParameters.phiPrimd = Math.Atan(Math.Tan(charPoint.SoilParameters.phiPrimk * Math.PI / 180) / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaPhiPrim) * 180 / Math.PI;
+            charPoint.SoilParameters.cPrimd = charPoint.SoilParameters.cPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaCPrim;
             charPoint.SoilParameters.gammaPrimd = charPoint.SoilParameters.gammaPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGamma;
-            // The stiffness is divided by the same factor as the unit weight.
-            charPoint.SoilParameters.EPrimd = charPoint.SoilParameters.EPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGamma;
-            charPoint.SoilParameters.CalculateK0();
-            SoilCoefficients.CalculateDesignCoefficients(charPoint.SoilParameters);
+            charPoint.SoilParameters.CalculateKahd();
+            charPoint.SoilParameters.CalculateKphd();
 
-            charPoint.LeftSoilParameters.SetWallType(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.LeftWallType);
-            charPoint.LeftSoilParameters.CalculateKa();
-            charPoint.LeftSoilParameters.CalculateKp();
-            charPoint.LeftSoilParameters.phiPrimd = Math.Atan(Math.Tan(charPoint.LeftSoilParameters.phiPrimk) / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gamma_phi);
-            charPoint.LeftSoilParameters.cPrimd = charPoint.LeftSoilParameters.cPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gamma_c;
+            charPoint.LeftSoilParameters.CalculateDeltak(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.WallType);
+            charPoint.LeftSoilParameters.CalculateKah();
+            charPoint.LeftSoilParameters.CalculateKph();
+            charPoint.LeftSoilParameters.phiPrimd = Math.Atan(Math.Tan(charPoint.LeftSoilParameters.phiPrimk * Math.PI / 180) / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaPhiPrim) * 180 / Math.PI;
+            charPoint.LeftSoilParameters.cPrimd = charPoint.LeftSoilParameters.cPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaCPrim;
             charPoint.LeftSoilParameters.gammaPrimd = charPoint.LeftSoilParameters.gammaPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGamma;
-            charPoint.LeftSoilParameters.EPrimd = charPoint.LeftSoilParameters.EPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGamma;
-            charPoint.LeftSoilParameters.CalculateK0();
-            SoilCoefficients.CalculateDesignCoefficients(charPoint.LeftSoilParameters);
+            charPoint.LeftSoilParameters.CalculateKahd();
+            charPoint.LeftSoilParameters.CalculateKphd();
         }
 
         public bool PointsCalculation_e_agh(double level, ref List<CharacteristicPoint> points)
@@ -125,7 +124,7 @@ namespace SheetPileWallAlgorithm
                 .FirstOrDefault();
             // Summing restarts from the weight stored on the nearest point above the level; with
             // no such point it starts at zero.
-            double aboveSoilWeight = pointAbove != null ? pointAbove.aboveSoilWeight : 0;
+            double aboveSoilWeight = pointAbove != null ? pointAbove.aboveSoilWeightK : 0;
             int layerNumber = (points[0].layerNumber - 1);
 
             for (int i = 0; i < points.Count; i++)
@@ -153,9 +152,9 @@ namespace SheetPileWallAlgorithm
             // Active pressure is Ka * sigma - 2c' * sqrt(Ka). When cohesion makes it negative, the
             // cohesion term is dropped rather than clamping to zero. For example, Ka = 0.33, sigma
             // = 10 and c' = 5 give 3.3 - 5.74 < 0, so 3.3 is used.
-            double e_agh = point.SoilParameters.Ka * aboveSoilWeight - 2 * point.SoilParameters.cPrimk * Math.Sqrt(point.SoilParameters.Ka);
-            point.e_agh = e_agh < 0 ? point.SoilParameters.Ka * aboveSoilWeight : e_agh;
-            point.aboveSoilWeight = aboveSoilWeight;
+            double e_agh = point.SoilParameters.Kah * aboveSoilWeight - 2 * point.SoilParameters.cPrimk * Math.Sqrt(point.SoilParameters.Kah);
+            point.eaghk = e_agh < 0 ? point.SoilParameters.Kah * aboveSoilWeight : e_agh;
+            point.aboveSoilWeightK = aboveSoilWeight;
             return point;
         }
 
@@ -172,8 +171,8 @@ namespace SheetPileWallAlgorithm
         private CharacteristicPoint Point_e_aph(CharacteristicPoint point)
         {
             // The surcharge pressure is constant with depth and depends only on Ka and the two
-            // surface loads.
-            point.e_aph = point.SoilParameters.Ka * (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.q1 + OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.q2);
+            // surface loads, the permanent pk and the variable qk.
+            point.eaphk = point.SoilParameters.Kah * (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.pk + OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.qk);
             return point;
         }
     }

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using SheetPileWallClassModel;
-using SheetPileWallClassModel.Excavation;
-using SheetPileWallClassModel.Vertex;
-using SheetPileWallClassModel.CharakteristicLines;
 using SheetPileWallClassModel.CharakteristicPoints;
 
 namespace SheetPileWallAlgorithm
@@ -27,13 +24,13 @@ namespace SheetPileWallAlgorithm
             if (points.Count > 0)
             {
                 // The stress carried down starts from the highest point strictly above the level.
-                // At equal depth, drained SigmaPrim points sort last, so another point at that
-                // depth is taken first. If no point lies above the level, the start is 0.
-                maxPoint_ph = points.Where(p => p.Z < level).OrderByDescending(p => p.Z).ThenBy(p => p.CharacteristicPointType == CharacteristicPointType.SigmaPrim && p.SoilParameters != null && p.SoilParameters.IsDrained).FirstOrDefault();
-                sum = maxPoint_ph == null ? 0 : maxPoint_ph.e_ph;
+                // At equal depth, the upper layer's point is taken first. If no point lies above
+                // the level, the start is 0.
+                maxPoint_ph = points.Where(p => p.z < level).OrderByDescending(p => p.z).ThenBy(p => p.layerNumber).FirstOrDefault();
+                sum = maxPoint_ph == null ? 0 : maxPoint_ph.ephk;
                 // Starting from the first point's layer means the first point never adds a layer
                 // weight. Only a change of layer further down does.
-                layer = points[0].LayerNumber;
+                layer = points[0].layerNumber;
             }
 
             for (int i = 0; i < points.Count; i++)
@@ -47,13 +44,13 @@ namespace SheetPileWallAlgorithm
                 // layer begins therefore gets the stress from the layers above it only.
                 points[i] = SetPointValue_ph(points[i], sum);
 
-                if (layer != points[i].LayerNumber)
+                if (layer != points[i].layerNumber)
                 {
                     // One layer adds DeltaH times Gamma_prim, for example 2 m at 10 kN/m³ adds 20
                     // kPa.
-                    sum += points[i].SoilParameters.DeltaH * points[i].SoilParameters.Gamma_prim;
+                    sum += points[i].SoilParameters.h * points[i].SoilParameters.gammaPrimk;
                 }
-                layer = points[i].LayerNumber;
+                layer = points[i].layerNumber;
             }
             return true;
         }
@@ -68,13 +65,14 @@ namespace SheetPileWallAlgorithm
 
             if (b)
             {
-                epsilon += currentPoint.SoilParameters.gammaPrimk * currentPoint.SoilParameters.DeltaH;
+                epsilon += currentPoint.LeftSoilParameters.gammaPrimk * currentPoint.LeftSoilParameters.h;
             }
 
-            // e_ph = Ka·σ + 2c'·√Ka. For example, Ka 0.33, σ 30 and c' 0 give 9.9.
-            currentPoint.e_ph = currentPoint.SoilParameters.GetKa() * epsilon +
-                2 * currentPoint.SoilParameters.c_prim * Math.Sqrt(currentPoint.SoilParameters.GetKa());
-            currentPoint.Sigma_ph = epsilon;
+            // The passive side's soil: e_ph = Kp·σ + 2c'·√Kp. For example, Kp 3, σ 30 and c' 0
+            // give 90.
+            currentPoint.ephk = currentPoint.LeftSoilParameters.Kph * epsilon +
+                2 * currentPoint.LeftSoilParameters.cPrimk * Math.Sqrt(currentPoint.LeftSoilParameters.Kph);
+            currentPoint.aboveWallAncorageK = epsilon;
             return currentPoint;
         }
 
@@ -92,28 +90,28 @@ namespace SheetPileWallAlgorithm
             double e_aw = 0;
             double e_awh = 0, width = 0, high = 0;
 
-            width = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.zwH;
-            e_aw = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.GammaW * width;
+            width = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwH;
+            e_aw = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.gammawd * width;
 
             // Water pressure is 0 above zwP and the full GammaW·zwH at or below zwP − zwH. In
             // between it grows linearly. For example, zwP 10, zwH 4 and GammaW 10 give 40 in full,
             // and Z 8 gives 2·40/4 = 20.
-            if (currentPoint.Z > OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.zwP)
+            if (currentPoint.z > OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP)
             {
                 e_awh = 0;
             }
-            else if (currentPoint.Z <= OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.zwP - width)
+            else if (currentPoint.z <= OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP - width)
             {
                 e_awh = e_aw;
             }
             else
             {
-                high = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.zwP - currentPoint.Z;
+                high = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP - currentPoint.z;
                 // With a zero water height there is no linear zone, and 0 is used instead of
                 // dividing by zero.
                 e_awh = width != 0 ? high * e_aw / width : 0;
             }
-            currentPoint.e_awh = e_awh;
+            currentPoint.eawhk = e_awh;
             return currentPoint;
         }
 
@@ -121,12 +119,12 @@ namespace SheetPileWallAlgorithm
         {
             List<CharacteristicPoint> allPoints = new List<CharacteristicPoint>();
 
-            // Points are sorted top-down by z. At equal z, SigmaPrim points come first.
-            allPoints = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CharacteristicPoints.OrderByDescending(p => p.z).ThenBy(p => p.CharacteristicPointType != CharacteristicPointType.SigmaPrim).ToList();
+            // Points are sorted top-down by z. At equal z, the upper layer's point comes first.
+            allPoints = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CharacteristicPoints.OrderByDescending(p => p.z).ThenBy(p => p.layerNumber).ToList();
             // With no points, the stored list is left as it is.
             if (allPoints.Count > 0)
             {
-                LJNDPIFFPIMMMBNCEPMMHJNLEIHNHIMGOOFH(ref allPoints);
+                CalculatePoints_e(ref allPoints);
                 OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CharacteristicPoints = allPoints;
             }
             return true;
@@ -142,16 +140,16 @@ namespace SheetPileWallAlgorithm
 
         public void Point_e_ahd(CharacteristicPoint point)
         {
-            // The design value is the sum of the three pressure terms less ephd, so ephd must
-            // already be computed.
-            point.e_ahd = point.e_ph + point.e_pd + point.e_pk - point.ephd;
+            // The design value is the net pressure: active earth, surcharge and water less the
+            // passive ephd, so ephd must already be computed.
+            point.ehd = point.eaghd + point.eaphd + point.eawhd - point.ephd;
         }
 
         private void Points_e_phd(ref List<CharacteristicPoint> points)
         {
             double sum = 0;
             // This needs a non-empty list, because points[0] is read without a check.
-            int layer = points[0].LayerNumber;
+            int layer = points[0].layerNumber;
 
             for (int i = 0; i < points.Count; i++)
             {
@@ -162,11 +160,11 @@ namespace SheetPileWallAlgorithm
 
                 Point_e_phd(points[i], sum, false);
 
-                if (layer != points[i].LayerNumber)
+                if (layer != points[i].layerNumber)
                 {
-                    sum += points[i].SoilParameters.Gamma_prim * points[i].SoilParameters.DeltaH;
+                    sum += points[i].SoilParameters.gammaPrimk * points[i].SoilParameters.h;
                 }
-                layer = points[i].LayerNumber;
+                layer = points[i].layerNumber;
             }
         }
 
@@ -179,16 +177,16 @@ namespace SheetPileWallAlgorithm
 
             if (isDownPoint)
             {
-                aboveWallAncorage += point.SoilParameters.Gamma_prim * point.SoilParameters.DeltaH;
+                aboveWallAncorage += point.LeftSoilParameters.gammaPrimd * point.LeftSoilParameters.h;
             }
 
-            // The pressure is divided by the cosine of the wall inclination. A vertical wall, with
-            // angle 0, leaves it unchanged.
-            point.ephd = (point.SoilParameters.GetKa() * aboveWallAncorage + 2 *
-                             point.SoilParameters.cPrimd * Math.Sqrt(point.LeftSoilParameters.GetKa()))
-                         / Math.Cos(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Excavation.AngleOfWallInclinationRadians);
+            // The passive side's resistance is divided by the resistance factor gammaRe of the
+            // active R set.
+            point.ephd = (point.LeftSoilParameters.Kphd * aboveWallAncorage + 2 *
+                             point.LeftSoilParameters.cPrimd * Math.Sqrt(point.LeftSoilParameters.Kphd))
+                         / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRe;
             // The vertical stress used is kept on the point alongside the pressure.
-            point.Sigma_phd = aboveWallAncorage;
+            point.aboveWallAncorageD = aboveWallAncorage;
         }
 
         private void Points_e_awhd(ref List<CharacteristicPoint> points)
@@ -204,25 +202,25 @@ namespace SheetPileWallAlgorithm
             double e_aw = 0;
             double e_ahd = 0, width = 0, high = 0;
 
-            width = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.zwH;
+            width = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwH;
             // This is the design counterpart of the characteristic water pressure, scaled by the
             // excavation partial factor and spread by the same piecewise rule.
-            e_aw = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.GammaW * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Excavation.PartialFactor * width;
+            e_aw = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.gammawd * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGp * width;
 
-            if (point.Z > OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.zwP)
+            if (point.z > OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP)
             {
                 e_ahd = 0;
             }
-            else if (point.Z <= OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.zwP - width)
+            else if (point.z <= OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP - width)
             {
                 e_ahd = e_aw;
             }
             else                                                     
             {
-                high = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.zwP - point.z;
+                high = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP - point.z;
                 e_ahd = width != 0 ? high * e_aw / width : 0;
             }
-            point.e_awhd = e_ahd;
+            point.eawhd = e_ahd;
         }
 
         private void Points_e_aphd(ref List<CharacteristicPoint> points)
@@ -235,10 +233,10 @@ namespace SheetPileWallAlgorithm
 
         public void Point_e_aphd(CharacteristicPoint point)
         {
-            // The point's Gamma_prim scales a weighted sum of the two heights, using the A
-            // coefficients from the calculation criteria.
-            point.e_aphd = point.Gamma_prim * (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.MSigmaPrim_A * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.AHeight
-                                                   + OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.NSigmaPrim_A * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.BHeight);
+            // The design surcharge pressure: the permanent load pk and the variable load qk, each
+            // with its action factor, times the design Ka.
+            point.eaphd = point.SoilParameters.Kahd * (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.pk * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGp
+                                                   + OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.qk * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaQp);
         }
 
         private void Points_e_aghd(ref List<CharacteristicPoint> points)
@@ -246,17 +244,17 @@ namespace SheetPileWallAlgorithm
             double sum = 0;
             // The layer starts one below the first point's layer, so the first point always adds
             // its own layer weight after its value is set.
-            int layer = points[0].LayerNumber - 1;
+            int layer = points[0].layerNumber - 1;
 
             for (int i = 0; i < points.Count; i++)
             {
                 Point_e_aghd(points[i], sum, false);
 
-                if (layer != points[i].LayerNumber)
+                if (layer != points[i].layerNumber)
                 {
-                    sum += points[i].SoilParameters.Gamma_prim * points[i].SoilParameters.DeltaH;
+                    sum += points[i].SoilParameters.gammaPrimk * points[i].SoilParameters.h;
                 }
-                layer = points[i].LayerNumber;
+                layer = points[i].layerNumber;
             }
         }
     }

@@ -117,8 +117,9 @@ namespace SheetPileWallAlgorithm
         }
 
         /// <summary>
-        /// Sets the action (A), material (M) and resistance (R) partial factor sets; an unlisted
-        /// combination leaves all factors unchanged.
+        /// Sets the action (A), material (M) and resistance (R) partial factor sets, or the
+        /// national sets named by their load (alfa), ground (alfag) and ground resistance (ggr)
+        /// factors.
         /// </summary>
         public void PartialSafetyFactorsSetting(FactorsCombinations combination)
         {
@@ -153,6 +154,14 @@ namespace SheetPileWallAlgorithm
                     setA2();
                     setM2();
                     setR3();
+                    break;
+                case FactorsCombinations.NotUsePartialFactors:
+                case FactorsCombinations.fovp_alfa1_0__fovg_alfa1_0:
+                case FactorsCombinations.fovp_alfa1_0__fovg_gribon1_0:
+                    SetNationalFactors(1.0, 1.0, 1.0);
+                    break;
+                case FactorsCombinations.fovp_alfa1_2__fovg_alfag0_9__foggr1_1:
+                    SetNationalFactors(1.2, 0.9, 1.1);
                     break;
             }
         }

@@ -7,57 +7,55 @@ namespace SheetPileWallAlgorithm
     public partial class Engine
     {
         /// <summary>
-        /// Writes only the three soil factors, gammaPhiPrim, gammaEpsilonUp and gammaEpsilonDown.
-        /// The resistance factors keep whatever an R setter last stored, so one M setter and one R
-        /// setter must both run to fill a design set.
+        /// Writes only the three soil factors, gammaPhiPrim, gammaCPrim and gammaGamma, from the
+        /// rows of the soil parameter table (friction angle, cohesion, unit weight). The resistance
+        /// factors keep whatever an R setter last stored, so one M setter and one R setter must
+        /// both run to fill a design set.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setM1()
         {
-            // Each lookup takes the first table entry whose key matches, so a duplicate key later
-            // in the table is never read. If no key matches, FirstOrDefault yields the element
-            // type's default before .two is read.
-            _SheetPileWallModel.SafetyFactorsData.gammaPhiPrim = SafetyFactorsCollections.SoilParameterColl.Where(current => current.one == SoilCoefficientsCollect.ForPhi_M1).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaEpsilonUp = SafetyFactorsCollections.SoilParameterColl.Where(current => current.one == SoilCoefficientsCollect.ForEpsilonOffset_M1).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaEpsilonDown = SafetyFactorsCollections.SoilParameterColl.Where(current => current.one == SoilCoefficientsCollect.ForDelta_M1).FirstOrDefault().two;
+            // Set M1 is the table's first column.
+            _SheetPileWallModel.CalculationCriteria.gammaPhiPrim = SafetyFactorsCollections.SoilParameterColl[0].ValueA;
+            _SheetPileWallModel.CalculationCriteria.gammaCPrim = SafetyFactorsCollections.SoilParameterColl[1].ValueA;
+            _SheetPileWallModel.CalculationCriteria.gammaGamma = SafetyFactorsCollections.SoilParameterColl[2].ValueA;
         }
 
         /// <summary>
-        /// Writes the same three fields as setM1 from the M2 keys. Whichever of the two runs last
-        /// decides the soil factors.
+        /// Writes the same three fields as setM1 from the second column. Whichever of the two runs
+        /// last decides the soil factors.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setM2()
         {
-            _SheetPileWallModel.SafetyFactorsData.gammaPhiPrim = SafetyFactorsCollections.SoilParameterColl.Where(current => current.one == SoilCoefficientsCollect.ForPhi_M2).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaEpsilonUp = SafetyFactorsCollections.SoilParameterColl.Where(current => current.one == SoilCoefficientsCollect.ForEpsilonOffset_M2).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaEpsilonDown = SafetyFactorsCollections.SoilParameterColl.Where(current => current.one == SoilCoefficientsCollect.ForDelta_M2).FirstOrDefault().two;
+            _SheetPileWallModel.CalculationCriteria.gammaPhiPrim = SafetyFactorsCollections.SoilParameterColl[0].ValueB;
+            _SheetPileWallModel.CalculationCriteria.gammaCPrim = SafetyFactorsCollections.SoilParameterColl[1].ValueB;
+            _SheetPileWallModel.CalculationCriteria.gammaGamma = SafetyFactorsCollections.SoilParameterColl[2].ValueB;
         }
 
         /// <summary>
-        /// Writes only the four resistance factors, gammaRv, gammaRe, gammaRs and gammaRp. The soil
-        /// factors stay as the last M setter left them.
+        /// Writes only the three resistance factors, gammaRv, gammaRh and gammaRe, from the rows of
+        /// the resistance table (bearing, sliding, earth resistance); columns A to D are the sets
+        /// R1 to R4. The soil factors stay as the last M setter left them.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setR1()
         {
-            _SheetPileWallModel.SafetyFactorsData.gammaRv = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForHandleDrivingResistance_R1).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaRe = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForHandleEffects_R1).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaRs = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForTopResistance_R1).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaRp = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForBottomResistance_R1).FirstOrDefault().two;
+            _SheetPileWallModel.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl[0].ValueA;
+            _SheetPileWallModel.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl[1].ValueA;
+            _SheetPileWallModel.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl[2].ValueA;
         }
 
         /// <summary>
-        /// Overwrites all four resistance factors, so a value set by setR1 or setR3 does not
+        /// Overwrites all three resistance factors, so a value set by setR1 or setR3 does not
         /// survive this call.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setR2()
         {
-            _SheetPileWallModel.SafetyFactorsData.gammaRv = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForHandleDrivingResistance_R2).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaRe = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForHandleEffects_R2).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaRs = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForTopResistance_R2).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaRp = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForBottomResistance_R2).FirstOrDefault().two;
+            _SheetPileWallModel.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl[0].ValueB;
+            _SheetPileWallModel.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl[1].ValueB;
+            _SheetPileWallModel.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl[2].ValueB;
         }
 
         /// <summary>
@@ -66,10 +64,9 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setR3()
         {
-            _SheetPileWallModel.SafetyFactorsData.gammaRv = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForHandleDrivingResistance_R3).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaRe = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForHandleEffects_R3).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaRs = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForTopResistance_R3).FirstOrDefault().two;
-            _SheetPileWallModel.SafetyFactorsData.gammaRp = SafetyFactorsCollections.ResistanceColl.Where(current => current.one == ResistancesCoefficientsCollect.ForBottomResistance_R3).FirstOrDefault().two;
+            _SheetPileWallModel.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl[0].ValueC;
+            _SheetPileWallModel.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl[1].ValueC;
+            _SheetPileWallModel.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl[2].ValueC;
         }
     }
 }

@@ -6,7 +6,6 @@ using SheetPileWallClassModel.CharakteristicPoints;
 using SheetPileWallClassModel.CharacteristicPoints;
 using SheetPileWallClassModel.Results;
 using SheetPileWallClassModel.HardCodedData;
-using ResultsModule.Math;
 using SheetPileWallClassModel.Geometry;
 using System;
 
@@ -16,13 +15,11 @@ namespace SheetPileWallAlgorithm
     {
         public void setR4()
         {
-            // Each tag must exist in its table. A missing tag makes FirstOrDefault return null,
-            // and reading from it throws. This method must run before ProfileReviewCalculation,
-            // because that method reads gammaF and gammaRh.
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Criteria.PartialFactors.gammaF = SafetyFactorsCollections.ActionCollOfGFactor.FirstOrDefault(o => o.TagG == 7).F.Value;
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Criteria.gammaRh = SafetyFactorsCollections.ResistanceColl.Where(o => o.TagR == 2).FirstOrDefault().ValueD;
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Criteria.lambdaY = SafetyFactorsCollections.ResistanceColl.Where(o => o.TagR == 3).FirstOrDefault().ValueD;
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Criteria.gammaMbt = SafetyFactorsCollections.ResistanceColl.Where(o => o.TagR == 4).FirstOrDefault().ValueD;
+            // Set R4 is the resistance table's fourth column. This method must run before
+            // ProfileReviewCalculation, because that method reads gammaRh.
+            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl[0].ValueD;
+            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl[1].ValueD;
+            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl[2].ValueD;
         }
 
         public bool ProfileReviewCalculation()
@@ -31,20 +28,21 @@ namespace SheetPileWallAlgorithm
             // the error flag are left untouched.
             if (mPoints != null && mPoints.Count() > 0)
             {
-                // This takes the largest signed moment value, not the largest magnitude.
-                OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.StepRotatedDirect.Mmax = mPoints.Max((kh) => (kh.Value));
-                // The design bending stress is Mmax * gammaF / (gammaRh * WProduct). For example,
-                // Mmax = 100, gammaF = 1.35, gammaRh = 1.1 and WProduct = 0.5 give 135 / 0.55 ≈
-                // 245.5. That result is then compared with ResFy.
-                OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.StateProfileLinear.Stress = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.StepRotatedDirect.Mmax 
-                    * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Criteria.PartialFactors.gammaF
+                // This takes the largest moment by magnitude, so a cantilever's negative moments
+                // count as well as an anchored wall's span moment.
+                OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.PartialResults.Mmax = mPoints.Max(SelectAbsoluteValue);
+                // The design bending stress is Mmax * gammaW / (gammaRh * W), with the plastic
+                // modulus for class 3 profiles and the elastic one otherwise. For example, Mmax =
+                // 100, gammaW = 1, gammaRh = 1.1 and W = 0.5 give 100 / 0.55 ≈ 181.8. That result is
+                // then compared with fy / gammaM0.
+                OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.Stress = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.PartialResults.Mmax 
+                    * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaW
                     /
-                    (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Criteria.gammaRh * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Criteria.WProduct);
+                    (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRh * (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.WallProfileClass == 3 ?
+                    OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.Wpl : OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.Wel));
 
-                OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.StepRotatedDirect.IsErrorMmax =
-                    OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.WallProfileClass == WallProfileClassEnum.ZType3 ?
-                    OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.StateProfileLinear.Stress > OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Criteria.ResFy
-                    : (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.StateProfileLinear.Stress > OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Criteria.ResFy);
+                OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.IsWallWellChosen =
+                    !(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.Stress > OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.fy / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.gammaM0);
             }
             return true;   
         }
@@ -114,24 +112,24 @@ namespace SheetPileWallAlgorithm
         public SoilLayer LayerEpw(SoilLayer layer)
         {
             ForceWithLocation individaulEpw = default;
-            // Water pressure is computed only when the top point's z is <=
-            // GroundWaterTableLevelAux. Otherwise Epw keeps whatever value the layer already had.
-            if (layer.UpPoint.z <= OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.GroundWaterTableLevelAux)
+            // The passive force is computed only when the top point's z is at or below the design
+            // excavation level z0. Otherwise it keeps whatever value the layer already had.
+            if (layer.UpPoint.z <= OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0)
             {
                 individaulEpw = new ForceWithLocation();
-                individaulEpw.Force = (layer.UpPoint.sigw + layer.DownPoint.sigw) / 2 * Math.Abs(layer.DownPoint.soildHeight);
+                individaulEpw.Force = (layer.UpPoint.ephk + layer.DownPoint.ephk) / 2 * Math.Abs(layer.DownPoint.SoilParameters.h);
                 // This is the centroid of a trapezoidal pressure diagram, measured down from the
                 // top: (a + 2b)/(a + b) * h/3. For example, a = 10, b = 20 and h = 3 give a force
                 // of (10 + 20)/2 * 3 = 45, acting (10 + 40)/30 * 1 ≈ 1.67 below the top. A zero
                 // pressure sum would divide by zero, so the lever arm falls back to 0.
-                individaulEpw.deviationFromX0 =
-                    layer.UpPoint.sigw + layer.DownPoint.sigw != 0 ?
-                    (layer.UpPoint.sigw + 2 * layer.DownPoint.sigw) / (layer.UpPoint.sigw + layer.DownPoint.sigw) * Math.Abs(layer.DownPoint.soildHeight) / 3
+                individaulEpw.h =
+                    layer.UpPoint.ephk + layer.DownPoint.ephk != 0 ?
+                    (layer.UpPoint.ephk + 2 * layer.DownPoint.ephk) / (layer.UpPoint.ephk + layer.DownPoint.ephk) * Math.Abs(layer.DownPoint.SoilParameters.h) / 3
                     : 0;
                 // The lever arm is the absolute depth of the resultant, less the absolute z0 of
                 // the geometry.
-                individaulEpw.DistanceFromXWork = Math.Abs(layer.UpPoint.z - individaulEpw.deviationFromX0) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.z0);
-                layer.Epw = individaulEpw;
+                individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0);
+                layer.Epk = individaulEpw;
             }
             return layer;
         }
@@ -150,14 +148,14 @@ namespace SheetPileWallAlgorithm
             individaulEpw = new ForceWithLocation();
             // The active earth force is the mean of the absolute top and bottom e1 values times
             // the layer height, so the sign of e1 is ignored.
-            individaulEpw.Force = (Math.Abs(layer.UpPoint.e1) + Math.Abs(layer.DownPoint.e1)) / 2 * Math.Abs(layer.DownPoint.soildHeight);
-            individaulEpw.deviationFromX0 = Math.Abs(layer.UpPoint.e1) + Math.Abs(layer.DownPoint.e1) != 0
-                ? (Math.Abs(layer.UpPoint.e1) + 2 * Math.Abs(layer.DownPoint.e1)) / (Math.Abs(layer.UpPoint.e1) + layer.DownPoint.eaghd) * ((SoilCharacteristic)layer.DownPoint).h / 3
+            individaulEpw.Force = (Math.Abs(layer.UpPoint.eaghk) + Math.Abs(layer.DownPoint.eaghk)) / 2 * Math.Abs(layer.DownPoint.SoilParameters.h);
+            individaulEpw.h = Math.Abs(layer.UpPoint.eaghk) + Math.Abs(layer.DownPoint.eaghk) != 0
+                ? (Math.Abs(layer.UpPoint.eaghk) + 2 * Math.Abs(layer.DownPoint.eaghk)) / (Math.Abs(layer.UpPoint.eaghk) + Math.Abs(layer.DownPoint.eaghk)) * layer.DownPoint.SoilParameters.h / 3
                 : 0;
 
-            individaulEpw.DistanceFromXWork = Math.Abs(layer.UpPoint.z - individaulEpw.deviationFromX0) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.Z0);
+            individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0);
 
-            layer.Eag = individaulEpw;
+            layer.Eagk = individaulEpw;
             return layer;
         }
 
@@ -173,15 +171,15 @@ namespace SheetPileWallAlgorithm
         {
             ForceWithLocation individaulEpw = default;
             individaulEpw = new ForceWithLocation();
-            individaulEpw.Force = (Math.Abs(layer.UpPoint.ep1) + Math.Abs(layer.DownPoint.ep1)) / 2 * Math.Abs(layer.DownPoint.soildHeight);
+            individaulEpw.Force = (Math.Abs(layer.UpPoint.eaphk) + Math.Abs(layer.DownPoint.eaphk)) / 2 * Math.Abs(layer.DownPoint.SoilParameters.h);
             // This uses the same trapezoid centroid as the water pressure, applied to the absolute
             // passive pressures ep1.
-            individaulEpw.deviationFromX0 = Math.Abs(layer.UpPoint.ep1) + Math.Abs(layer.DownPoint.ep1) != 0
-                ? (Math.Abs(layer.UpPoint.ep1) + 2 * Math.Abs(layer.DownPoint.ep1)) / (Math.Abs(layer.UpPoint.ep1) + Math.Abs(layer.DownPoint.ep1)) * Math.Abs(layer.DownPoint.soildHeight) / 3
+            individaulEpw.h = Math.Abs(layer.UpPoint.eaphk) + Math.Abs(layer.DownPoint.eaphk) != 0
+                ? (Math.Abs(layer.UpPoint.eaphk) + 2 * Math.Abs(layer.DownPoint.eaphk)) / (Math.Abs(layer.UpPoint.eaphk) + Math.Abs(layer.DownPoint.eaphk)) * Math.Abs(layer.DownPoint.SoilParameters.h) / 3
                 : 0;
-            individaulEpw.DistanceFromXWork = Math.Abs(layer.UpPoint.z - individaulEpw.deviationFromX0) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.Z0);
+            individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0);
 
-            layer.Eap = individaulEpw;
+            layer.Eapk = individaulEpw;
             return layer;
         }
 
@@ -198,13 +196,13 @@ namespace SheetPileWallAlgorithm
         {
             ForceWithLocation individaulEpw = default;
             individaulEpw = new ForceWithLocation();
-            individaulEpw.Force = (Math.Abs(layer.UpPoint.ew1) + Math.Abs(layer.DownPoint.ew1)) / 2 * Math.Abs(layer.DownPoint.soildHeight);
-            individaulEpw.deviationFromX0 =
-                Math.Abs(layer.UpPoint.eawhd + Math.Abs(layer.DownPoint.ew1)) != 0 ?
-                (Math.Abs(layer.UpPoint.ew1) + 2 * Math.Abs(layer.DownPoint.ew1)) / (Math.Abs(layer.UpPoint.ew1) + layer.DownPoint.eawhd) * Math.Abs(layer.DownPoint.soildHeight) / 3
+            individaulEpw.Force = (Math.Abs(layer.UpPoint.eawhk) + Math.Abs(layer.DownPoint.eawhk)) / 2 * Math.Abs(layer.DownPoint.SoilParameters.h);
+            individaulEpw.h =
+                Math.Abs(layer.UpPoint.eawhk) + Math.Abs(layer.DownPoint.eawhk) != 0 ?
+                (Math.Abs(layer.UpPoint.eawhk) + 2 * Math.Abs(layer.DownPoint.eawhk)) / (Math.Abs(layer.UpPoint.eawhk) + Math.Abs(layer.DownPoint.eawhk)) * Math.Abs(layer.DownPoint.SoilParameters.h) / 3
                 : 0;
-            individaulEpw.DistanceFromXWork = Math.Abs(layer.UpPoint.z - individaulEpw.deviationFromX0) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.Z0);
-            layer.Eaw = individaulEpw;
+            individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0);
+            layer.Eawk = individaulEpw;
             return layer;
 
         }

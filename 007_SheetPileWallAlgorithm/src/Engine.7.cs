@@ -23,14 +23,14 @@ namespace SheetPileWallAlgorithm
         {
             // Keeps only layers whose lower point lies at or above lastNumber by z. The caller's
             // list is not changed, because the parameter is reassigned.
-            layersToCalc = layersToCalc.Where(item => item.LowerPoint.z <= lastNumber).ToList();
-            var layerthickness = layersToCalc.Sum(item => item.Thickness);
+            layersToCalc = layersToCalc.Where(item => item.DownPoint.z <= lastNumber).ToList();
+            var layerthickness = layersToCalc.Sum(item => item.h);
 
             // A thickness-weighted value. An empty selection or zero total thickness gives 0
             // instead of dividing by zero.
             var ePhlsr = layerthickness == 0
                 ? 0
-                : layersToCalc.Sum(item => item.Thickness + item.Eapk.Force + item.Edaw.Force) / layerthickness;
+                : layersToCalc.Sum(item => item.h + item.Eapk.Force + item.Eagk.Force) / layerthickness;
 
             var height = ePhlsr;
             // Adds the vertical distance between z0 and zA regardless of sign. For example, z0 =
@@ -60,15 +60,16 @@ namespace SheetPileWallAlgorithm
         #region Dependent Classes
 
         /// <summary>
-        /// Applies the factor set for the approach without comparing sets. Anchored and retaining
-        /// walls receive the same set here, and any other element type gets no set.
+        /// Applies the factor set for the approach without comparing sets. Anchored walls, with or
+        /// without prestressed anchors, and retaining walls receive the same set here.
         /// </summary>
         public void SetCalculationParameters()
         {
-            switch (_sheetPileWallModel.AlgorithmSettings.ComputationalApproach)
+            switch (_sheetPileWallModel.AlgorithmSettings.Approach)
             {
                 case ComputationalApproach.AccountFordesignApproachToGeotechnicalProblems:
-                    if (_sheetPileWallModel.AlgorithmSettings.ConstructionElement.Equals(ConstructionTypes.AnchoredWall))
+                    if (_sheetPileWallModel.AlgorithmSettings.ConstructionElement.Equals(ConstructionTypes.AnchoredWall)
+                        || _sheetPileWallModel.AlgorithmSettings.ConstructionElement.Equals(ConstructionTypes.PrestressedAncore))
                     {
                         PartialSafetyFactorsSetting(FactorsCombinations.fovp_alfa1_0__fovg_alfa1_0);
                     }
@@ -83,6 +84,10 @@ namespace SheetPileWallAlgorithm
                 case ComputationalApproach.AccountForOnlyUltimateLimitStatesManageLoad:
                     PartialSafetyFactorsSetting(FactorsCombinations.fovp_alfa1_0__fovg_gribon1_0);
                     break;
+                // Design approach 2 of the Eurocode: A1 + M1 + R2.
+                case ComputationalApproach.DA2:
+                    PartialSafetyFactorsSetting(FactorsCombinations.A1M1R2);
+                    break;
             }
         }
 
@@ -93,7 +98,7 @@ namespace SheetPileWallAlgorithm
         private double tildeH()
         {
             if (_sheetPileWallModel.WallGeometry.z0 < 0 &&
-                _sheetPileWallModel.WallGeometry.z0 > _sheetPileWallModel.AlgorithmSettings.zLimit &&
+                _sheetPileWallModel.WallGeometry.z0 > _sheetPileWallModel.AlgorithmSettings.ImpassableMaximumValue &&
                 System.Math.Abs(_sheetPileWallModel.WallGeometry.zD) < System.Math.Abs(_sheetPileWallModel.WallGeometry.z0))
                 return System.Math.Abs(_sheetPileWallModel.WallGeometry.z0) -
                        System.Math.Abs(_sheetPileWallModel.WallGeometry.zD);
@@ -104,13 +109,13 @@ namespace SheetPileWallAlgorithm
 
         /// <summary>
         /// Rebuilds the characteristic points and RjGk from the layers in list order. RjGk is reset
-        /// first, so repeated calls do not accumulate. Each layer adds its driving forces (Edaw,
-        /// Eapk, Edwj) and subtracts its passive force Ephk.
+        /// first, so repeated calls do not accumulate. Each layer adds its driving forces (Eagk,
+        /// Eapk, Eawk) and subtracts its passive force Epk.
         /// </summary>
         public bool TensionCalculation()
         {
-            CharacteristicValuesClearCalculation(0);
-            ((SheetPileWallResult)_sheetPileWallModel.CalculationRes).RjGk = 0;
+            _sheetPileWallModel.CharacteristicPoints.Clear();
+            ((SheetPileWallResult)_sheetPileWallModel.Results).RjGk = 0;
 
             for (var counter = 0; counter < _sheetPileWallModel.Layers.Count(); counter++)
             {
@@ -118,9 +123,9 @@ namespace SheetPileWallAlgorithm
                 // Each layer contributes both of its bound points, so a boundary shared by
                 // adjacent layers is added twice.
                 _sheetPileWallModel.CharacteristicPoints.Add(layerUp.UpPoint);
-                _sheetPileWallModel.CharacteristicPoints.Add(layerUp.LowerPoint);
-                ((SheetPileWallResult)_sheetPileWallModel.CalculationRes).RjGk += layerUp.Edaw.Force + layerUp.Eapk.Force +
-                                                                                  layerUp.Edwj.Force - layerUp.Ephk.Force;
+                _sheetPileWallModel.CharacteristicPoints.Add(layerUp.DownPoint);
+                ((SheetPileWallResult)_sheetPileWallModel.Results).RjGk += layerUp.Eagk.Force + layerUp.Eapk.Force +
+                                                                                  layerUp.Eawk.Force - layerUp.Epk.Force;
             }
 
             return true;
@@ -132,7 +137,7 @@ namespace SheetPileWallAlgorithm
         /// </summary>
         public bool UpdateCharacteristicPointsFromLayers()
         {
-            CharacteristicValuesClearCalculation(0);
+            _sheetPileWallModel.CharacteristicPoints.Clear();
 
             int layerNumber;
             for (layerNumber = 0;
@@ -140,7 +145,7 @@ namespace SheetPileWallAlgorithm
                  layerNumber++)
             {
                 _sheetPileWallModel.CharacteristicPoints.Add(_sheetPileWallModel.Layers[layerNumber].UpPoint);
-                _sheetPileWallModel.CharacteristicPoints.Add(_sheetPileWallModel.Layers[layerNumber].LowerPoint);
+                _sheetPileWallModel.CharacteristicPoints.Add(_sheetPileWallModel.Layers[layerNumber].DownPoint);
             }
 
             return true;
@@ -159,54 +164,56 @@ namespace SheetPileWallAlgorithm
         {
             double t1, t2, tHigh, tLow;
 
-            switch (_sheetPileWallModel.AlgorithmSettings.ComputationalApproach)
+            switch (_sheetPileWallModel.AlgorithmSettings.Approach)
             {
                 case ComputationalApproach.AccountFordesignApproachToGeotechnicalProblems:
-                    if (_sheetPileWallModel.AlgorithmSettings.ConstructionElement.Equals(ConstructionTypes.AnchoredWall))
+                    if (_sheetPileWallModel.AlgorithmSettings.ConstructionElement.Equals(ConstructionTypes.AnchoredWall)
+                        || _sheetPileWallModel.AlgorithmSettings.ConstructionElement.Equals(ConstructionTypes.PrestressedAncore))
                     {
                         PartialSafetyFactorsSetting(FactorsCombinations.fovp_alfa1_0__fovg_alfa1_0);
                         // t depends on the active factor set, so each candidate is computed right
-                        // after its set is applied. Both candidates are measured from |zDd|.
-                        tHigh = SheetPileWallModelZ() - System.Math.Abs(_sheetPileWallModel.WallGeometry.zDd);
+                        // after its set is applied. Both candidates are measured from |z0|.
+                        tHigh = CalculateDepth() - System.Math.Abs(_sheetPileWallModel.WallGeometry.z0);
 
                         PartialSafetyFactorsSetting(FactorsCombinations.NotUsePartialFactors);
-                        tLow = SheetPileWallModelZ() - System.Math.Abs(_sheetPileWallModel.WallGeometry.zDd);
+                        tLow = CalculateDepth() - System.Math.Abs(_sheetPileWallModel.WallGeometry.z0);
 
                         // The chosen set must be applied again because the last call to
                         // PartialSafetyFactorsSetting left the unfactored set active. Without
                         // this, the model would keep factors that do not match the stored t.
-                        _sheetPileWallModel.PartialFactorsModifier.FactorsCombination = tHigh > tLow ? FactorsCombinations.fovp_alfa1_0__fovg_alfa1_0 : FactorsCombinations.NotUsePartialFactors;
-                        PartialSafetyFactorsSetting(_sheetPileWallModel.PartialFactorsModifier.FactorsCombination);
+                        _sheetPileWallModel.CalculationCriteria.Combination = tHigh > tLow ? FactorsCombinations.fovp_alfa1_0__fovg_alfa1_0 : FactorsCombinations.NotUsePartialFactors;
+                        PartialSafetyFactorsSetting(_sheetPileWallModel.CalculationCriteria.Combination);
 
-                        ((SheetPileWallResult)_sheetPileWallModel.CalculationRes).t = System.Math.Max(tHigh, tLow);
+                        ((SheetPileWallResult)_sheetPileWallModel.Results).t = System.Math.Max(tHigh, tLow);
                     }
                     else if (_sheetPileWallModel.AlgorithmSettings.ConstructionElement.Equals(ConstructionTypes.RetainingWall))
                     {
                         PartialSafetyFactorsSetting(FactorsCombinations.fovp_alfa1_0__fovg_alfa1_0);
-                        t1 = SheetPileWallModelZ() - System.Math.Abs(_sheetPileWallModel.WallGeometry.zDd);
+                        t1 = CalculateDepth() - System.Math.Abs(_sheetPileWallModel.WallGeometry.z0);
 
                         PartialSafetyFactorsSetting(FactorsCombinations.fovp_alfa1_2__fovg_alfag0_9__foggr1_1);
-                        t2 = SheetPileWallModelZ() - System.Math.Abs(_sheetPileWallModel.WallGeometry.zDd);
+                        t2 = CalculateDepth() - System.Math.Abs(_sheetPileWallModel.WallGeometry.z0);
 
                         // On a tie, t1 == t2 picks the alfa1_2 set, so the stored combination is
                         // always the one that gives Max(t1, t2).
-                        _sheetPileWallModel.PartialFactorsModifier.FactorsCombination = t1 > t2 ? FactorsCombinations.fovp_alfa1_0__fovg_alfa1_0 : FactorsCombinations.fovp_alfa1_2__fovg_alfag0_9__foggr1_1;
-                        PartialSafetyFactorsSetting(_sheetPileWallModel.PartialFactorsModifier.FactorsCombination);
+                        _sheetPileWallModel.CalculationCriteria.Combination = t1 > t2 ? FactorsCombinations.fovp_alfa1_0__fovg_alfa1_0 : FactorsCombinations.fovp_alfa1_2__fovg_alfag0_9__foggr1_1;
+                        PartialSafetyFactorsSetting(_sheetPileWallModel.CalculationCriteria.Combination);
 
-                        ((SheetPileWallResult)_sheetPileWallModel.CalculationRes).t = System.Math.Max(t1, t2);
+                        ((SheetPileWallResult)_sheetPileWallModel.Results).t = System.Math.Max(t1, t2);
                     }
                     break;
-                // This branch measures from |zD| rather than |zDd| and applies no factor set here.
+                // This branch measures from |zD| rather than |z0| and applies no factor set here.
                 // It relies on whichever set is already active.
                 case ComputationalApproach.NotAccountForDesignApproachToGeotechnicalProblems:
-                    ((SheetPileWallResult)_sheetPileWallModel.CalculationRes).t = SheetPileWallModelZ() - System.Math.Abs(_sheetPileWallModel.WallGeometry.zD);
+                    ((SheetPileWallResult)_sheetPileWallModel.Results).t = CalculateDepth() - System.Math.Abs(_sheetPileWallModel.WallGeometry.zD);
                     break;
                 case ComputationalApproach.AccountForOnlyUltimateLimitStatesManageLoad:
-                    ((SheetPileWallResult)_sheetPileWallModel.CalculationRes).t = SheetPileWallModelZ() - System.Math.Abs(_sheetPileWallModel.WallGeometry.zDd);
+                case ComputationalApproach.DA2:
+                    ((SheetPileWallResult)_sheetPileWallModel.Results).t = CalculateDepth() - System.Math.Abs(_sheetPileWallModel.WallGeometry.z0);
                     break;
             }
 
-            return ((SheetPileWallResult)_sheetPileWallModel.CalculationRes).t != 0;
+            return ((SheetPileWallResult)_sheetPileWallModel.Results).t != 0;
         }
         #endregion
 

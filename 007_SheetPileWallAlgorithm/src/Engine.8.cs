@@ -36,11 +36,11 @@ namespace SheetPileWallAlgorithm
         /// <returns>Obliczona głębokość wbicia ścianki szczelnej</returns>
         private double CalculateDepth()
         {
-            CharacteristicValuesClearCalculation(0d);
+            model.CharacteristicPoints.Clear();
             model.Layers.Clear();
             // If the precalculation fails, the depth is reported as 0 and nothing else is
             // computed.
-            if (!CharacteristicValuesPreCalculation(model.MainCriteria.InitialDepth, 0d))
+            if (!CharacteristicValuesPreCalculation(model.WallGeometry.z0, 0d))
             {
                 return 0d;
             }
@@ -64,11 +64,11 @@ namespace SheetPileWallAlgorithm
 
             // Only layers kept by the loop above are used. With none kept, zone falls back to 0
             // and deepening starts from the surface.
-            var allLayers = model.Layers.Where(x => x.Number <= takenLayers).OrderByDescending(x => x.H).ToList();  //lista warstw gruntów
+            var allLayers = model.Layers.Where(x => x.Number <= takenLayers).OrderByDescending(x => x.UpPoint.z).ToList();  //lista warstw gruntów
             var allLayersClone = new List<SoilLayer>();
             double zone;
             if (allLayers.Count > 0) {
-                zone = ((CharacteristicPoint)allLayers.Last().Below).z;
+                zone = ((CharacteristicPoint)allLayers.Last().DownPoint).z;
             } 
             else {
                 zone = 0;
@@ -78,7 +78,7 @@ namespace SheetPileWallAlgorithm
 
             // Each pass deepens the wall by one more 0.01 step below the last kept layer. The
             // search stops without a result once the added depth reaches |MaxDepth|.
-            while (!belowCriteriaSatisfied && tStep * mainTstep < Math.Abs(model.MainCriteria.MaxDepth))
+            while (!belowCriteriaSatisfied && tStep * mainTstep < Math.Abs(model.AlgorithmSettings.maxT))
             {
                 // Each trial starts from a fresh clone of allLayers, so layers added by an
                 // earlier, shallower trial never pile up under the next one.
@@ -120,53 +120,63 @@ namespace SheetPileWallAlgorithm
             }
 
             SoilLayer lastLayer = layersList[layersCount - 1];
-            double minT = ((CharacteristicPoint)lastLayer.Below).z;
+            double minT = ((CharacteristicPoint)lastLayer.DownPoint).z;
             // Depths are negative z values going downward, so the new bottom lies Tstep lower. For
             // example, minT -5 and Tstep 0.03 give maxT -5.03.
             double maxT = minT - Tstep;
 
-            var soilsRight = model.SoilsRight.Where(r => r.Layer.Count() > 0).OrderByDescending(r => r.Layer.First().z).ThenBy(r => r.procedureFlag).ToList();
+            // Only the soils between the last layer's bottom and the new bottom, from the top down.
+            var soilsRight = model.SoilsRight.Where(r => r.Z > maxT && r.Z - r.H < minT).OrderByDescending(r => r.Z).ToList();
 
             foreach (var soil in soilsRight)
             {
                 var above = new CharacteristicPoint(soil);
                 // The upper point takes the lower of the last layer's bottom and this soil's top.
-                above.z = minT < soil.z ? minT : soil.z;
-                above.SoilParameters.h = soil.z - soil.H < minT ? Math.Abs(Math.Abs(maxT) - Math.Abs(soil.z)) : soil.H;
+                above.z = minT < soil.Z ? minT : soil.Z;
+                // The lower point is the new bottom, or this soil's bottom when it ends above it.
+                double bottom = Math.Max(maxT, soil.Z - soil.H);
+                above.SoilParameters.h = above.z - bottom;
+                above.layerNumber = lastLayer.Number + 1;
 
                 var below = (CharacteristicPoint)above.Clone();
-                below.z = maxT;
+                below.z = bottom;
 
                 // Left-side soil is applied only when both points lie at or below the excavation
                 // level.
-                if (above.z <= model.Parameters.ExcavationLevel && below.z <= model.Parameters.ExcavationLevel)
+                if (above.z <= model.WallGeometry.z0 && below.z <= model.WallGeometry.z0)
                 {
-                    above.BelowExcavation = true;
-                    below.BelowExcavation = true;
+                    above.isUnderDredge = true;
+                    below.isUnderDredge = true;
 
-                    var leftSoil = model.SoilsLeft.Where(left => left.z >= soil.z - soil.H && left.z - left.H <= minT).FirstOrDefault();
+                    // The left soil that holds the upper point; without one the right soil stands
+                    // on both sides.
+                    var leftSoil = model.SoilsLeft.Where(left => left.Z >= above.z && left.Z - left.H < above.z).FirstOrDefault();
+                    above.LeftSoilParameters = (SoilCharacteristic)above.SoilParameters.Clone();
+                    below.LeftSoilParameters = (SoilCharacteristic)below.SoilParameters.Clone();
                     if (leftSoil != null)
                     {
-                        ApplyLeftSoil(ref above, leftSoil);
+                        RefreshCharacteristicPoint(ref above, leftSoil);
                         above.LeftSoilParameters.h = above.SoilParameters.h;
-                        ApplyLeftSoil(ref below, leftSoil);
-                        ((SoilCharacteristic)below.RightSoilParameters).h = below.SoilParameters.h;
+                        RefreshCharacteristicPoint(ref below, leftSoil);
+                        below.LeftSoilParameters.h = below.SoilParameters.h;
                     }
                 }
 
-                PreparePoint(ref above);
-                PreparePoint(ref below);
+                CalculateDesignSoilParameters(ref above);
+                CalculateDesignSoilParameters(ref below);
                 CalculatePointValues(ref above, lastLayer, false);
                 CalculatePointValues(ref below, lastLayer, true);
 
                 SoilLayer theNewLayer = new SoilLayer();
-                theNewLayer.Below = below;
-                theNewLayer.Above = above;
+                theNewLayer.DownPoint = below;
+                theNewLayer.UpPoint = above;
                 theNewLayer.Number = lastLayer.Number + 1;
-                theNewLayer.HasAnchorage = above.HasAnchorage;
+                theNewLayer.isUnderDredge = above.isUnderDredge;
 
                 CalculateLayer(ref theNewLayer);
                 layersList.Add(theNewLayer);
+                // A next soil continues from this layer's bottom.
+                lastLayer = theNewLayer;
             }
         }
 
@@ -174,42 +184,44 @@ namespace SheetPileWallAlgorithm
         {
             // Each step works on the layer returned by the one before it, so pressures must come
             // before forces and forces before Epw.
-            layer = PrepareLayer(layer);
-            layer = UpdateLayerPressures(layer);
-            layer = UpdateLayerForces(layer);
+            layer = LayerEag(layer);
+            layer = LayerEap(layer);
+            layer = LayerEaw(layer);
+            layer = GetSoilLayerWithPoints(layer);
             layer = LayerEpw(layer);
         }
 
         private void CalculatePointValues(ref CharacteristicPoint point, SoilLayer lastLayer, bool isBelow)
         {
-            var lastPoint = (CharacteristicPoint)lastLayer.Below;
+            var lastPoint = (CharacteristicPoint)lastLayer.DownPoint;
 
-            CalculatePointParameters(point);
+            Point_e_aph(point);
             Point_e_aphd(point);
-            Point_e_agh(point, lastPoint.e_agh, isBelow);
-            Point_e_aghd(point, lastPoint.e_aghd, isBelow);
+            // The weights carry on from the bottom point of the previous layer.
+            Point_e_agh(point, lastPoint.aboveSoilWeightK, isBelow);
+            Point_e_aghd(point, lastPoint.aboveSoilWeightD, isBelow);
 
-            if (model.Parameters.WaterEnabled)
+            if (model.WallGeometry.isGroundWater)
             {
-                // With balanced water and a left water level shallower than the right one, both
+                // With a level difference and a left water level shallower than the right one, both
                 // water pressures on the point are set to zero.
-                if (model.Parameters.WaterBalanced && Math.Abs(model.Parameters.WaterLevelLeft) < Math.Abs(model.Parameters.WaterLevelRight))
+                if (model.WallGeometry.isWaterLevelDifference && Math.Abs(model.WallGeometry.zwL) < Math.Abs(model.WallGeometry.zwP))
                 {
-                    point.WaterPressureLeft = 0d;
-                    point.WaterPressureRight = 0d;
+                    point.eawhk = 0d;
+                    point.eawhd = 0d;
                 }
                 else
                 {
-                    CalculateWaterPressure(point);
+                    SetPointValue_awh(point);
                     Point_e_awhd(point);
                 }
             }
 
-            if (point.HasAnchorage)
+            if (point.isUnderDredge)
             {
                 // Anchorage and its pressure continue from the values at the bottom point of the
                 // previous layer.
-                CalculateAnchorage(point, lastPoint.aboveWallAncorageK, isBelow);
+                SetPointValue_ph(point, lastPoint.aboveWallAncorageK, isBelow);
                 Point_e_phd(point, lastPoint.aboveWallAncorageD, isBelow);
             }
 
@@ -222,8 +234,8 @@ namespace SheetPileWallAlgorithm
         private void ChangeMaxDepthValue()
         {
             // The search limit is set to twice the wall depth.
-            model.MainCriteria.MaxDepth = model.Parameters.Depth * 2;
-            model.MainCriteria.ImpassableMaximumValue = -100;
+            model.AlgorithmSettings.maxT = model.WallGeometry.zD * 2;
+            model.AlgorithmSettings.ImpassableMaximumValue = -100;
         }
     }
 }

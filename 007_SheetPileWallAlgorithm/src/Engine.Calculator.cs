@@ -24,21 +24,21 @@ namespace SheetPileWallAlgorithm
             {
                 // A down point sits at the base of its layer, so this layer's own weight γ·h is
                 // added on top of the weight above it.
-                aboveSoilWeight += point.SoilParameters.gamma * point.SoilParameters.h;
+                aboveSoilWeight += point.SoilParameters.gammaPrimd * point.SoilParameters.h;
             }
 
             // Point on the surface with active and passive pressures taken into account
-            weiTemp = point.SoilParameters.rho * aboveSoilWeight -
-                2 * point.SoilParameters.c * Math.Sqrt(point.SoilParameters.rho);
+            weiTemp = point.SoilParameters.Kahd * aboveSoilWeight -
+                2 * point.SoilParameters.cPrimd * Math.Sqrt(point.SoilParameters.Kahd);
 
             // When cohesion drives the pressure below zero, the cohesion term is dropped and only
-            // ρ times the weight is scaled by ф.
-            point.ehd = weiTemp < 0 ?
-                point.SoilParameters.rho * aboveSoilWeight * this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.ф :
-                weiTemp * this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.ф;
+            // the design Ka times the weight is scaled by the action factor gammaGp.
+            point.eaghd = weiTemp < 0 ?
+                point.SoilParameters.Kahd * aboveSoilWeight * this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGp :
+                weiTemp * this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGp;
 
             // Earth's specific weight above this point
-            point.aghd = aboveSoilWeight;
+            point.aboveSoilWeightD = aboveSoilWeight;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -46,14 +46,24 @@ namespace SheetPileWallAlgorithm
         {
             for (int layerNumber = 0; layerNumber < this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.Count; ++layerNumber)
             {
+                // An anchored wall's layer that holds the anchor level is divided there, so the
+                // anchor force enters the shear at its own level.
+                double anchorDepth = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.z - this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zA;
+                if (this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.Sd != 0 && anchorDepth > error &&
+                    anchorDepth < this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].h - error)
+                {
+                    this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers = this.DividePlasticLayer(
+                        this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers, layerNumber, anchorDepth);
+                    layerNumber--;
+                }
                 // Dividing source layer into two layers if we have uderground point here
-                if (this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd *
+                else if (this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd *
                     this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].DownPoint.ehd < 0)
                 {
                     // This branch runs only when the two ends have opposite signs. For up = 10,
                     // down = -5 and L = 3, the denominator is 15 and z0 = 10·3/15 = 2 from the
-                    // top.
-                    double denominator = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd +
+                    // top; up = -10 and down = 5 give the same.
+                    double denominator = Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd) +
                         Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].DownPoint.ehd);
 
                     double z0 = 0;
@@ -61,15 +71,16 @@ namespace SheetPileWallAlgorithm
                     // DividePlasticLayer leaves the list unchanged.
                     if (denominator != 0)
                     {
-                        z0 = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd *
-                            this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].L / denominator;
+                        z0 = Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd) *
+                            this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].h / denominator;
                     }
 
                     // The split removes this layer and appends both parts at the end of the list,
-                    // so the list is reassigned.
+                    // so the list is reassigned, and the layer that moved into this place is
+                    // looked at next.
                     this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers = this.DividePlasticLayer(
                         this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers, layerNumber, z0);
-                    layerNumber++;
+                    layerNumber--;
                 }
                 else
                 {
@@ -78,9 +89,9 @@ namespace SheetPileWallAlgorithm
                 }
             }
 
-            // Sort the collection
+            // Sort the collection from the top down
             this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers =
-                this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.OrderByDescending(x => x.Number).ToList();
+                this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.OrderBy(x => x.Number).ToList();
 
             // Shear accumulates across layers in the sorted order above, so every layer's T
             // depends on all layers before it.
@@ -109,25 +120,33 @@ namespace SheetPileWallAlgorithm
 
                 foreach (SoilLayer layer in sortedLayers)
                 {
-                    // This is the depth at which the layer's resultant acts. Only resultants above
-                    // the point contribute a moment to it.
-                    double forcePosition = Math.Abs(layer.UpPoint.z) + layer.Ead.z;
-                    if (forcePosition < Math.Abs(point.Key))
+                    // This is the depth at which the layer's resultant acts. Only the pressure
+                    // above the point contributes a moment to it: a whole layer above the point
+                    // through its resultant, the layer that holds the point through its linear
+                    // pressure down to the point.
+                    double forcePosition = Math.Abs(layer.UpPoint.z) + layer.Ead.h;
+                    double depth = Math.Abs(point.Key) - Math.Abs(layer.UpPoint.z);
+                    if (depth > 0 && depth < layer.h)
+                    {
+                        double slope = (layer.DownPoint.ehd - layer.UpPoint.ehd) / layer.h;
+                        this.mPoints[point.Key] -= layer.UpPoint.ehd * depth * depth / 2 + slope * depth * depth * depth / 6;
+                    }
+                    else if (depth >= layer.h)
                     {
                         // Soil pressure on this layer
-                        layer.Ead.a = Math.Abs(point.Key) - forcePosition;
-                        // Moment equals the resultant Ead.Value times its lever arm a down to the
+                        layer.Ead.r = Math.Abs(point.Key) - forcePosition;
+                        // Moment equals the resultant Ead.Force times its lever arm r down to the
                         // point.
-                        this.mPoints[point.Key] -= layer.Ead.Value * layer.Ead.a;
+                        this.mPoints[point.Key] -= layer.Ead.Force * layer.Ead.r;
                     }
                 }
 
-                // The load P acts only on points below level z1. Its moment grows linearly with
-                // the distance below z1.
-                if (Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.z1) < Math.Abs(point.Key))
+                // The anchor force Sd acts only on points below the anchor level zA. Its moment
+                // grows linearly with the distance below zA.
+                if (Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zA) < Math.Abs(point.Key))
                 {
-                    double temp = Math.Abs(point.Key) - Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.z1);
-                    this.mPoints[point.Key] += this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Load.P * temp;
+                    double temp = Math.Abs(point.Key) - Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zA);
+                    this.mPoints[point.Key] += this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.Sd * temp;
                 }
             }
 
@@ -139,11 +158,11 @@ namespace SheetPileWallAlgorithm
         {
             double z0 = 0, A, B, C, determinant, t1, t2, t, x;
 
-            // The pressure over the layer is solved as A·t² + B·t + C = 0 in the distance t from
+            // The shear over the layer is solved as A·t² + B·t + C = 0 in the distance t from
             // the top. A is minus half the pressure gradient.
-            A = -(0.5 * ((layer.DownPoint.ehd - layer.UpPoint.ehd) / layer.L));
+            A = -(0.5 * ((layer.DownPoint.ehd - layer.UpPoint.ehd) / layer.h));
             B = -layer.UpPoint.ehd;
-            C = -layer.UpPoint.aghd;
+            C = -layer.UpPoint.T;
 
             if (A == 0)
             {
@@ -252,25 +271,27 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AnchorProcess(SoilLayer layer, ref double t)
         {
-            double loadForce = Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Load.P);
-            double loadLevel = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.z1;
+            double loadForce = Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.Sd);
+            double loadLevel = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zA;
             // The anchor force and offset are always read from the first layer in the list,
             // whichever layer is being processed.
-            double anchorForce = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[0].anchorPoint.Value;
-            double anchorLevel = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Geometry.z0 -
-                this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[0].anchorPoint.a;
+            double anchorForce = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[0].anchorPoint.Force;
+            double anchorLevel = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0 -
+                this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[0].anchorPoint.r;
 
-            layer.UpPoint.T = layer.UpPoint.z < loadLevel ? t - loadForce : t;
-            layer.UpPoint.T = layer.UpPoint.z < anchorLevel ? t - anchorForce : t;
+            // Below its level each force takes its part off the shear, so the load and the
+            // anchor both count.
+            layer.UpPoint.T = layer.UpPoint.z < loadLevel + error ? t - loadForce : t;
+            layer.UpPoint.T = layer.UpPoint.z < anchorLevel ? layer.UpPoint.T - anchorForce : layer.UpPoint.T;
 
-            t = t + layer.Ead.Value;
+            t = t + layer.Ead.Force;
 
-            layer.DownPoint.T = layer.DownPoint.z < loadLevel ? t + loadForce : t;
-            layer.DownPoint.T = layer.DownPoint.z < anchorLevel ? t + anchorForce : t;
+            layer.DownPoint.T = layer.DownPoint.z < loadLevel ? t - loadForce : t;
+            layer.DownPoint.T = layer.DownPoint.z < anchorLevel ? layer.DownPoint.T - anchorForce : layer.DownPoint.T;
 
-            // A product ≤ 0 means aghd changes sign or reaches zero within this layer, so a
-            // zero-pressure depth is looked for.
-            if (layer.UpPoint.aghd * layer.DownPoint.aghd <= 0)
+            // A product ≤ 0 means the shear T changes sign or reaches zero within this layer, so
+            // the zero-shear depth, where the moment peaks, is looked for.
+            if (layer.UpPoint.T * layer.DownPoint.T <= 0)
             {
                 double z0 = this.CalculateZ0(layer);
                 // The check prevents Add from throwing when two layers yield the same z0 key.

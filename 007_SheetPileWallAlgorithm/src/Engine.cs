@@ -23,6 +23,11 @@ namespace SheetPileWallAlgorithm
 
         #region Object References
         SheetPileWallModel mSPWModel;
+        // The other generations of the engine name the same model these ways; all read mSPWModel.
+        SheetPileWallModel model { get => mSPWModel; set => mSPWModel = value; }
+        SheetPileWallModel OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI => mSPWModel;
+        SheetPileWallModel _sheetPileWallModel => mSPWModel;
+        SheetPileWallModel _SheetPileWallModel => mSPWModel;
         #endregion
 
         #endregion
@@ -38,17 +43,17 @@ namespace SheetPileWallAlgorithm
             ResultsModule.CalculationDataModel layersSoilMeargeWAnchor = null;
             #endregion
 
-            // Only right-side layers whose lower level lies above maxT are used, taken deepest
-            // first; with no such layers nothing is added and the method returns false unless
-            // points already exist.
-            List<ResultsModule.CalculationDataModel> sortedLayers = mSPWModel.SoilsRight.Where(item => item.Tlower < maxT).OrderByDescending(item => item.Tlower).ToList();
+            // Only right-side layers whose top lies above maxT are used, from the top down; with
+            // no such layers nothing is added and the method returns false unless points already
+            // exist.
+            List<ResultsModule.CalculationDataModel> sortedLayers = mSPWModel.SoilsRight.Where(item => item.Tupper > maxT).OrderByDescending(item => item.Tlower).ToList();
             foreach (var soil in sortedLayers)
             {
                 #region Left Wall generation
                 first = new SheetPileWallClassModel.CharakteristicPoints.CharacteristicPoint(soil);
                 // A layer reaching below maxT is cut at maxT, e.g. Tupper 5, H 4, maxT 2 gives H =
                 // 3 instead of 4.
-                first.SoilParameters.H = soil.Tupper - soil.H < maxT ? Math.Abs(maxT - soil.Tupper) : soil.H;
+                first.SoilParameters.h = soil.Tupper - soil.H < maxT ? Math.Abs(maxT - soil.Tupper) : soil.H;
 
                 // P2 is a clone of the top point, so both start with the same soil data before P2
                 // is moved to the layer bottom.
@@ -58,25 +63,24 @@ namespace SheetPileWallAlgorithm
                 #endregion
 
                 #region Water points
-                // Both the top and bottom of the segment must be at or below Tdown for the points
-                // to count as under water.
-                if (first.z <= mSPWModel.SheetPileWallStructure.Tdown && P2.z <= mSPWModel.SheetPileWallStructure.Tdown)
+                // Both the top and bottom of the segment must be at or below the design excavation
+                // level z0 for the points to count as under the dredge, with soil on both sides.
+                if (first.z <= mSPWModel.WallGeometry.z0 && P2.z <= mSPWModel.WallGeometry.z0)
                 {
-                    first.Water = true;
-                    P2.Water = true;
+                    first.isUnderDredge = true;
+                    P2.isUnderDredge = true;
 
-                    // Takes the first left layer starting at or above this right layer's top and
-                    // ending at or below maxT; if none matches, the points keep the right-side
-                    // soil.
-                    layersSoilMeargeWAnchor = mSPWModel.SoilsLeft.Where(item => item.Tupper >= soil.Tupper && item.Tupper - item.H <= maxT).FirstOrDefault();
+                    // Takes the first left layer that holds this right layer's top; if none matches,
+                    // the points keep the right-side soil on the left side too.
+                    layersSoilMeargeWAnchor = mSPWModel.SoilsLeft.Where(item => item.Tupper >= soil.Tupper && item.Tlower < soil.Tupper).FirstOrDefault();
+                    // The right side's parameters are copied first, so the left layer's values
+                    // replace only the left side's.
+                    first.LeftSoilParameters = (SheetPileWallClassModel.CharakteristicPoints.SoilCharacteristic)first.SoilParameters.Clone();
+                    P2.LeftSoilParameters = (SheetPileWallClassModel.CharakteristicPoints.SoilCharacteristic)P2.SoilParameters.Clone();
                     if (layersSoilMeargeWAnchor != null)
                     {
                         RefreshCharacteristicPoint(ref first, layersSoilMeargeWAnchor);
-                        // The refreshed parameters are copied so the left side keeps its own
-                        // values independent of later changes to SoilParameters.
-                        first.LeftSoilParameters = (SheetPileWallClassModel.CharakteristicPoints.SoilCharacteristic)first.SoilParameters.Clone();
                         RefreshCharacteristicPoint(ref P2, layersSoilMeargeWAnchor);
-                        P2.LeftSoilParameters = (SheetPileWallClassModel.CharakteristicPoints.SoilCharacteristic)P2.SoilParameters.Clone();
                     }
                 }
 
@@ -105,7 +109,7 @@ namespace SheetPileWallAlgorithm
             List<CharacteristicPoint> charakteristicPoints;
             // Deepest first (largest z); at equal depth, points flagged as water come before dry
             // ones, so FixCharacteristicPoints receives them in that order.
-            charakteristicPoints = mSPWModel.CharacteristicPoints.OrderByDescending(item => item.z).ThenBy(item => item.Water ? 0 : 1).ToList();
+            charakteristicPoints = mSPWModel.CharacteristicPoints.OrderByDescending(item => item.z).ThenBy(item => item.isUnderDredge ? 0 : 1).ToList();
             FixCharacteristicPoints(ref charakteristicPoints);
             mSPWModel.CharacteristicPoints = charakteristicPoints;
 
@@ -116,13 +120,14 @@ namespace SheetPileWallAlgorithm
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RefreshCharacteristicPoint(ref CharacteristicPoint P2, CalculationDataModel layersSoilMeargeWAnchor)
         {
-            // Uses GammaPrim when given, otherwise falls back to GammaSr.
-            P2.SoilParameters.gammaPrimk = layersSoilMeargeWAnchor.GammaPrim.HasValue ?
-                (double)layersSoilMeargeWAnchor.GammaPrim : layersSoilMeargeWAnchor.GammaSr;
-            P2.SoilParameters.phiPrimk = layersSoilMeargeWAnchor.Fi;
-            P2.SoilParameters.ca1 = layersSoilMeargeWAnchor.Ca1;
-            P2.SoilParameters.cb = layersSoilMeargeWAnchor.Cb;
-            P2.SoilParameters.cPrimk = layersSoilMeargeWAnchor.C;
+            // Writes the left side's soil. Uses GammaPrim when given, otherwise falls back to
+            // GammaD, as the point's own constructor does.
+            P2.LeftSoilParameters.gammaPrimk = layersSoilMeargeWAnchor.GammaPrim.HasValue ?
+                (double)layersSoilMeargeWAnchor.GammaPrim : layersSoilMeargeWAnchor.GammaD;
+            P2.LeftSoilParameters.phiPrimk = layersSoilMeargeWAnchor.Fi;
+            P2.LeftSoilParameters.ca1 = layersSoilMeargeWAnchor.Ca1;
+            P2.LeftSoilParameters.cb = layersSoilMeargeWAnchor.Cb;
+            P2.LeftSoilParameters.cPrimk = layersSoilMeargeWAnchor.C;
         }
     }
 }

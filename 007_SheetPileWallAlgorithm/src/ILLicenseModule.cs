@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using static ObfuscatorRuntime.BIMCommonUtilsHooks;
 
 internal partial class ILLicenseModule
 {

@@ -26,6 +26,7 @@ namespace SheetPileWallClassModel
         Results.SheetPileWallResult Result;
         AlgorithmSettings Settings;
         ProjectMetadata Meta;
+        DisplacementCriteria displacementCriteria;
 
         public CalculationCriteria CalculationCriteria { get => calculationCriteria; set => calculationCriteria = value; }
         public Geometry.Geometry WallGeometry { get => wallGeometry; set => wallGeometry = value; }
@@ -36,6 +37,7 @@ namespace SheetPileWallClassModel
         public Results.SheetPileWallResult Results { get => Result; set => Result = value; }
         public AlgorithmSettings AlgorithmSettings { get => Settings; set => Settings = value; }
         public ProjectMetadata Metadata { get => Meta; set => Meta = value; }
+        public DisplacementCriteria DisplacementCriteria { get => displacementCriteria; set => displacementCriteria = value; }
 
         /// <summary>
         /// Every reference member is given a fresh instance here, so a new model never exposes a
@@ -52,6 +54,7 @@ namespace SheetPileWallClassModel
             WallGeometry = new Geometry.Geometry();
             AlgorithmSettings = new AlgorithmSettings();
             Metadata = new ProjectMetadata();
+            DisplacementCriteria = new DisplacementCriteria();
             // The collections object is local and dropped right after initialisation; only the
             // side effects of InitElementsCollections are kept.
             SafetyFactorsCollections safetyFactorsCollections = new SafetyFactorsCollections();

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Collections;
 using System.Security.Cryptography;
 using System.Runtime.InteropServices;
+using static ObfuscatorRuntime.SheetPileWallAlgorithmHooks;
 
 namespace SheetPileWallAlgorithm.Protection
 {

@@ -30,38 +30,38 @@ namespace SheetPileWallAlgorithm.SoilManipulation
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static double ToDegrees(double radians)
+        private static double ToRadians(double degrees)
         {
-            // Multiplies by 180/pi, turning radians into degrees.
-            return radians * 57.29577951308232;
+            // Multiplies by pi/180, turning the soil's friction angle in degrees into radians.
+            return degrees * 0.017453292519943295;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CalculateKah(this SoilCharacteristic soil)
         {
-            // Cubic fit for the characteristic active coefficient; Kahd repeats the same
-            // coefficients with the design angle.
-            soil.Kah = Math.Pow(ToDegrees(soil.phiPrimk), 3.0) * -0.8456 + Math.Pow(ToDegrees(soil.phiPrimk), 2.0) * 2.0794 + soil.phiPrimk * -2.1753 + 0.9798;
+            // Cubic fit in radians for the characteristic active coefficient; Kahd repeats the
+            // same coefficients with the design angle.
+            soil.Kah = Math.Pow(ToRadians(soil.phiPrimk), 3.0) * -0.8456 + Math.Pow(ToRadians(soil.phiPrimk), 2.0) * 2.0794 + ToRadians(soil.phiPrimk) * -2.1753 + 0.9798;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CalculateKahd(this SoilCharacteristic soil)
         {
-            soil.Kahd = Math.Pow(ToDegrees(soil.phiPrimd), 3.0) * -0.8456 + Math.Pow(ToDegrees(soil.phiPrimd), 2.0) * 2.0794 + soil.phiPrimd * -2.1753 + 0.9798;
+            soil.Kahd = Math.Pow(ToRadians(soil.phiPrimd), 3.0) * -0.8456 + Math.Pow(ToRadians(soil.phiPrimd), 2.0) * 2.0794 + ToRadians(soil.phiPrimd) * -2.1753 + 0.9798;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CalculateKph(this SoilCharacteristic soil)
         {
-            // Quartic fit for the characteristic passive coefficient; Kphd uses the same
-            // coefficients on phiPrimd.
-            soil.Kph = Math.Pow(ToDegrees(soil.phiPrimk), 4.0) * 192.73 + Math.Pow(ToDegrees(soil.phiPrimk), 3.0) * (-246.33) + Math.Pow(soil.phiPrimk, 2.0) * 128.96 + soil.phiPrimk * -23.794 + 2.954;
+            // Quartic fit in radians for the characteristic passive coefficient; Kphd uses the
+            // same coefficients on phiPrimd.
+            soil.Kph = Math.Pow(ToRadians(soil.phiPrimk), 4.0) * 192.73 + Math.Pow(ToRadians(soil.phiPrimk), 3.0) * (-246.33) + Math.Pow(ToRadians(soil.phiPrimk), 2.0) * 128.96 + ToRadians(soil.phiPrimk) * -23.794 + 2.954;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CalculateKphd(this SoilCharacteristic soil)
         {
-            soil.Kphd = Math.Pow(soil.phiPrimd, 4.0) * 192.73 + Math.Pow(soil.phiPrimd, 3.0) * (-246.33) + Math.Pow(soil.phiPrimd, 2.0) * 128.96 + soil.phiPrimd * -23.794 + 2.954;
+            soil.Kphd = Math.Pow(ToRadians(soil.phiPrimd), 4.0) * 192.73 + Math.Pow(ToRadians(soil.phiPrimd), 3.0) * (-246.33) + Math.Pow(ToRadians(soil.phiPrimd), 2.0) * 128.96 + ToRadians(soil.phiPrimd) * -23.794 + 2.954;
         }
     }
 }

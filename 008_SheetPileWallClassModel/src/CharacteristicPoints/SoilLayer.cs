@@ -44,6 +44,18 @@ namespace SheetPileWallClassModel.CharacteristicPoints
 
         public bool isUnderDredge { get; set; }
 
+        /// <summary>
+        /// An anchor acting on the layer: Force, and its distance r above the design excavation
+        /// level.
+        /// </summary>
+        public ForceWithLocation anchorPoint { get; set; }
+
+        public double RBg { get; set; }
+
+        public double RBp { get; set; }
+
+        public double RBw { get; set; }
+
         public SoilLayer()
         {
             this.Eagk = new ForceWithLocation();
@@ -56,6 +68,7 @@ namespace SheetPileWallClassModel.CharacteristicPoints
             this.Eawd = new ForceWithLocation();
 
             this.Ead = new ForceWithLocation();
+            this.anchorPoint = new ForceWithLocation();
 
             // Every force starts non-null so Clone can copy them all without null checks.
             this.Eapk = new ForceWithLocation();

@@ -377,6 +377,11 @@ namespace SheetPileWallClassModel.CharakteristicPoints
             }
         }
 
+        /// <summary>
+        /// Place of the point in its layer: 1 at the top, 2 at the bottom.
+        /// </summary>
+        public int barind { get; set; }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public CharacteristicPoint Clone()
         {

@@ -368,6 +368,10 @@ namespace SheetPileWallClassModel.CharakteristicPoints
 
 
 
+        public double ca1 { get; set; }
+
+        public double cb { get; set; }
+
         public double Kphd
         {
             get

@@ -261,6 +261,22 @@ public class Geometry
     }
 
     /// <summary>
+    /// Ground water stands behind the wall.
+    /// </summary>
+    public bool isGroundWater { get => includeRightWater; set { } }
+
+    /// <summary>
+    /// The water levels on the two sides differ; with no water in the excavation they always do.
+    /// </summary>
+    public bool isWaterLevelDifference { get => !includeLeftWater || zwL != zwP; set { } }
+
+    /// <summary>
+    /// Height over which the net water pressure grows: from zwP down to zwL, or down to the
+    /// excavation level zD when the excavation holds no water.
+    /// </summary>
+    public double zwH { get => zwP - (includeLeftWater ? zwL : zD); set { } }
+
+    /// <summary>
     /// Stored on its own. Reading includeWater only gives true when this flag and includeRightWater
     /// are both set.
     /// </summary>
