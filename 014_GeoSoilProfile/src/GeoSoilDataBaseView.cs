@@ -33,6 +33,18 @@ namespace GeoSoilProfile
             
         }
 
+        /// <summary>
+        /// The chooser is a dialog of the program's window: centred on it and kept out of the task
+        /// bar.
+        /// </summary>
+        private static void ApplyViewSettings(Window window)
+        {
+            if (Application.Current != null && Application.Current.MainWindow != window)
+                window.Owner = Application.Current.MainWindow;
+            window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            window.ShowInTaskbar = false;
+        }
+
         protected void LoadingRow(object sender, DataGridRowEventArgs e)
         {
             dataGridRowsList.Add(e.Row);

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using GeoSoilDatabase.Resource;
 using System.Windows.Interop;
-using GeoCommonUtils.Element;
 
 
 namespace GeoSoilProfile

@@ -43,6 +43,17 @@ namespace GeoSoilProfile
 
         public bool IsUserSoilWithin => DataTest.Where(e => e.G_Type == "").Count() > 0;
 
+        /// <summary>
+        /// The profile data that the soil table, the viewers and the services share: the program
+        /// registers this one instance as its IGeoDataService.
+        /// </summary>
+        public static readonly IGeoDataService ProfileData = new GeoDataService();
+
+        public string B_Label
+        {
+            get { return GeoSoilDB.MethodOfLoadComputeB; }
+        }
+
         public CollectionViewSource NameProvider { get; set; }
         
         public CollectionViewSource SymbolProvider { get; set; }
@@ -216,11 +227,26 @@ namespace GeoSoilProfile
         }
         #endregion //Public properties
 
+        /// <summary>
+        /// Starts the table from the base constructor: its list views, the shared profile data and
+        /// the hook of its changes, the refresh after File/New, and the soil collections.
+        /// </summary>
+        protected override void InitializeViewModel(object viewModel)
+        {
+            NameProvider = new CollectionViewSource();
+            SymbolProvider = new CollectionViewSource();
+            MoistureProvider = new CollectionViewSource();
+            Data = ProfileData;
+            Data.PropertyChanged += ChangeSoils;
+            GeoCommonUtils.ControlUpdate.ControlUpdate.Add(this);
+            SetCollections();
+        }
+
         protected virtual void ChangeSoils(object sender, PropertyChangedEventArgs e)
         {
             GeoSoilEntity tempGE;
 
-            if (e.PropertyName == "Name")
+            if (e.PropertyName == GeoSoilDatabase.Resource.Strings.P_G_Name)
             {
                 IsDrawingDisabled = true;
 
@@ -230,14 +256,14 @@ namespace GeoSoilProfile
 
                 if (!DataTest[currentIndex].IsInitialized)
                 {
-                    if (SelectedIndex > 1)
+                    if (SelectedIndex > 0)
                         DataTest[currentIndex].SetNewPreviousModel(DataTest[currentIndex - 1]);
                     else
                         DataTest[currentIndex].SetNewPreviousModel(null);
                 }
 
                 tempGE = DataTable.Where(x => x.G_Name == DataTest[currentIndex].G_Name).First();
-                DataTest[currentIndex].SetPropertyValue("", true);
+                DataTest[currentIndex].SetPropertyValue(GeoSoilDatabase.Resource.Strings.P_G_IDIL, true);
 
                 if (DataTest[currentIndex].H == 0)
                 {
@@ -293,7 +319,7 @@ namespace GeoSoilProfile
                 if (SelectedIndex == DataTest.Count)
                     currentIndex = currentIndex - 1;
 
-                if (e.PropertyName == "" || e.PropertyName == "" || e.PropertyName == "")
+                if (e.PropertyName == GeoSoilDatabase.Resource.Strings.P_G_IDIL || e.PropertyName == GeoSoilDatabase.Resource.Strings.P_G_Consolid || e.PropertyName == GeoSoilDatabase.Resource.Strings.P_G_MoistureType)
                     ModifyParametersDBPropertyChanged.ModifyParam(DataTest[currentIndex], e);
             }
         }
@@ -695,7 +721,7 @@ namespace GeoSoilProfile
             ExitPopup(null);
 
             DataTest[currentIndex].G_CalcMet = IsCurrentMethodB ? GeoSoilDB.MethodOfLoadComputeB : GeoSoilDB.MethodOfLoadComputeA;
-            DataTest[currentIndex].SetPropertyValue("Name", DataTable[PopupSelectedIndex].G_Name);
+            DataTest[currentIndex].SetPropertyValue(GeoSoilDatabase.Resource.Strings.P_G_Name, DataTable[PopupSelectedIndex].G_Name);
         }
 
         protected void TryAddSoil(string soilName)
@@ -707,7 +733,7 @@ namespace GeoSoilProfile
                 currentIndex = SelectedIndex;
                 IsDrawingDisabled = true;
                 DataTest[currentIndex].G_CalcMet = IsCurrentMethodB ? GeoSoilDB.MethodOfLoadComputeB : GeoSoilDB.MethodOfLoadComputeA;
-                DataTest[currentIndex].SetPropertyValue("Name", soilName);
+                DataTest[currentIndex].SetPropertyValue(GeoSoilDatabase.Resource.Strings.P_G_Name, soilName);
             }
         }
         /// <summary>

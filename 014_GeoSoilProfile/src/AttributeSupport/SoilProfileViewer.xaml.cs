@@ -4,9 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using GeoSoilProfile.SoilViewer.Resource;
 using System.Windows.Threading;
-using GeoSoilProfile.SoilViewer.ResizeModule;
-using GeoSoilProfile.Data.DrawingModel;
-using GeoSoilDatabase.XMLSerializer;
 using GeoSoilProfile.Extensions.ExtensionBase;
 using GeoSoilProfile.Extensions;
 

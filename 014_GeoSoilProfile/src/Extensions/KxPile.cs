@@ -70,6 +70,27 @@ namespace GeoSoilProfile.Extensions
 
         private double textHeight;
 
+        /// <summary>
+        /// Builds the shapes that Initialize places: the axis, the pile, its dimension and leader
+        /// lines, the labels and the brushes.
+        /// </summary>
+        public KxPile()
+        {
+            axisLine = new Line();
+            pileBody = new Rectangle();
+            pileCap = new Rectangle();
+            levelMarkers = new List<Ellipse>();
+            dimensionDots = new List<Ellipse>();
+            dimensionLines = new Line[5];
+            leaderLines = new Line[5];
+            labels = new TextBlock[4];
+            dashArray = new DoubleCollection { 4.0, 2.0 };
+            labelRotation = new RotateTransform(-90.0);
+            fillBrush = Brushes.LightGray;
+            dashBrush = Brushes.DimGray;
+            lineBrush = Brushes.Black;
+        }
+
         #region LayerMethods
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -51,7 +51,7 @@ namespace GeoSoilProfile.SoilViewer
                 if (_z != value)
                 {
                     _z = value;
-                    OnPropertyChanged("UNREADABLE_PROPERTY_NAME_1");
+                    OnPropertyChanged("Z");
                 }
             }
         }
@@ -64,7 +64,7 @@ namespace GeoSoilProfile.SoilViewer
                 if (_kxx != value)
                 {
                     _kxx = value;
-                    OnPropertyChanged("UNREADABLE_PROPERTY_NAME_2");
+                    OnPropertyChanged("Kxx");
                 }
             }
         }
@@ -77,10 +77,14 @@ namespace GeoSoilProfile.SoilViewer
                 if (_kxy != value)
                 {
                     _kxy = value;
-                    OnPropertyChanged("UNREADABLE_PROPERTY_NAME_3");
+                    OnPropertyChanged("Kxy");
                 }
             }
         }
+
+        public double Ks { get; set; }
+
+        public double Kw { get; set; }
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -123,4 +127,14 @@ namespace GeoSoilProfile.SoilViewer
         }
     }
 
+
+    /// <summary>
+    /// The stiffness steps Kxx and Kxy of one level of the pile stiffness chart.
+    /// </summary>
+    public class kResults
+    {
+        public double KxxStep { get; set; }
+
+        public double KxyStep { get; set; }
+    }
 }

@@ -13,6 +13,16 @@ namespace GeoSoilProfile.SoilViewer
         Polygon arrowPolygon = new Polygon();
         bool left = true;
 
+        /// <summary>
+        /// A level line across the width of <paramref name="topLevel"/> at Y, with an arrow;
+        /// <paramref name="left"/> keeps the line's left part.
+        /// </summary>
+        public AdditionalLine(LevelLine topLevel, double Y, string description, ViewerSettings vSettings, bool left)
+            : base(topLevel.X1, topLevel.X2, Y, description, vSettings)
+        {
+            this.left = left;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void SetStroke(SolidColorBrush newColor)
         {

@@ -14,7 +14,7 @@ namespace GeoSoilProfile.SoilViewer
 
             // This whole method is skipped when the viewer setting checked with 112 says so. In
             // that case nothing is added.
-            if (this.OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(112))
+            if (OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(112))
             {
                 return;
             }
@@ -75,7 +75,7 @@ namespace GeoSoilProfile.SoilViewer
             RotateTransform aantoomtekenslapcor;
             int countDawat1, countDawat2;
 
-            if (this.OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(116))
+            if (OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(116))
             {
                 return;
             }

@@ -22,7 +22,7 @@ namespace GeoSoilProfile.SoilViewer
                 
                 if (-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[i].Z > z)
                 {
-                    return new Point(-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[i].Z, NNEKPLBNCDJCHLNHFPIAOAFCCBPGNHIALLGJ(i));
+                    return new Point(-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[i].Z, Y(i));
                 }
                
             }
@@ -124,8 +124,8 @@ namespace GeoSoilProfile.SoilViewer
 
         public void Resize(double maxPixelWidth, double viewerSegmentation, List<LevelLine> mainLevelLines)
         {
-            // Holds the value from before the recalculation below; PMFJGID... receives this
-            // earlier value.
+            // Holds the value from before the recalculation below; RefreshValueLabels receives
+            // this earlier value.
             double maxwidth = AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL;
             FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI = -viewerSegmentation;
             MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF = maxPixelWidth;
@@ -145,16 +145,16 @@ namespace GeoSoilProfile.SoilViewer
 
             if (resizeIt)
             {
-                IEKAELEIFKOFPPGKOMJENFNJPLFBGPGKOKCC();
+                SetMaxValue();
                
-                // Checked after IEKAELE... runs, so a zero or negative result stops the layout
+                // Checked after SetMaxValue runs, so a zero or negative result stops the layout
                 // steps.
                 if (AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL > 0 )
                 {
-                    APMDJIOPBPJNDGCEJNOBBBNIHDPOKEBJLCDG();
-                    MBFPHHKNPAPDAPJMKBDOCGAMNLDGIPGJGEFG();
-                    EJBPDCGIFFOICLGCCOJMGBPJPEHBFCKIBIHB();
-                    CAHGLJADPHNNILNCBILNKLHFBLGGGDLLJANF();
+                    PositionAxes();
+                    PositionPoints();
+                    PositionMarks();
+                    PositionLines();
                     
                     // Spans the Canvas.Top of the first and last AFMAMEA... items plus 1.5; for
                     // tops of 10 and 210 the height is 201.5. The list must not be empty.
@@ -162,13 +162,13 @@ namespace GeoSoilProfile.SoilViewer
                     // Sits 4.5 left of HJKGGNL...'s X1.
                     KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.SetValue(Canvas.LeftProperty, HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL.X1 - 4.5);
                     KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.SetValue(Canvas.TopProperty, (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0].GetValue(Canvas.TopProperty) + 1.5);
-                    this.GEJAHNIPPNJCHKMFJAJNOAHOHLBNGDFKABOF();
-                    KFIIFNELIOJAIFJILNPIBHEGEIPAGMMFAACC();
-                    NFCOJKOFDKOKBJFGKBMJBAHNGIGCEMFBMDBJ(mainLevelLines);
-                    GKDMINHDICHMIGLOMMFNJCBJDAPECPGJFEAD();
-                    HKJHOBCDCHMCNDAIOKBLFIJPPHAEDDIPMHAP();
-                    PMFJGIDFFCHGCDNNMGIJGAOJNGLLILEBAGOE(mainLevelLines, maxwidth);
-                    NCGEJFCIICCFLFHKDMMOEJENPKHDCJNBEDHJ();
+                    this.UpdateChart();
+                    UpdateY();
+                    UpdateLevelLines(mainLevelLines);
+                    UpdateNodeLabels();
+                    LabelsPositing();
+                    RefreshValueLabels(maxwidth);
+                    LayoutLegendLines();
                 }
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GeoSoilDatabase.source.Database;
 using System.Windows.Shapes;
 using System.Windows.Controls;
 using System.Windows;

@@ -148,6 +148,25 @@ namespace GeoSoilProfile.SoilViewer
         private bool isViewerInactive;
         private int changeCounter;
 
+        public SViewer()
+        {
+            levelLines = new List<LevelLine>();
+            soilSections = new List<SoilSection>();
+            verticalArrows = new List<VerticalArrow>();
+            mainBrush = new SolidColorBrush(Colors.DimGray);
+            contrastBrush = new SolidColorBrush(Colors.Black);
+            mainTextBrush = new SolidColorBrush(Colors.Black);
+            defaultSettings = new ViewerSettings();
+            DefaultValuesSetup();
+            robotUnits = new RobotUnitSettings();
+            // A background makes the whole canvas take the clicks that select a layer.
+            Background = Brushes.Transparent;
+            SizeChanged += OnSizeChanged;
+            MouseMove += OnMouseMove;
+            MouseLeave += OnMouseLeave;
+            MouseDown += OnMouseDown;
+        }
+
         /// <summary>
         /// Frozen brushes become read-only and can be shared by every shape. The brushes must be
         /// assigned before this runs.
@@ -585,7 +604,7 @@ namespace GeoSoilProfile.SoilViewer
         {
             double y = e.GetPosition(this).Y;
             int count = SV_ItemsSource.GetCollection().Count;
-            if (y < SV_ItemsSource.GetCollection()[0].Z + SV_TopOffset)
+            if (y < SV_ItemsSource.GetCollection()[0].Z * scaleHeight + SV_TopOffset)
                 SV_SelectedProfile = 0;
             else
             {
@@ -608,7 +627,7 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         private void OnItemsSourcePropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == "I9RelLA9vbRhsKJIln7jH")
+            if (e.PropertyName == "ActiveViewerId")
                 isViewerInactive = SV_ItemsSource.ActiveViewerId != SV_Id;
             if (isViewerInactive)
                 return;
@@ -623,7 +642,7 @@ namespace GeoSoilProfile.SoilViewer
         private static void OnSoilItemsSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             SViewer viewer = (SViewer)d;
-            viewer.SubscribeEvents("");
+            viewer.SubscribeEvents("Yq5Dm");
             if (viewer.viewerRendered)
                 Draw(viewer, ViewerMode.DrawEverything);
         }

@@ -44,6 +44,22 @@ namespace GeoSoilProfile.SoilViewer
         double textHeight;
 
         /// <summary>
+        /// The thickness arrow of the layer between two level lines, with its description.
+        /// </summary>
+        public VerticalArrow(LevelLine leftLevel, LevelLine rightLevel, int textOffset, string description, ViewerSettings vSettings, bool showLevelHeight)
+            : base(leftLevel.X2 - 5, leftLevel.YCoord + 2, rightLevel.X2 + 5, rightLevel.YCoord - 2, vSettings)
+        {
+            this.leftLevel = leftLevel;
+            this.rightLevel = rightLevel;
+            this.showLevelHeight = showLevelHeight;
+            this.descriptionTextBlock = new TextBlock();
+            this.rotateTransform = new RotateTransform(-90);
+            SetOffset(textOffset);
+            SetText(description, vSettings.mainTextBrush);
+            CalculateArrow();
+        }
+
+        /// <summary>
         /// Получает или задает описание грунта
         /// </summary>
         public string SoilDescription

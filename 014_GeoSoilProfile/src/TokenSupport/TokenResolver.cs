@@ -1,6 +1,5 @@
 using System;
 using GeoCommonUtils;
-using GeoSoilProfile.Views;
 using GeoSoilDatabase.DB;
 using System.Windows;
 using GeoSoilProfile.SoilViewer;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Threading;
-using GeoSoilProfile.Utils;
 using System.Windows.Controls;
 using GeoSoilProfile.SoilViewer;
 

@@ -1,0 +1,312 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Shapes;
+using System.Xml.Linq;
+using BIMCommonUtils.Converters.Units;
+using GeoSoilProfile.SoilViewer.Resource;
+
+namespace GeoSoilProfile.SoilViewer
+{
+    /// <summary>
+    /// The pile stiffness chart beside the soil profile: the results (Z, Kxx, Kxy) in pairs of
+    /// points per layer, drawn from the depth axis to the right over maxPixelWidth. This piece
+    /// holds the chart's fields, its constructor and the helpers the other pieces call.
+    /// </summary>
+    public partial class KxChart
+    {
+        /// <summary>
+        /// The units the chart shows: stiffness, stress, and depth as a length.
+        /// </summary>
+        private class ChartUnits
+        {
+            private readonly RobotUnitSettings settings = new RobotUnitSettings();
+
+            public XElement RobotStress { get { return settings.RobotStress; } }
+
+            public XElement RobotKunit { get { return settings.RobotStress; } }
+
+            public XElement RobotUnit { get { return settings.RobotStructureDimension; } }
+
+            public XElement RobotLength { get { return settings.RobotStructureDimension; } }
+        }
+
+        private ChartMode ChartMode { get; set; }
+
+        // The results and the steps between them.
+        private readonly ObservableCollection<KResults> DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH;
+        private readonly ObservableCollection<kResults> FHAKHCLPCCDJGPPDFLLKNLGLFEKGNIKFIEDA;
+        private readonly ChartUnits IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD = new ChartUnits();
+        private readonly ViewerSettings HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL;
+
+        // Scale (pixels per depth unit), width, largest value, top offset and left edge of the chart.
+        private double FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI;
+        private double MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF;
+        private double AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL;
+        private readonly double EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+        private readonly double chartLeft;
+
+        // Axes (depth, value), their captions and the depth scale bar.
+        private readonly Line HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL = new Line();
+        private readonly Line JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI = new Line();
+        private readonly TextBlock NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN = new TextBlock();
+        private readonly TextBlock KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP = new TextBlock();
+        private readonly Rectangle KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP = new Rectangle();
+
+        // Points, the marks of each pair, the lines between points and the level lines of the marks.
+        private readonly List<Ellipse> AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM = new List<Ellipse>();
+        private readonly List<Line> FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO = new List<Line>();
+        private readonly List<Line> PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI = new List<Line>();
+        private readonly List<LevelLine> LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC = new List<LevelLine>();
+        private readonly List<Line> BPAKEHFBCEHJHIDAINPJJINGAKEGMICIMKPJ = new List<Line>();
+
+        // Value, level and node labels, the level of each labelled mark, and the legend.
+        private readonly List<TextBlock> MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG = new List<TextBlock>();
+        private readonly List<TextBlock> NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL = new List<TextBlock>();
+        private readonly List<TextBlock> PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL = new List<TextBlock>();
+        private readonly Dictionary<int, double> MCOILODMGAJFGGJNCOCOEFOIBEBCLOLCEGMA = new Dictionary<int, double>();
+        private readonly List<TextBlock> DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG = new List<TextBlock> { new TextBlock(), new TextBlock(), new TextBlock() };
+
+        // Leader lines, column and water-line symbols, interval symbols and the bottom marker, with
+        // the template shapes they copy.
+        private readonly List<Line> CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN = new List<Line>();
+        private readonly List<Polygon> GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL = new List<Polygon>();
+        private readonly List<Polyline> FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC = new List<Polyline>();
+        private readonly List<Polygon> BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN = new List<Polygon>();
+        private readonly List<Polyline> AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK = new List<Polyline>();
+        private readonly Polygon BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI = new Polygon { Points = new PointCollection { new Point(0, 0), new Point(8, 3), new Point(0, 6) } };
+        private readonly Polyline CDKCJOKFNHAMDFFKFDHFJDMODCPHPBHAMAHL = new Polyline { Points = new PointCollection { new Point(0, 0), new Point(50, 0) }, StrokeThickness = 1 };
+        private readonly Polyline DNCLJBEJCICLFDGLLDHFKDEFBFGELFBGFFGC = new Polyline { Points = new PointCollection { new Point(0, 0), new Point(0, 10) }, StrokeThickness = 1 };
+        private readonly Polygon FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB = new Polygon { Points = new PointCollection { new Point(0, 0), new Point(8, 3), new Point(0, 6) } };
+
+        // The cone symbols of the point markers.
+        private readonly List<Ellipse> ellipseList = new List<Ellipse>();
+        private readonly List<Polygon> coneTip = new List<Polygon>();
+        private readonly List<Polyline> coneList = new List<Polyline>();
+        private readonly Polygon coneTip2 = new Polygon { Points = new PointCollection { new Point(0, 0), new Point(8, 3), new Point(0, 6) } };
+        private readonly Polyline coneTip1 = new Polyline { Points = new PointCollection { new Point(0, 3), new Point(20, 3) }, StrokeThickness = 1 };
+        private readonly Path ellipsePath = new Path();
+
+        public KxChart(ObservableCollection<KResults> results, ObservableCollection<kResults> steps, List<LevelLine> mainLevelLines, ChartMode chartMode,
+            double topOffset, int left, double maxPixelWidth, double segmentation, ViewerSettings vSettings)
+        {
+            DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH = results;
+            FHAKHCLPCCDJGPPDFLLKNLGLFEKGNIKFIEDA = steps;
+            ChartMode = chartMode;
+            EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL = topOffset;
+            chartLeft = left;
+            MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF = maxPixelWidth;
+            FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI = segmentation;
+            HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL = vSettings;
+
+            foreach (Shape template in new Shape[] { BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI, FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB, coneTip2 })
+                template.Fill = vSettings.chartBrush;
+            foreach (Shape template in new Shape[] { CDKCJOKFNHAMDFFKFDHFJDMODCPHPBHAMAHL, DNCLJBEJCICLFDGLLDHFKDEFBFGELFBGFFGC, coneTip1, HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL, JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI })
+                template.Stroke = vSettings.chartBrush;
+            NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Foreground = vSettings.chartTextBrush;
+            KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Foreground = vSettings.chartTextBrush;
+
+            SetMaxValue();
+            PositionAxes();
+            DrawChart();
+            CreateLevelLines(mainLevelLines);
+        }
+
+        /// <summary>
+        /// The largest value of the chart's mode; the value axis spans it.
+        /// </summary>
+        private void SetMaxValue()
+        {
+            AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL = DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count > 0 ? MaX() : 0d;
+        }
+
+        private double DepthToY(int index)
+        {
+            return -DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[index].Z * FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI + EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+        }
+
+        private double ValueToX(double value)
+        {
+            return chartLeft + (AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL > 0 ? value / AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL * MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF : 0d);
+        }
+
+        /// <summary>
+        /// The depth axis runs down from the top offset to the deepest point, the value axis right
+        /// along the top; both in canvas coordinates.
+        /// </summary>
+        private void PositionAxes()
+        {
+            Line depthAxis = HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL;
+            Line valueAxis = JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI;
+            double bottom = DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count > 0 ? DepthToY(DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count - 1) : EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+            depthAxis.X1 = depthAxis.X2 = chartLeft;
+            depthAxis.Y1 = EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+            depthAxis.Y2 = bottom;
+            valueAxis.X1 = chartLeft;
+            valueAxis.X2 = chartLeft + MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF;
+            valueAxis.Y1 = valueAxis.Y2 = EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+            Canvas.SetLeft(depthAxis, 0d);
+            Canvas.SetLeft(valueAxis, 0d);
+        }
+
+        /// <summary>
+        /// One point a result, one mark a pair of points (the layer's value), and a line from each
+        /// point to the next.
+        /// </summary>
+        private void DrawValues()
+        {
+            for (int i = 0; i < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count; i++)
+            {
+                AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Add(new Ellipse { Width = 5d, Height = 5d, Fill = HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartBrush });
+                if (i % 2 == 1)
+                    FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO.Add(new Line { Stroke = HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartBrush, StrokeThickness = 1d });
+                if (i > 0)
+                    PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI.Add(new Line { Stroke = HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartBrush, StrokeThickness = 2d });
+            }
+            PositionPoints();
+            PositionMarks();
+            PositionLines();
+        }
+
+        private void PositionPoints()
+        {
+            for (int i = 0; i < AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Count; i++)
+            {
+                Ellipse point = AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[i];
+                point.SetValue(Panel.ZIndexProperty, 100);
+                point.SetValue(Canvas.TopProperty, DepthToY(i) - point.Height / 2d);
+                point.SetValue(Canvas.LeftProperty, ValueToX(Y(i)) - point.Width / 2d);
+            }
+        }
+
+        /// <summary>
+        /// A mark runs from the depth axis to the value of its pair, at the pair's lower point.
+        /// </summary>
+        private void PositionMarks()
+        {
+            for (int j = 0; j < FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO.Count; j++)
+            {
+                Line mark = FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[j];
+                mark.X1 = chartLeft;
+                mark.X2 = ValueToX(Y(2 * j + 1));
+                mark.Y1 = mark.Y2 = DepthToY(2 * j + 1);
+            }
+        }
+
+        private void PositionLines()
+        {
+            for (int v = 0; v < PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI.Count; v++)
+            {
+                Line line = PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI[v];
+                line.X1 = ValueToX(Y(v));
+                line.X2 = ValueToX(Y(v + 1));
+                line.Y1 = DepthToY(v + 1);
+                line.Y2 = DepthToY(v);
+            }
+        }
+
+        private void DrawKValues()
+        {
+            DrawValues();
+            CreateIntervalSymbols();
+        }
+
+        private void DrawKLabels()
+        {
+            CreateNodeLabels();
+        }
+
+        private void FinishChart()
+        {
+            UpdateX();
+            CreateGroundWaterObjects();
+            UpdateChart();
+            ArrangeDepthScale();
+            LabelsPositing();
+            LayoutLegendLines();
+        }
+
+        /// <summary>
+        /// When the largest value has changed, the value labels are written again.
+        /// </summary>
+        private void RefreshValueLabels(double previousMax)
+        {
+            if (previousMax == AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL)
+                return;
+            MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG.Clear();
+            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL.Clear();
+            UpdateX();
+        }
+
+        private string FormatValue(double value, XElement unit)
+        {
+            return UnitsHelper.GetFormattedValue(value, unit);
+        }
+
+        private double GetDataValue(int index)
+        {
+            return Y(index);
+        }
+
+        private double GetNodeValue(int index)
+        {
+            return X(index);
+        }
+
+        private XElement GetNodeUnitFactor(ChartUnits units)
+        {
+            return units.RobotKunit;
+        }
+
+        private static double GetAxisLabelTop(Line mark) { return mark.Y1; }
+
+        private static double GetAxisLabelLeft(Line mark) { return mark.X2; }
+
+        private static double GetLevelLabelTop(Line mark) { return mark.Y1; }
+
+        private static double GetLevelLabelLeft(Line mark) { return mark.X1; }
+
+        /// <summary>
+        /// Point on graph just below the depth e, or (0, 0) when no point is deeper.
+        /// </summary>
+        private Point GetNextPoint(double e)
+        {
+            for (int x = 0; x < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count; x++)
+            {
+                if (-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[x].Z > e)
+                    return new Point(-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[x].Z, Y(x));
+            }
+            return default(Point);
+        }
+
+        /// <summary>
+        /// A caption of the chart: hidden text, answered by the obfuscator's runtime.
+        /// </summary>
+        private static string Keynote(int index)
+        {
+            return OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(index);
+        }
+
+        // Short accessors the layout code reads and writes the shapes through.
+        private static object eq(DependencyObject element, DependencyProperty property) { return element.GetValue(property); }
+        private static double dq(FrameworkElement element) { return element.Height; }
+        private static double ds(FrameworkElement element) { return element.Width; }
+        private static int dy<T>(List<T> list) { return list.Count; }
+        private static int ed<T>(List<T> list) { return list.Count; }
+        private static int ee<T>(List<T> list) { return list.Count; }
+        private static void de(Line line, double value) { line.Y1 = value; }
+        private static void df(Line line, double value) { line.Y2 = value; }
+        private static void dd(Line line, double value) { line.X2 = value; }
+        private static double dr(Line line) { return line.X1; }
+        private static void el(Shape shape, Brush brush) { shape.Fill = brush; }
+        private static void dg(FrameworkElement element, double value) { element.Width = value; }
+        private static void AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(DependencyObject element, DependencyProperty property, object value) { element.SetValue(property, value); }
+
+        // The obfuscator's filler between statements: an empty call and a test that always holds.
+        private static void HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL() { }
+        private static bool DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM() { return true; }
+    }
+}
