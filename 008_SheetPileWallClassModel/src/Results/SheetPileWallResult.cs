@@ -1,10 +1,13 @@
 using System;
+using System.Collections.ObjectModel;
+using GeoSoilDatabase.DB;
 
 namespace SheetPileWallClassModel.Results
 {
     /// <summary>
     /// The results of the analysis: embedment length t, anchor force Sd, net force RjGk, the
-    /// steel stress and the section modulus the maximum moment needs.
+    /// steel stress and the section modulus the maximum moment needs, with the soils they came
+    /// from.
     /// </summary>
     [Serializable]
     public class SheetPileWallResult
@@ -19,9 +22,15 @@ namespace SheetPileWallClassModel.Results
         public double RBd { get; set; }
         public SheetPileWallPartialResult PartialResults { get; set; }
 
+        /// <summary>
+        /// The soil profile's layers as entered, before the water and excavation splits.
+        /// </summary>
+        public ObservableCollection<GeoSoilDataModel> BaseSoils { get; set; }
+
         public SheetPileWallResult()
         {
             PartialResults = new SheetPileWallPartialResult();
+            BaseSoils = new ObservableCollection<GeoSoilDataModel>();
         }
     }
 }
