@@ -223,7 +223,7 @@ namespace SheetPileWallAlgorithm
             // The wall friction angle is taken equal to the soil friction angle.
             double deltaForCoulomb = phif * Math.PI / 180;
             double Ka = Math.Pow(Math.Cos(phi), 2) / Math.Pow(Math.Cos(deltaForCoulomb), 2) / (1 + Math.Sqrt(Math.Sin(phi + deltaForCoulomb) * Math.Sin(phi)) / (Math.Cos(deltaForCoulomb)));
-            double Kp = Math.Pow(Math.Cos(phi), 2) / Math.Pow(Math.Cos(deltaForCoulomb), 2) / (1 - Math.Sqrt(Math.Sin(phi - deltaForCoulomb) * Math.Sin(phi)) / (Math.Cos(deltaForCoulomb)));
+            double Kp = Math.Pow(Math.Cos(phi), 2) / Math.Pow(Math.Cos(deltaForCoulomb), 2) / (1 - Math.Sqrt(Math.Sin(phi + deltaForCoulomb) * Math.Sin(phi)) / (Math.Cos(deltaForCoulomb)));
             if (direction == "a")
             {
                 Kea = Ka;
@@ -274,12 +274,11 @@ namespace SheetPileWallAlgorithm
                 else
                     layer.UpPoint.layerNumber = layer.Number;
 
-                // The loop ends only if each step lowers z. A non-positive step size from the
-                // expression below would never let H reach DownPoint.z.
+                // Each step lowers z from the last point's H, so the loop reaches DownPoint.z.
                 while (layer.DownPoint.z < H)
                 {
                     CharacteristicPoint characteristicPoint = (CharacteristicPoint)layer.UpPoint.Clone();
-                    characteristicPoint.z = layer.UpPoint.z - layer.h
+                    characteristicPoint.z = H - layer.h
                             / (layer.UpPoint.z + layer.h - layer.DownPoint.z) * layer.Number;
                     // Surcharge and anchorage loads stay on the layer top only. Clones start from
                     // zero so those loads are not counted again at each point.

@@ -143,14 +143,20 @@ namespace SheetPileWallAlgorithm
         }
 
         /// <summary>
-        /// The part of a layer above the depth root (measured from its top): the net pressure at
-        /// its new bottom follows the line between the layer's ends, so it is zero at a
+        /// The part of a layer above the depth root (measured from its top): the design pressures
+        /// at its new bottom follow the line between the layer's ends, so the net one is zero at a
         /// zero-pressure root.
         /// </summary>
         private SoilLayer DivideLayerinTwo(SoilLayer layer, double root)
         {
-            layer.DownPoint.ehd = layer.UpPoint.ehd + (layer.DownPoint.ehd - layer.UpPoint.ehd) * root / layer.h;
-            layer.DownPoint.z = layer.UpPoint.z - root;
+            CharacteristicPoint up = layer.UpPoint, down = layer.DownPoint;
+            double share = root / layer.h;
+            down.ehd = up.ehd + (down.ehd - up.ehd) * share;
+            down.eaghd = up.eaghd + (down.eaghd - up.eaghd) * share;
+            down.eaphd = up.eaphd + (down.eaphd - up.eaphd) * share;
+            down.eawhd = up.eawhd + (down.eawhd - up.eawhd) * share;
+            down.ephd = up.ephd + (down.ephd - up.ephd) * share;
+            down.z = up.z - root;
             SetPartThickness(layer, root);
             return layer;
         }
@@ -193,14 +199,16 @@ namespace SheetPileWallAlgorithm
             criteria.gammaRv = 1;
             criteria.gammaRh = 1;
             criteria.gammaRe = groundResistance;
+            criteria.gammaA = 1;
         }
 
-        // Rows of the action table: permanent unfavourable, permanent favourable, variable
-        // unfavourable, variable favourable; sets A1 and A2 are its two columns.
-        private static bool IsA1GammaGp(TwoValuesElement element) => element == SafetyFactorsCollections.InfluenceTable[0];
-        private static bool IsA1SecondFactor(TwoValuesElement element) => element == SafetyFactorsCollections.InfluenceTable[1];
-        private static bool IsA1ThirdFactor(TwoValuesElement element) => element == SafetyFactorsCollections.InfluenceTable[2];
-        private static bool IsA1FourthFactor(TwoValuesElement element) => element == SafetyFactorsCollections.InfluenceTable[3];
+        // Rows of the action table by their symbol, as the factor window picks them: permanent
+        // unfavourable, permanent favourable, variable unfavourable, variable favourable; sets A1
+        // and A2 are its two columns.
+        private static bool IsA1GammaGp(TwoValuesElement element) => element.Symbol == "0";
+        private static bool IsA1SecondFactor(TwoValuesElement element) => element.Symbol == "18";
+        private static bool IsA1ThirdFactor(TwoValuesElement element) => element.Symbol == "36";
+        private static bool IsA1FourthFactor(TwoValuesElement element) => element.Symbol == "54";
         private static bool IsA2GammaGp(TwoValuesElement element) => IsA1GammaGp(element);
         private static bool IsA2SecondFactor(TwoValuesElement element) => IsA1SecondFactor(element);
         private static bool IsA2ThirdFactor(TwoValuesElement element) => IsA1ThirdFactor(element);

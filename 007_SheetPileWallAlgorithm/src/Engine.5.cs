@@ -15,10 +15,11 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setM1()
         {
-            // Set M1 is the table's first column.
-            _SheetPileWallModel.CalculationCriteria.gammaPhiPrim = SafetyFactorsCollections.SoilParameterColl[0].ValueA;
-            _SheetPileWallModel.CalculationCriteria.gammaCPrim = SafetyFactorsCollections.SoilParameterColl[1].ValueA;
-            _SheetPileWallModel.CalculationCriteria.gammaGamma = SafetyFactorsCollections.SoilParameterColl[2].ValueA;
+            // Rows are picked by their symbol, as the factor window does; set M1 is the first
+            // column.
+            _SheetPileWallModel.CalculationCriteria.gammaPhiPrim = SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "72").First().ValueA;
+            _SheetPileWallModel.CalculationCriteria.gammaCPrim = SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "100").First().ValueA;
+            _SheetPileWallModel.CalculationCriteria.gammaGamma = SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "124").First().ValueA;
         }
 
         /// <summary>
@@ -28,34 +29,36 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setM2()
         {
-            _SheetPileWallModel.CalculationCriteria.gammaPhiPrim = SafetyFactorsCollections.SoilParameterColl[0].ValueB;
-            _SheetPileWallModel.CalculationCriteria.gammaCPrim = SafetyFactorsCollections.SoilParameterColl[1].ValueB;
-            _SheetPileWallModel.CalculationCriteria.gammaGamma = SafetyFactorsCollections.SoilParameterColl[2].ValueB;
+            _SheetPileWallModel.CalculationCriteria.gammaPhiPrim = SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "72").First().ValueB;
+            _SheetPileWallModel.CalculationCriteria.gammaCPrim = SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "100").First().ValueB;
+            _SheetPileWallModel.CalculationCriteria.gammaGamma = SafetyFactorsCollections.SoilParameterColl.Where(item => item.Symbol == "124").First().ValueB;
         }
 
         /// <summary>
-        /// Writes only the three resistance factors, gammaRv, gammaRh and gammaRe, from the rows of
-        /// the resistance table (bearing, sliding, earth resistance); columns A to D are the sets
-        /// R1 to R4. The soil factors stay as the last M setter left them.
+        /// Writes only the four resistance factors, gammaRv, gammaRh, gammaRe and the anchor's
+        /// gammaA, from the rows of the resistance table; columns A to D are the sets R1 to R4.
+        /// The soil factors stay as the last M setter left them.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setR1()
         {
-            _SheetPileWallModel.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl[0].ValueA;
-            _SheetPileWallModel.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl[1].ValueA;
-            _SheetPileWallModel.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl[2].ValueA;
+            _SheetPileWallModel.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "148").First().ValueA;
+            _SheetPileWallModel.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "166").First().ValueA;
+            _SheetPileWallModel.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "184").First().ValueA;
+            _SheetPileWallModel.CalculationCriteria.gammaA = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "202").First().ValueA;
         }
 
         /// <summary>
-        /// Overwrites all three resistance factors, so a value set by setR1 or setR3 does not
+        /// Overwrites all four resistance factors, so a value set by setR1 or setR3 does not
         /// survive this call.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setR2()
         {
-            _SheetPileWallModel.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl[0].ValueB;
-            _SheetPileWallModel.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl[1].ValueB;
-            _SheetPileWallModel.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl[2].ValueB;
+            _SheetPileWallModel.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "148").First().ValueB;
+            _SheetPileWallModel.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "166").First().ValueB;
+            _SheetPileWallModel.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "184").First().ValueB;
+            _SheetPileWallModel.CalculationCriteria.gammaA = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "202").First().ValueB;
         }
 
         /// <summary>
@@ -64,9 +67,10 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setR3()
         {
-            _SheetPileWallModel.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl[0].ValueC;
-            _SheetPileWallModel.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl[1].ValueC;
-            _SheetPileWallModel.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl[2].ValueC;
+            _SheetPileWallModel.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "148").First().ValueC;
+            _SheetPileWallModel.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "166").First().ValueC;
+            _SheetPileWallModel.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "184").First().ValueC;
+            _SheetPileWallModel.CalculationCriteria.gammaA = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "202").First().ValueC;
         }
     }
 }

@@ -17,9 +17,10 @@ namespace SheetPileWallAlgorithm
         {
             // Set R4 is the resistance table's fourth column. This method must run before
             // ProfileReviewCalculation, because that method reads gammaRh.
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl[0].ValueD;
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl[1].ValueD;
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl[2].ValueD;
+            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "148").First().ValueD;
+            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "166").First().ValueD;
+            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "184").First().ValueD;
+            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaA = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "202").First().ValueD;
         }
 
         public bool ProfileReviewCalculation()
