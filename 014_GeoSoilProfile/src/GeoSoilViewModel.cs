@@ -136,6 +136,21 @@ namespace GeoSoilProfile
             set { Data.IsWaterPresent = value;  }
         }
 
+        public bool IsWater2Present
+        {
+            get { return Data.IsWater2Present; }
+            set { Data.IsWater2Present = value; }
+        }
+
+        /// <summary>
+        /// Profile's second water level (if it is present)
+        /// </summary>
+        public double Water2Level
+        {
+            get { return Data.Water2Level; }
+            set { Data.Water2Level = value; }
+        }
+
         public bool IsDrawingDisabled
         {
             get { return DataModel.IsDrawingDisabled; }
