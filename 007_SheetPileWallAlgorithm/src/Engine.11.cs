@@ -40,15 +40,16 @@ namespace SheetPileWallAlgorithm
         }
 
         /// <summary>
-        /// Calculate's loop check: true while a design pass must still run, that is while no
-        /// moment has been computed or a layer's net design pressure still changes sign. When the
-        /// wall is designed, the results are written and the loop ends.
+        /// Calculate's loop check: true while a design pass must still run, that is while neither a
+        /// moment point nor a shear has been computed, or a layer's net design pressure still
+        /// changes sign. When the wall is designed, the results are written and the loop ends.
         /// </summary>
         private bool HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL()
         {
             if (mSPWModel.Layers.Count == 0)
                 return false;
-            if (mPoints.Count == 0 || mSPWModel.Layers.Any(l => l.h > 0 && l.UpPoint.ehd * l.DownPoint.ehd < -error))
+            bool designed = mPoints.Count > 0 || mSPWModel.Layers.Any(l => l.UpPoint.T != 0 || l.DownPoint.T != 0);
+            if (!designed || mSPWModel.Layers.Any(l => l.h > 0 && l.UpPoint.ehd * l.DownPoint.ehd < -error))
                 return true;
             CalculateResult();
             return false;
