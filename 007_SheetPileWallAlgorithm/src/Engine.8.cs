@@ -65,7 +65,8 @@ namespace SheetPileWallAlgorithm
             // Only layers kept by the loop above are used. With none kept, zone falls back to 0
             // and deepening starts from the surface.
             var allLayers = model.Layers.Where(x => x.Number <= takenLayers).OrderByDescending(x => x.UpPoint.z).ToList();  //lista warstw gruntów
-            var allLayersClone = new List<SoilLayer>();
+            // Without a deepening trial the kept layers stay the model's layers.
+            var allLayersClone = allLayers;
             double zone;
             if (allLayers.Count > 0) {
                 zone = ((CharacteristicPoint)allLayers.Last().DownPoint).z;
