@@ -2,7 +2,8 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 
 using Microsoft.Practices.Composite.Modularity;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
 using Microsoft.Practices.Composite.Regions;
 using MenuModule.View;
 using MenuModule.ViewModel;

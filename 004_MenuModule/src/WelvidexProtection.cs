@@ -17,6 +17,11 @@ namespace MenuModule
 
         # endregion Private Fields
 
+        /// <summary>
+        /// The feature the start checked, which the Licence menu checks again.
+        /// </summary>
+        public static string FeatureName { get; private set; }
+
         /// <returns>true if the detected module or solution is valid ; otherwise, false</returns>
         #region Public Methods
 
@@ -24,6 +29,8 @@ namespace MenuModule
         public static bool ValidateFeature(string appVersionYear, string featureName, bool doSilentCheck = false, string lang = "en")
         {
             bool returnValue = false;
+
+            FeatureName = featureName;
 
             // The resolve handler is attached only for the duration of this check and is always
             // detached in the finally block, even if initialization or the check-out throws.
@@ -128,7 +135,13 @@ namespace MenuModule
         private partial class ProtectionChecker
         {
 
-            private WelvidexInfo _welvidexInfo;
+            // Qualified: the FlexPDE engine's namespace is also named WelvidexInfo.
+            private Welvidex.Protection.Managed.WelvidexInfo _welvidexInfo;
+
+            public ProtectionChecker(string appVersionYear, LanguageCode languageCode)
+            {
+                _welvidexInfo = new Welvidex.Protection.Managed.WelvidexInfo(appVersionYear, languageCode);
+            }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public bool CheckOut(string featureName, int featureNumber, bool doSilentCheck = false)

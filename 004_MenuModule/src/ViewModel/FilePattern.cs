@@ -1,7 +1,11 @@
 using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 
 using WelvidexInfo.FlexPDE;
+using GeoSoilDatabase;
+using MenuModule.Resource;
 using ResultsModule;
 using SheetPileWallClassModel;
 
@@ -35,6 +39,33 @@ namespace MenuModule.ViewModel
             {
                 FlexPDEManager.sFlexPDEEngine.ShutDown();
             }
+        }
+
+        /// <summary>
+        /// Reads a project as SaveToFile writes it. Gives null, and the message to show, for a stream
+        /// that holds no project or one whose soils come from another database language.
+        /// </summary>
+        public static FilePattern Open(Stream stream, LocalizationNameEnum databaseLanguage, out string message)
+        {
+            FilePattern filePattern;
+
+            try
+            {
+                filePattern = new BinaryFormatter().Deserialize(stream) as FilePattern;
+            }
+            catch (Exception)
+            {
+                filePattern = null;
+            }
+
+            message = null;
+
+            if (filePattern == null || filePattern.Service == null || filePattern.SheetPileModel == null)
+                message = Strings.MessageBox_FaultFile;
+            else if (filePattern.Service.GetGeoDataService.DatabaseLanguage != databaseLanguage)
+                message = Strings.MessageBox_FileDBLanguageFault;
+
+            return message == null ? filePattern : null;
         }
     }
 }

@@ -15,6 +15,7 @@ using GeoCommonUtils.ControlUpdate;
 using GeoCommonUtils.Resources;
 using GeoSoilDatabase;
 using GeoSoilDatabase.DB;
+using GeoSoilProfile;
 using Microsoft.Win32;
 using MenuModule.Properties;
 using MenuModule.Resource;
@@ -22,6 +23,7 @@ using MenuModule.View;
 using Platform;
 using ResultsModule;
 using ResultsModule.Resource;
+using SheetPileWallAlgorithm;
 using SheetPileWallClassModel;
 using SheetPileWallModule.Manufacturers;
 
@@ -49,6 +51,8 @@ namespace MenuModule.ViewModel
         private GetCommand<object> _openAboutDialogCommand;
         private GetCommand<object> _menuPartialSafetyFactorsCommand;
         private GetCommand<object> _openLanguageDialogCommand;
+        private GetCommand<object> _projectInformationCommand;
+        private GetCommand<object> _menuContactCommand;
 
         public IMenuView CurrentView { get; set; }
 
@@ -202,6 +206,16 @@ namespace MenuModule.ViewModel
             get { return _menuPartialSafetyFactorsCommand ?? (_menuPartialSafetyFactorsCommand = new GetCommand<object>(OpenFactors)); }
         }
 
+        public ICommand ProjectInformationCommand
+        {
+            get { return _projectInformationCommand ?? (_projectInformationCommand = new GetCommand<object>(OpenProjectInformation)); }
+        }
+
+        public ICommand MenuContactCommand
+        {
+            get { return _menuContactCommand ?? (_menuContactCommand = new GetCommand<object>(OpenContact)); }
+        }
+
         #endregion Commands
 
         #region Execute
@@ -218,11 +232,99 @@ namespace MenuModule.ViewModel
             _geoSoilDataService.GetGeoDataService.DataTestCollection.Clear();
             _geoSoilDataService.GetGeoDataService.DataTestCollection.Add(geoData);
 
-            ((System.Collections.IDictionary)Application.Current.Properties)["OpenDialogResults"] = SetDefaultXMLData(new SheetPileWallModel());
+            SetModel(SetDefaultXMLData(new SheetPileWallModel()));
 
             ControlUpdate.OnControlUpdate();
 
             UpdateWindowTitle();
+        }
+
+        protected void OpenFile(object obj)
+        {
+            OpenFileDialog openFileDialog;
+            FilePattern _filePattern;
+            string message;
+
+            if (AsSaveAsNeeded()) return;
+
+            openFileDialog = new OpenFileDialog() { Filter = ResultsModuleStrings.FileFilter, Title = Strings.MenuTitle };
+
+            if (openFileDialog.ShowDialog() != true) return;
+
+            try
+            {
+                using (Stream stream = File.OpenRead(openFileDialog.FileName))
+                    _filePattern = FilePattern.Open(stream, GeoSettings.GetThis.DatabaseLanguage, out message);
+            }
+            catch (Exception)
+            {
+                _filePattern = null;
+                message = Strings.MessageBox_FileReadError;
+            }
+
+            if (_filePattern == null)
+            {
+                MessageBox.Show(message, Strings.MessageBox_Information, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
+            }
+
+            ProjectProperties.GetThis.FileNameWithPath = openFileDialog.FileName;
+            OpenFilePattern(_filePattern);
+        }
+
+        protected void OpenFromPlatform(object obj)
+        {
+            PlatformElement pe;
+            FilePattern _filePattern;
+            string message;
+
+            if (AsSaveAsNeeded()) return;
+
+            pe = PlatformEntry.LoadFromPlatform(Settings.Default.CalculationUnitId);
+
+            if (pe == null) return;
+
+            pe.ContentStream.Position = 0;
+            _filePattern = FilePattern.Open(pe.ContentStream, GeoSettings.GetThis.DatabaseLanguage, out message);
+
+            if (_filePattern == null)
+            {
+                MessageBox.Show(message, Strings.MessageBox_Information, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
+            }
+
+            Platform.Program program = pe.Metadata == null ? null : pe.Metadata.GetProgram("TestProgram").FirstOrDefault();
+            if (program != null)
+            {
+                ProjectProperties.GetThis.ProjectName = GetParameter("ProjectName", program, Platform.Parameter.ParameterType.String);
+                ProjectProperties.GetThis.ElementName = GetParameter("ElementName", program, Platform.Parameter.ParameterType.String);
+            }
+
+            ProjectProperties.GetThis.FileNameWithPath = string.Empty;
+            OpenFilePattern(_filePattern);
+        }
+
+        private void OpenFilePattern(FilePattern filePattern)
+        {
+            _geoSoilDataService.GetGeoDataService.CopySelected((GeoDataService)filePattern.Service.GetGeoDataService);
+
+            SetModel(filePattern.SheetPileModel);
+
+            ControlUpdate.OnControlUpdate();
+
+            UpdateWindowTitle();
+        }
+
+        /// <summary>
+        /// Puts the model where every part reads it and hands it to the engine.
+        /// </summary>
+        private void SetModel(SheetPileWallModel model)
+        {
+            Engine engine = (Engine)((System.Collections.IDictionary)Application.Current.Properties)["ENGINE"];
+
+            ((System.Collections.IDictionary)Application.Current.Properties)["SheetPileWallModel"] = model;
+            engine.Initialize(model);
+            engine.SetCalculationParameters();
         }
 
         public SheetPileWallModel SetDefaultXMLData(SheetPileWallModel model)
@@ -249,7 +351,7 @@ namespace MenuModule.ViewModel
         protected void OpenLicense(object obj)
         {
             WelvidexProtection.Show();
-            if (!WelvidexProtection.ValidateFeature(Assembly.GetEntryAssembly().GetName().Version.ToString().Substring(0, 4), "<feature-id>", false, "<feature-code>"))
+            if (!WelvidexProtection.ValidateFeature(Assembly.GetEntryAssembly().GetName().Version.ToString().Substring(0, 4), WelvidexProtection.FeatureName, false, System.Threading.Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName))
                 Application.Current.Shutdown();
         }
 
@@ -263,6 +365,13 @@ namespace MenuModule.ViewModel
             StreamResourceInfo iconResource = Application.GetResourceStream(new Uri(Strings.App_Icon, UriKind.RelativeOrAbsolute));
             System.Drawing.Icon appIcon = new System.Drawing.Icon(iconResource.Stream);
             UpdatesHelper.ShowUpdatesControl(null, CommonComponentsScs.Configuration.Settings.Instance(), appIcon);
+        }
+
+        protected void OpenContact(object obj)
+        {
+            StreamResourceInfo iconResource = Application.GetResourceStream(new Uri(Strings.App_Icon, UriKind.RelativeOrAbsolute));
+            System.Drawing.Icon appIcon = new System.Drawing.Icon(iconResource.Stream);
+            ContactHelper.ShowContactControl(null, CommonComponentsScs.Configuration.Settings.Instance(), appIcon);
         }
 
         protected bool CanOpenReset(object obj)
@@ -302,9 +411,11 @@ namespace MenuModule.ViewModel
             PlatformElement pe = new PlatformElement();
             pe.CalculationUnitId = Settings.Default.CalculationUnitId;
 
+            _geoSoilDataService.GetGeoDataService.DatabaseLanguage = GeoSettings.GetThis.DatabaseLanguage;
+
             FilePattern _filePattern = new FilePattern();
             _filePattern.Service = _geoSoilDataService;
-            _filePattern.SheetPileModel = ((System.Collections.IDictionary)Application.Current.Properties)["OpenDialogResults"] as SheetPileWallModel;
+            _filePattern.SheetPileModel = ((System.Collections.IDictionary)Application.Current.Properties)["SheetPileWallModel"] as SheetPileWallModel;
 
             BinaryFormatter binForm = new BinaryFormatter();
             binForm.Serialize(pe.ContentStream, _filePattern);
@@ -441,9 +552,11 @@ namespace MenuModule.ViewModel
             ProjectProperties.GetThis.FileNameWithPath = fileNameWithPath;
             UpdateWindowTitle();
 
+            _geoSoilDataService.GetGeoDataService.DatabaseLanguage = GeoSettings.GetThis.DatabaseLanguage;
+
             FilePattern _filePattern = new FilePattern();
             _filePattern.Service = _geoSoilDataService;
-            _filePattern.SheetPileModel = ((System.Collections.IDictionary)Application.Current.Properties)["OpenDialogResults"] as SheetPileWallModel;
+            _filePattern.SheetPileModel = ((System.Collections.IDictionary)Application.Current.Properties)["SheetPileWallModel"] as SheetPileWallModel;
 
             formatter = new BinaryFormatter();
             stream = new FileStream(fileNameWithPath, FileMode.Create, FileAccess.Write, FileShare.None);
@@ -476,6 +589,20 @@ namespace MenuModule.ViewModel
             aboutDialog.Owner = Application.Current.MainWindow;
 
             aboutDialog.ShowDialog();
+        }
+
+        private void OpenProjectInformation(object obj)
+        {
+            ProjectPropertiesPopUp popUp = new ProjectPropertiesPopUp();
+
+            popUp.Owner = Application.Current.MainWindow;
+            popUp.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
+
+            if (popUp.ShowDialog() == true)
+            {
+                ProjectProperties.GetThis.ProjectName = popUp.Results.ProjectName;
+                ProjectProperties.GetThis.Description = popUp.Results.Description;
+            }
         }
 
         private void OpenFactors(object obj)
@@ -582,13 +709,13 @@ namespace MenuModule.ViewModel
             {
                 switch (type)
                 {
-                    case Platform.Parameter.ParameterType.Int:
+                    case Platform.Parameter.ParameterType.Integer:
                         parameter = (Platform.Parameter)(int)value;
                         break;
                     case Platform.Parameter.ParameterType.Double:
                         parameter = (Platform.Parameter)(double)value;
                         break;
-                    case Platform.Parameter.ParameterType.Bool:
+                    case Platform.Parameter.ParameterType.Boolean:
                         parameter = (Platform.Parameter)(bool)value;
                         break;
                     case Platform.Parameter.ParameterType.String:

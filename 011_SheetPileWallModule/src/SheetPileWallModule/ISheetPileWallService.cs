@@ -4,7 +4,7 @@ namespace SheetPileWallModule
 
     using Microsoft.Practices.Composite.Events;
     using Microsoft.Practices.Composite.Regions;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using SheetPileWallModule.ViewModel;
     using GeoSoilProfile;
     using ResultsModule;

@@ -440,10 +440,8 @@ namespace SheetPileWallModule
 
             SplitSoils();
 
-            // The engine is read from the same application property key as SheetPileWallModel.
-            // This relies on the stored object being a SheetPileWallAlgorithm.Engine; if it is
-            // not, the cast yields null and Calculate throws.
-            var sheetPileWallAlgorithm = Application.Current.Properties["SheetPileWallModel"] as SheetPileWallAlgorithm.Engine;
+            // The engine, initialised with the model, is kept under "ENGINE".
+            var sheetPileWallAlgorithm = Application.Current.Properties["ENGINE"] as SheetPileWallAlgorithm.Engine;
             sheetPileWallAlgorithm.Calculate();
         }
 

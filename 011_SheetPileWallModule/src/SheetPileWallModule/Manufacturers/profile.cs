@@ -12,7 +12,7 @@ namespace SheetPileWallModule.Manufacturers
         #region Fields
 
         /// <summary>
-        /// Holds a System.Type, since the file imports System and no other Type is shown.
+        /// The type (series) the profile belongs to.
         /// </summary>
         private Type type;
         private string name;

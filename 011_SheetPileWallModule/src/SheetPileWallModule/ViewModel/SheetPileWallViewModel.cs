@@ -1,9 +1,8 @@
 using SheetPileWallClassModel;
 using SheetPileWallClassModel.Enums;
 using SheetPileWallModule.Manufacturers;
-using SheetPileWallModule.Plots;
 using SheetPileWallModule.View;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -64,11 +63,11 @@ namespace SheetPileWallModule.ViewModel
         }
 
         /// <summary>
-        /// The shared project data lives in the application properties under "SheetPileWallData",
+        /// The shared project data lives in the application properties under "SheetPileWallModel",
         /// so every screen works on the same model. Almost every property below reads or writes
         /// through it, so it must be set before this view model is built or used.
         /// </summary>
-        public SheetPileWallModel                                SheetPileWallModel                                 { get { return Application.Current.Properties["SheetPileWallData"     ] as SheetPileWallModel;                                  }  set { Application.Current.Properties["SheetPileWallData"] = value; } }
+        public SheetPileWallModel                                SheetPileWallModel                                 { get { return Application.Current.Properties["SheetPileWallModel"    ] as SheetPileWallModel;                                  }  set { Application.Current.Properties["SheetPileWallModel"] = value; } }
         public ISheetPileWallView                                CurrentView                                        { get { return _view;                                                                               }  set {                                                                                        _view = value;; } }
         public ISheetPileWallService                             SheetPileWallService                               { get { return _sheetPileWallService;                                                               }  set {                                                                                        _sheetPileWallService = value;; }  }
         public IResultsService                                   ResultsService                                     { get { return _resultsService;                                                                     }  set {                                                                                        _resultsService = value;;} }

@@ -74,5 +74,32 @@ namespace GeoCommonUtils.Resources {
                 return ResourceManager.GetString("ReportFileMissing", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to LorneLia.
+        /// </summary>
+        public static string ApplicationNameStandAlone {
+            get {
+                return ResourceManager.GetString("ApplicationNameStandAlone", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Project.
+        /// </summary>
+        public static string Project {
+            get {
+                return ResourceManager.GetString("Project", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Trial.
+        /// </summary>
+        public static string Trial {
+            get {
+                return ResourceManager.GetString("Trial", resourceCulture);
+            }
+        }
     }
 }

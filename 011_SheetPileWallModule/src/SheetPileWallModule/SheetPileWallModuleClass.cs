@@ -1,0 +1,35 @@
+using Microsoft.Practices.Composite.Modularity;
+using Microsoft.Practices.Composite.Regions;
+using Unity;
+using SheetPileWallModule.View;
+using SheetPileWallModule.ViewModel;
+
+namespace SheetPileWallModule
+{
+    /// <summary>
+    /// Registers the wall service, once for the whole program, and puts the wall screen into the
+    /// side menu's wall panels and the results screen into the results tab. The results service it
+    /// uses comes from the ResultsModule, initialised before it.
+    /// </summary>
+    public class SheetPileWallModuleClass : IModule
+    {
+        private readonly IRegionManager regionManager;
+        private readonly IUnityContainer container;
+
+        public SheetPileWallModuleClass(IRegionManager regionManager, IUnityContainer container)
+        {
+            this.regionManager = regionManager;
+            this.container = container;
+        }
+
+        public void Initialize()
+        {
+            this.container.RegisterSingleton<ISheetPileWallService, SheetPileWallService>();
+            this.container.RegisterType<ISheetPileWallView, SheetPileWallView>();
+            this.container.RegisterType<ISheetPileWallViewModel, SheetPileWallViewModel>();
+
+            this.regionManager.RegisterViewWithRegion("SheetPileWallView", () => this.container.Resolve<ISheetPileWallViewModel>().CurrentView);
+            this.regionManager.RegisterViewWithRegion("ResultsView", typeof(ResultsView));
+        }
+    }
+}

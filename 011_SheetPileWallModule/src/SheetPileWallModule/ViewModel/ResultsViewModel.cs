@@ -1,0 +1,55 @@
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Input;
+using GeoSoilDatabase;
+using SheetPileWallClassModel;
+using SheetPileWallClassModel.Results;
+
+namespace SheetPileWallModule.ViewModel
+{
+    /// <summary>
+    /// The results screen: runs the calculation of the wall and shows the results it leaves on the
+    /// model.
+    /// </summary>
+    public class ResultsViewModel : INotifyPropertyChanged
+    {
+        private ISheetPileWallService _sheetPileWallService;
+        private ICommand _calculateCommand;
+
+        public ResultsViewModel(ISheetPileWallService sheetPileWallService)
+        {
+            _sheetPileWallService = sheetPileWallService;
+        }
+
+        public SheetPileWallResult Results
+        {
+            get { return (Application.Current.Properties["SheetPileWallModel"] as SheetPileWallModel).Results; }
+        }
+
+        public ICommand CalculateCommand
+        {
+            get
+            {
+                if (_calculateCommand == null)
+                {
+                    _calculateCommand = new GetCommand<object>(parameter =>
+                    {
+                        _sheetPileWallService.Calculate();
+                        OnPropertyChanged("Results");
+                    });
+                }
+                return _calculateCommand;
+            }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}
