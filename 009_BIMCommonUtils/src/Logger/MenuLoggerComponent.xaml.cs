@@ -10,7 +10,12 @@ namespace BIMCommonUtils.Logger
     /// </summary>
     public partial class MenuLoggerComponent : UserControl
     {
-       
+        public MenuLoggerComponent()
+        {
+            InitializeComponent();
+            DataContextChanged += MenuLoggerComponent_DataContextChanged;
+        }
+
         /// <summary>
         /// Only an IOrderedEnumerable of LogItem is shown. Any other data context, or an empty
         /// sequence, clears both the list and the tooltip.
