@@ -2,9 +2,9 @@ namespace PilesModule
 {
     using Microsoft.Practices.Composite.Modularity;
     using Microsoft.Practices.Composite.Regions;
-    using Microsoft.Practices.Unity;
-    using PilesModule.View;
-    using PilesModule.ViewModel;
+    using Unity;
+    using global::PilesModule.View;
+    using global::PilesModule.ViewModel;
 
     /// <summary>
     /// Prism module that registers the pile screens into named regions when the module is loaded.

@@ -14,7 +14,8 @@ using BIMCommonUtils.ReportProcesor;
 using BIMCommonUtils.ReportProcesor.Interfaces;
 using BIMCommonUtils.ReportProcesor.Resources;
 
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using Microsoft.Practices.Composite.Regions;
 using Microsoft.Practices.Composite.Modularity;
 
@@ -33,8 +34,6 @@ using GeoSoilProfile;
 using System.Windows;
 using BIMCommonUtils.Converters.Units;
 using System.Windows.Documents;
-using BIMCommonUtils.EditableWindow;
-using BIMCommonUtils.Converters.Math;
 
 using Microsoft.Win32;
 
@@ -55,6 +54,7 @@ namespace ReportModule
         public void Initialize()
         {
            
+            this.container.RegisterType<IReportService, ReportService>(new ContainerControlledLifetimeManager());
             this.container.RegisterType<IReportView, ReportView>();
             this.container.RegisterType<IReportViewModel, ReportViewModel>();
 
@@ -215,7 +215,7 @@ namespace ReportModule
                 _markers["%MRK.H0%"] = Math.Abs(sheetPileWallModel.WallGeometry.z0).ToString(decimaNumber);
                 _markers["%MRK.T%"] = Math.Abs(sheetPileWallModel.Results.t).ToString(decimaNumber);
                 _markers["%MRK.SFORCE%"] = UnitsHelper.GetDisplay(Math.Abs(sheetPileWallModel.Results.Sd), robotUnits.Force);
-                _markers["%MRK.MMAX%"] = UnitsHelper.GetDisplay(Math.Abs(sheetPileWallModel.Results.PartialResults.Mmax), robotUnits.Force);
+                _markers["%MRK.MMAX%"] = UnitsHelper.GetDisplay(Math.Abs(sheetPileWallModel.Results.PartialResults.Mmax), robotUnits.RobotMoment);
                 _markers["%MRK.WMIN%"] = UnitsHelper.GetDisplay(Math.Abs(sheetPileWallModel.Results.Wmin), robotUnits.VolumeUnit);
                 // WMIN2 has the same value as WMIN so the template can show it in a second place.
                 _markers["%MRK.WMIN2%"] = UnitsHelper.GetDisplay(Math.Abs(sheetPileWallModel.Results.Wmin), robotUnits.VolumeUnit);
@@ -299,6 +299,16 @@ namespace ReportModule
 
         public void Save()
         {
+            // The tables and markers are filled through a prepared report, so one is prepared
+            // first; when none can be built (too few soils or no results) nothing is saved.
+            if (this.parser == null)
+            {
+                this.PrepareReports(true);
+            }
+            if (this.parser == null)
+            {
+                return;
+            }
             try
             {
                 var saveFileDialog = new SaveFileDialog();

@@ -5,7 +5,6 @@ using PilesModule.ViewModel;
 using ResultsModule;
 using BIMCommonUtils.Resources;
 using BIMCommonUtils.Controls;
-using BIMCommonUtils.InputHelpers.ComboBoxes;
 using BIMCommonUtils.Validators;
 using GeoCommonUtils;
 

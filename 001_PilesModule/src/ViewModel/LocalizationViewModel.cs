@@ -7,7 +7,7 @@ namespace PilesModule.ViewModel
     using GeoCommonUtils;
     using GeoCommonUtils.ControlUpdate;
     using GeoCommonUtils.Enum;
-    using PilesModule.View;
+    using global::PilesModule.View;
     using ResultsModule;
 
     /// <summary>

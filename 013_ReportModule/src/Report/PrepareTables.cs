@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 
 using BIMCommonUtils;
 using BIMCommonUtils.Converters.Units;
-using BIMCommonUtils.Converters.Math;
 
 using BIMCommonUtils.ReportProcesor;
 using BIMCommonUtils.ReportProcesor.Interfaces;

@@ -1,0 +1,9 @@
+using ReportModule.ViewModel;
+
+namespace ReportModule.View
+{
+    public interface IReportView
+    {
+        IReportViewModel CurrentViewModel { get; set; }
+    }
+}

@@ -1,0 +1,60 @@
+using System.ComponentModel;
+using System.Windows.Documents;
+using System.Windows.Input;
+using GeoCommonUtils;
+using ReportModule.View;
+
+namespace ReportModule.ViewModel
+{
+    /// <summary>
+    /// Shows the report that the service prepares and saves it; saving waits for a prepared report.
+    /// </summary>
+    public class ReportViewModel : INotifyPropertyChanged, IReportViewModel
+    {
+        private readonly IReportService reportService;
+        private readonly RelayCommand saveCommand;
+        private IReportView currentView;
+
+        public ReportViewModel(IReportView view, IReportService reportService)
+        {
+            this.reportService = reportService;
+            this.saveCommand = new RelayCommand(this.reportService.Save, () => this.ReportDocument != null);
+            this.reportService.PropertyChanged += this.ReportService_PropertyChanged;
+            this.CurrentView = view;
+            this.currentView.CurrentViewModel = this;
+        }
+
+        private void ReportService_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            this.OnPropertyChanged(e.PropertyName);
+            this.saveCommand.RaiseCanExecuteChanged();
+        }
+
+        public FlowDocument ReportDocument
+        {
+            get { return this.reportService.ReportDocument; }
+        }
+
+        public ICommand SaveCommand
+        {
+            get { return this.saveCommand; }
+        }
+
+        public void PrepareReport()
+        {
+            this.reportService.PrepareReports(false);
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void OnPropertyChanged(string propertyName)
+        {
+            if (propertyName != null && this.PropertyChanged != null)
+            {
+                this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        public IReportView CurrentView { get { return this.currentView; } set { this.currentView = value; } }
+    }
+}
