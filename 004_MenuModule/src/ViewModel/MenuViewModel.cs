@@ -307,6 +307,7 @@ namespace MenuModule.ViewModel
         private void OpenFilePattern(FilePattern filePattern)
         {
             _geoSoilDataService.GetGeoDataService.CopySelected((GeoDataService)filePattern.Service.GetGeoDataService);
+            _geoSoilDataService.CalculateResults();
 
             SetModel(filePattern.SheetPileModel);
 
