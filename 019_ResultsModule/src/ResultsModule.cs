@@ -5,8 +5,10 @@ using Unity;
 namespace ResultsModule
 {
     /// <summary>
-    /// Registers the services the other modules are handed: one soil profile and one results
-    /// service for the whole program. It must be initialised before the modules that use them.
+    /// Registers the services the other modules are handed: the soil profile the soil tables edit
+    /// and one results service for the whole program, unless the shell has registered them
+    /// already, so that each stays one instance. It must be initialised before the modules that
+    /// use them.
     /// </summary>
     public class ResultsModule : IModule
     {
@@ -19,8 +21,14 @@ namespace ResultsModule
 
         public void Initialize()
         {
-            container.RegisterSingleton<IGeoDataService, GeoDataService>();
-            container.RegisterSingleton<IResultsService, ResultsService>();
+            if (!container.IsRegistered<IGeoDataService>())
+            {
+                container.RegisterInstance(GeoSoilViewModel.ProfileData);
+            }
+            if (!container.IsRegistered<IResultsService>())
+            {
+                container.RegisterSingleton<IResultsService, ResultsService>();
+            }
             container.RegisterType<IUnitService, UnitService>();
         }
     }

@@ -7,9 +7,9 @@ using SheetPileWallModule.ViewModel;
 namespace SheetPileWallModule
 {
     /// <summary>
-    /// Registers the wall service, once for the whole program, and puts the wall screen into the
-    /// side menu's wall panels and the results screen into the results tab. The results service it
-    /// uses comes from the ResultsModule, initialised before it.
+    /// Registers the wall service, one for the whole program unless the shell has registered it
+    /// already, and puts the wall screen into the side menu's wall panels and the results screen
+    /// into the results tab. The results and unit services come from the ResultsModule.
     /// </summary>
     public class SheetPileWallModuleClass : IModule
     {
@@ -24,7 +24,10 @@ namespace SheetPileWallModule
 
         public void Initialize()
         {
-            this.container.RegisterSingleton<ISheetPileWallService, SheetPileWallService>();
+            if (!this.container.IsRegistered<ISheetPileWallService>())
+            {
+                this.container.RegisterSingleton<ISheetPileWallService, SheetPileWallService>();
+            }
             this.container.RegisterType<ISheetPileWallView, SheetPileWallView>();
             this.container.RegisterType<ISheetPileWallViewModel, SheetPileWallViewModel>();
 
