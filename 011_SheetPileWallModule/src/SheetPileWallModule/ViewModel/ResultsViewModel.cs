@@ -32,7 +32,9 @@ namespace SheetPileWallModule.ViewModel
             {
                 if (_calculateCommand == null)
                 {
-                    _calculateCommand = new GetCommand<object>(parameter =>
+                    // The wall's depths come from its screen, so the wall is calculated once
+                    // that screen has been opened.
+                    _calculateCommand = new GetCommand<object>(parameter => _sheetPileWallService.SheetPileWallViewModel != null, parameter =>
                     {
                         _sheetPileWallService.Calculate();
                         OnPropertyChanged("Results");
