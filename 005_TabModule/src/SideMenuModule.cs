@@ -2,7 +2,7 @@
 
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using TabModule.View;
 using TabModule.View.SideMenu;
 using TabModule.ViewModel;

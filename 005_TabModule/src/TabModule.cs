@@ -1,6 +1,6 @@
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using TabModule.View;
 using TabModule.ViewModel;
 

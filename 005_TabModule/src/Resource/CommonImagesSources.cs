@@ -71,5 +71,24 @@ namespace TabModule.Resource
         {
             get { return ImagesConverter.BitmapSourceFromImage(CommonImages.ico_konfiguracja); }
         }
+
+        // The side menu's icons, one getter a menu element: wall types, soils, wall
+        // characteristics and verification.
+        public static ImageSource PECDJKIPICLAAEAKKHDAMKAPILCOIHAIKAIP()
+        {
+            return IcoSheetPileWall_SheetPileWallType;
+        }
+        public static ImageSource LGCCONNCNHHOGNIBGCHJBNEPIDOFGALCCOOJ()
+        {
+            return IcoPile_Soils;
+        }
+        public static ImageSource EPHHDNFLDIDPCNOHMLIELDCPABGIOAJBAIGJ()
+        {
+            return IcoSheetPileWall_SheetPileWallCharacterystics;
+        }
+        public static ImageSource BJMGAMGMELHCNBCGIHHDNHAFOFDCIMBGGKGG()
+        {
+            return ico_weryfikacja_polaczenia;
+        }
     }
 }

@@ -60,7 +60,7 @@ namespace TabModule.View.SideMenu
 			/// Matched to ItemsSource by position, so the number of decimal places is the same:
 			/// item "1.00" at index 2 stores "0.01".
 			/// </summary>
-			private static readonly List<string> RoundingNameList = new List<string> { "0", "0.1", "0.01", "0.001", "0.0001", "0.00001", "0.000001" };
+			private static readonly List<string> RoundingNameList = new List<string> { "0", "0.1", "0.01", "0.001", "0.0001", "0.00001", "0.000001", "0.0000001" };
 			private int CurrentSelectedIndex;
 			/// <summary>
 			/// Контрол в разметке используется только как комбо-бокс, но работает в каскадной обработке функций ComboBox, Selector, ItemsControl, FrameworkElement

@@ -10,8 +10,7 @@ using TabModule.Resource;
 using TabModule.View.SideMenu.Enums;
 using TabModule.SideMenu;
 using BIMCommonUtils.Resources;
-using BIMCommonUtils.Models;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace TabModule.View.SideMenu
 {

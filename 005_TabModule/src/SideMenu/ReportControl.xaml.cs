@@ -1,0 +1,15 @@
+namespace TabModule.SideMenu
+{
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// Interaction logic for ReportControl.xaml
+    /// </summary>
+    public partial class ReportControl : UserControl
+    {
+        public ReportControl()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

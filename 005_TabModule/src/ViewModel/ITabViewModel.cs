@@ -1,0 +1,9 @@
+using TabModule.View;
+
+namespace TabModule.ViewModel
+{
+    public interface ITabViewModel
+    {
+        ITabView CurrentView { get; }
+    }
+}
