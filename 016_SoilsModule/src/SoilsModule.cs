@@ -1,6 +1,7 @@
 using Microsoft.Practices.Composite.Modularity;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
 using System.Runtime.CompilerServices;
 using SoilsModule.View;
 using SoilsModule.ViewModel;

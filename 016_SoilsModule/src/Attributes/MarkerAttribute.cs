@@ -1,3 +1,4 @@
+using static ObfuscatorRuntime.BIMCommonUtilsHooks;
 using System.Runtime.InteropServices;
 using System.Reflection;
 using System.Runtime.CompilerServices;

@@ -1,3 +1,4 @@
+using static ObfuscatorRuntime.BIMCommonUtilsHooks;
 namespace SoilsModule.Runtime
 {
     partial class StartupHook

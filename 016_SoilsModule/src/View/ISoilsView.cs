@@ -5,7 +5,7 @@ namespace SoilsModule.View
     /// </summary>
     public interface ISoilsView
     {
-        SoilsModule.ViewModel.ISoilsViewModel CurrentViewModel
+        global::SoilsModule.ViewModel.ISoilsViewModel CurrentViewModel
         {
             set;
             get;

@@ -6,10 +6,13 @@ namespace SoilsModule.View
 {
 	public partial class SoilsView : UserControl, ISoilsView
 	{
-		/// <summary>
-		/// Held separately from DataContext, so setting one never updates the other.
-		/// </summary>
 		private ISoilsViewModel currentViewModel;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public SoilsView()
+		{
+			InitializeComponent();
+		}
 
 		public ISoilsViewModel CurrentViewModel
 		{
@@ -22,6 +25,8 @@ namespace SoilsModule.View
 			set
 			{
 				currentViewModel = value;
+				// The view model also becomes the data context the controls bind to.
+				CurrentDataContext = value as SoilsViewModel;
 			}
 		}
 

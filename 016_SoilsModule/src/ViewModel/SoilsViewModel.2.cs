@@ -6,7 +6,7 @@ using GeoSoilProfile;
 using ResultsModule;
 using SoilsModule.View;
 using System.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace SoilsModule.ViewModel
 {
@@ -45,6 +45,11 @@ namespace SoilsModule.ViewModel
         private bool setUpdateMethodResults;
 
         private GetCommand<object> watercommand;
+
+        public SoilsViewModel(IResultsService resultsService)
+        {
+            ourResultsService = resultsService;
+        }
 
         
         protected override void SetCollections()
