@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
+using GeoCommonUtils.ControlUpdate;
 using GeoSoilDatabase;
 using SheetPileWallClassModel;
 using SheetPileWallClassModel.Results;
@@ -9,9 +10,9 @@ namespace SheetPileWallModule.ViewModel
 {
     /// <summary>
     /// The results screen: runs the calculation of the wall and shows the results it leaves on the
-    /// model.
+    /// model, the new model's once another has been opened.
     /// </summary>
-    public class ResultsViewModel : INotifyPropertyChanged
+    public class ResultsViewModel : INotifyPropertyChanged, IControlUpdate
     {
         private ISheetPileWallService _sheetPileWallService;
         private ICommand _calculateCommand;
@@ -19,6 +20,12 @@ namespace SheetPileWallModule.ViewModel
         public ResultsViewModel(ISheetPileWallService sheetPileWallService)
         {
             _sheetPileWallService = sheetPileWallService;
+            GeoCommonUtils.ControlUpdate.ControlUpdate.Add(this);
+        }
+
+        public void ControlUpdate()
+        {
+            OnPropertyChanged("Results");
         }
 
         public SheetPileWallResult Results
