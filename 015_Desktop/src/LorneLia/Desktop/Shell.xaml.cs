@@ -1,17 +1,12 @@
 using System;
 using System.Windows;
-using GeoSoilConsts;
 using System.Xml.Linq;
-using System.ServiceModel;
 using System.Windows.Controls;
 using System.Windows.Input;
 using GeoCommonUtils;
-using GeoCommonUtils.Communication;
-using LorneLia.Desktop.Consts;
 using LorneLia.Desktop.Resource;
-using LorneLia.Desktop.Resources;
 using Microsoft.Practices.Composite.Presentation.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Practices.Composite.UnityExtensions;
 using Microsoft.Practices.Composite.Presentation;
 using BIMCommonUtils.Converters.Units;
@@ -27,6 +22,11 @@ namespace LorneLia.Desktop
     public static readonly RoutedEvent ResizeRoutedEvent;
 
     /// <summary>
+    /// Prepares the window before its XAML is loaded; nothing needs preparing.
+    /// </summary>
+    partial void PrepareShell(Window window);
+
+    /// <summary>
     /// Create a new instance of the shell window
     /// </summary>
     public Shell()
@@ -39,9 +39,9 @@ namespace LorneLia.Desktop
       Application.Current.MainWindow = this;
 
       // The default name applies to every context except StandAlone.
-      string tabRegionName = "TAB_REGION_NAME";
+      string tabRegionName = "TabContentRegion";
       if (ProjectProperties.GetThis.ContextApplication == GeoCommonUtils.Enum.ContextApplicationEnum.StandAlone)
-        tabRegionName = "STANDALONE_TAB_REGION_NAME";
+        tabRegionName = TabModule.Constants.SidebarMenu.RegionName;
 
       // Must follow InitializeComponent, which creates TabRegion. The region name depends on how
       // the program was started, so the tab region is found under the name matching that mode.

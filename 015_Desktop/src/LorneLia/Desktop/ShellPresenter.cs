@@ -1,23 +1,14 @@
 using Microsoft.Practices.Composite.Presentation.Regions;
-using Microsoft.Practices.Unity;
-using LorneLia.Domain;
+using Unity;
 using GeoSoilDatabase;
-using LorneLia.CommunicationComponents;
-using LorneLia.CommunicationComponents.Events;
 using Microsoft.Practices.Composite.Events;
-using LorneLia.Desktop.Views;
 using System.Windows.Controls;
 using Dialogs;
 using System.Windows;
-using LorneLia.CommunicationComponents.ServiceReferenceSoil;
 using System.Security.Cryptography;
-using LorneLia.CommunicationComponents.CustomServices;
-using LorneLia.Desktop.Helpers;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
-using LorneLia.Desktop.DataAccessLayer;
-using LorneLia.Desktop.Reports;
 
 namespace LorneLia.Desktop
 {
