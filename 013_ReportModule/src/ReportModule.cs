@@ -113,10 +113,9 @@ namespace ReportModule
         public void PrepareReports(bool isForSave)
         {
             this.resultsService.CalculateResults();
-            // The report is built only when there are more than one soil entry and all four result
-            // collections are non-empty; otherwise ReportDocument keeps its previous value.
-            if (geoDataService.GetCollection().Count > 1 && resultsService.KxResults.Count > 0 && resultsService.kxResults.Count > 0
-                && resultsService.KtResults.Count > 0 && resultsService.ktResults.Count > 0)
+            // The report is built only when there are more than one soil entry; otherwise
+            // ReportDocument keeps its previous value.
+            if (geoDataService.GetCollection().Count > 1)
             {
                 // The wait cursor is cleared inside InitialReport once ProcessTemplate returns.
                 Mouse.OverrideCursor = Cursors.Wait;
@@ -160,10 +159,9 @@ namespace ReportModule
 
         private void FillStaticReportMembers()
         {
-            // This repeats the result checks from PrepareReports because Save calls this method
-            // directly. When any collection is empty, no marker or table is set.
-            if (resultsService.KxResults.Count > 0 && resultsService.kxResults.Count > 0
-                && resultsService.KtResults.Count > 0 && resultsService.ktResults.Count > 0)
+            // This repeats the check from PrepareReports because Save calls this method directly.
+            // With too few soil entries no marker or table is set.
+            if (geoDataService.GetCollection().Count > 1)
             {
                 RobotUnitSettings robotUnits = new RobotUnitSettings();
                 // The wall model is read from the application-wide property bag on every call, so

@@ -42,14 +42,14 @@ namespace LorneLia.Desktop
         /// </summary>
         protected override ModuleCatalog GetModuleCatalog()
         {
-            ModuleCatalog catalog = new ModuleCatalog().AddModule(typeof(MenuModule.MenuModule));
+            ModuleCatalog catalog = new ModuleCatalog().AddModule(typeof(MenuModule.MenuModule))
+                .AddModule(typeof(ResultsModule.ResultsModule));
             if (ProjectProperties.GetThis.ContextApplication == ContextApplicationEnum.StandAlone)
                 catalog.AddModule(typeof(TabModule.SideMenuModule));
             else
                 catalog.AddModule(typeof(TabModule.TabModule)).AddModule(typeof(PilesModule.PilesModule));
             return catalog.AddModule(typeof(SoilsModule.SoilsModule))
                 .AddModule(typeof(SheetPileWallModule.SheetPileWallModuleClass))
-                .AddModule(typeof(ResultsModule.ResultsModule))
                 .AddModule(typeof(ReportModule.ReportModule));
         }
     }
