@@ -594,16 +594,12 @@ namespace MenuModule.ViewModel
 
         private void OpenProjectInformation(object obj)
         {
-            ProjectPropertiesPopUp popUp = new ProjectPropertiesPopUp();
+            Dialogs.View.ProjectInformationDialogView projectInformationView = new Dialogs.View.ProjectInformationDialogView();
 
-            popUp.Owner = Application.Current.MainWindow;
-            popUp.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
+            projectInformationView.Owner = Application.Current.MainWindow;
+            projectInformationView.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
 
-            if (popUp.ShowDialog() == true)
-            {
-                ProjectProperties.GetThis.ProjectName = popUp.Results.ProjectName;
-                ProjectProperties.GetThis.Description = popUp.Results.Description;
-            }
+            projectInformationView.ShowDialog();
         }
 
         private void OpenFactors(object obj)
