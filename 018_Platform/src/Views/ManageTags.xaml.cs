@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace Platform.Views
 {
-    public partial class ManageTags : UserControl
+    internal partial class ManageTags : UserControl
     {
         #region Properties
 
@@ -20,7 +20,7 @@ namespace Platform.Views
         /// notification, so replacing the collection after construction leaves the list showing the
         /// old one.
         /// </summary>
-        internal ObservableCollection<TagViewModel> AllTags { get; set; }
+        public ObservableCollection<TagViewModel> AllTags { get; set; }
 
         #endregion
        
