@@ -56,9 +56,11 @@ namespace SheetPileWallAlgorithm
                         this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers, layerNumber, anchorDepth);
                     layerNumber--;
                 }
-                // Dividing source layer into two layers if we have uderground point here
+                // Dividing source layer into two layers if we have uderground point here; as in
+                // Calculate's loop check, a product within -error of 0 is no sign change, so the
+                // upper part of a split, whose lower pressure is 0 up to rounding, is not split again.
                 else if (this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd *
-                    this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].DownPoint.ehd < 0)
+                    this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].DownPoint.ehd < -error)
                 {
                     // This branch runs only when the two ends have opposite signs. For up = 10,
                     // down = -5 and L = 3, the denominator is 15 and z0 = 10·3/15 = 2 from the

@@ -133,6 +133,20 @@ namespace LorneLia.Tests
             Assert.True(strong.Results.t < shallow.Results.t);
         }
 
+        /// <summary>
+        /// Depths where the net pressure of a split layer's lower point comes out 0 up to rounding,
+        /// with the sign opposite to its upper point's: that part is not split again.
+        /// </summary>
+        [Theory]
+        [InlineData(false, -3.5)]
+        [InlineData(true, -7.5)]
+        public void CalculateEndsWhereASplitLeavesAPressureOfZeroUpToRounding(bool cantilever, double zD)
+        {
+            var model = Wall(zD, cantilever, 30);
+            Calculate(model);
+            AssertDesigned(model, cantilever);
+        }
+
         [Fact]
         public void AnOverStressedProfileIsFlagged()
         {
