@@ -93,7 +93,7 @@ namespace ResultsModule
                 MoistureType = soil.G_MoistureType,
                 Consolidation = soil.G_Consolid,
                 C = soil.G_Cu,
-                Fi = soil.G_FiU,
+                Fi = soil.G_FiU * 180 / Math.PI,
                 LayerName = soil.G_Name,
                 M0 = soil.G_Mo,
                 Q0 = soil.G_CapacityQ,

@@ -215,7 +215,7 @@ namespace SheetPileWallModule
                                 Q0 = soil.G_CapacityQ,
                                 Consolidation = soil.G_Consolid,
                                 C = soil.G_Cu,
-                                Fi = soil.G_FiU
+                                Fi = soil.G_FiU * 180 / Math.PI
                             };
                             soilSectionData.Add(belowData);
                             belowData.Z = soil.Ztop;
@@ -242,7 +242,7 @@ namespace SheetPileWallModule
                                 Q0 = soil.G_CapacityQ,
                                 Consolidation = soil.G_Consolid,
                                 C = soil.G_Cu,
-                                Fi = soil.G_FiU
+                                Fi = soil.G_FiU * 180 / Math.PI
                             };
                             soilSectionData.Add(aboveData);
                             aboveData.Z = waterLevelSoilModel * -1;
@@ -289,7 +289,7 @@ namespace SheetPileWallModule
                     soilCalculation.MoistureType = soil.G_MoistureType;
                     soilCalculation.Consolidation = soil.G_Consolid;
                     soilCalculation.C = soil.G_Cu;
-                    soilCalculation.Fi = soil.G_FiU;
+                    soilCalculation.Fi = soil.G_FiU * 180 / Math.PI;
                     soilCalculation.LayerName = soil.G_Name;
                     soilCalculation.M0 = soil.G_Mo;
                     soilCalculation.Q0 = soil.G_CapacityQ;

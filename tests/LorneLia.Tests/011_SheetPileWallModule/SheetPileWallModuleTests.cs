@@ -44,6 +44,8 @@ namespace LorneLia.Tests
             profile.IsWaterPresent = true;
             profile.IsWater2Present = true;
             profile.Water2Level = -4;
+            // The catalogue keeps friction angles in radians; the engine and the report read degrees.
+            foreach (var soil in profile.GetCollection().Where(s => s.IsInitialized)) soil.G_FiU = System.Math.PI / 6;
             SheetPileWallService service = Service(profile);
 
             var left = service.SoilCollectionPreparation(profile.GetCollection());
@@ -53,6 +55,7 @@ namespace LorneLia.Tests
             Assert.Equal(new[] { 2, 2, 2, double.PositiveInfinity }, left.Select(l => l.H));
             Assert.Equal(new[] { "1", "2", "2", "3" }, left.Select(l => l.LayerNumberDesignation));
             Assert.Equal(new[] { false, false, true, true }, left.Select(l => l.IsSaturated));
+            Assert.All(left, l => Assert.Equal(30, l.Fi, 9));
             Assert.Null(left[1].GammaPrim);
             Assert.Equal((1 - 10000.0 / 27000) * 17000, left[2].GammaPrim.Value, 6);
             Assert.Equal((1 - 7500.0 / 26500) * 16500, left[3].GammaPrim.Value, 6);

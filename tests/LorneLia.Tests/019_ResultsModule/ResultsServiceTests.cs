@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -16,6 +17,7 @@ namespace LorneLia.Tests
             GeoDataService profile = SoilProfile.SandClayGravel();
             profile.IsWaterPresent = true;
             profile.WaterLevel = -3;
+            profile.GetCollection()[1].G_FiU = Math.PI / 6;
             var service = new ResultsService(profile);
 
             service.CalculateResults();
@@ -27,6 +29,8 @@ namespace LorneLia.Tests
             Assert.Equal(new[] { "1", "2", "2", "3" }, layers.Select(l => l.LayerNumberDesignation));
             Assert.Equal(new[] { "sand", "clay", "clay", "gravel" }, layers.Select(l => l.LayerName));
             Assert.Equal(new[] { false, false, true, true }, layers.Select(l => l.IsSaturated));
+            // The catalogue's friction angle in radians, in degrees as the engine reads it.
+            Assert.Equal(30, layers[2].Fi, 9);
             Assert.Null(layers[1].GammaPrim);
             Assert.Equal((1 - 10000.0 / 27000) * 17000, layers[2].GammaPrim.Value, 6);
             Assert.True(service.IsAnySoil);
