@@ -337,6 +337,8 @@ namespace MenuModule.ViewModel
             model.WallGeometry.ManufacturerName = defaultManufacturer.Name;
             model.WallGeometry.ManufacturerType = defaultManufacturer.Types.First().Name;
             model.WallGeometry.ManufacturerProfile = defaultManufacturer.Types.First().Profiles.First().Name;
+            model.WallGeometry.Wel = defaultManufacturer.Types.First().Profiles.First().Wel;
+            model.WallGeometry.Wpl = defaultManufacturer.Types.First().Profiles.First().Wpl;
             model.WallGeometry.fy = defaultManufacturer.Types.First().Profiles.First().Steels.First().Fy;
             model.WallGeometry.WallProfileClass =
                 defaultManufacturer.Types.First().Profiles.First().Steels.First().SectionClass.First();
