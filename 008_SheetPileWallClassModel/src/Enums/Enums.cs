@@ -12,7 +12,8 @@ namespace SheetPileWallClassModel.Enums
     {
         Anchored,
         Pilote,
-        Anclado
+        // The wall module's name for the anchored wall that the model sets by default.
+        Anclado = Anchored
     }
 
     public enum ConstructionTypes
