@@ -317,7 +317,8 @@ namespace MenuModule.ViewModel
         }
 
         /// <summary>
-        /// Puts the model where every part reads it and hands it to the engine.
+        /// Puts the model where every part reads it and hands it to the engine; the standard partial
+        /// factors are set unless the project keeps user-defined ones, as the factors window does.
         /// </summary>
         private void SetModel(SheetPileWallModel model)
         {
@@ -325,7 +326,8 @@ namespace MenuModule.ViewModel
 
             ((System.Collections.IDictionary)Application.Current.Properties)["SheetPileWallModel"] = model;
             engine.Initialize(model);
-            engine.SetCalculationParameters();
+            if (!model.CalculationCriteria.IsUserDefined)
+                engine.SetCalculationParameters();
         }
 
         public SheetPileWallModel SetDefaultXMLData(SheetPileWallModel model)
