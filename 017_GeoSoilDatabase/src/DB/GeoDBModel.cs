@@ -224,65 +224,13 @@ namespace GeoSoilDatabase.DB
         public long? ColourB { get; set; }
     }
 
-    public class UserSoil033 : IUserSoil
+    /// <summary>The French user soils: the columns of UserSoil in a table of their own.</summary>
+    public class UserSoil033 : UserSoil
     {
-        public long UserSoilID { get; set; }
-        public string Name { get; set; }
-        public string Type { get; set; }
-        public string SoilSymbol { get; set; }
-        public string SoilState { get; set; }
-        public string ConsolidationType { get; set; }
-        public string GeoMethodType { get; set; }
-        public bool? CohesiveSoil { get; set; }
-        public bool? Active { get; set; }
-        public double? SoilSolidDensity { get; set; }
-        public double? WetDensity { get; set; }
-        public double? Moisture { get; set; }
-        public double? Poisson { get; set; }
-        public double? ConsolidometerModulus { get; set; }
-        public double? InitialConsolidometerModulus { get; set; }
-        public double? ConsolidationIndex { get; set; }
-        public double? Young { get; set; }
-        public double? InitialYoung { get; set; }
-        public double? ShearAngle { get; set; }
-        public double? Cohesion { get; set; }
-        public double? IL_S_ID { get; set; }
-        public double? PileEndCapacity { get; set; }
-        public double? PileSurfCapacity { get; set; }
-        public double? CriticalDepth { get; set; }
-        public long? ColourR { get; set; }
-        public long? ColourG { get; set; }
-        public long? ColourB { get; set; }
     }
 
-    public class UserSoil044 : IUserSoil
+    /// <summary>The British user soils: the columns of UserSoil in a table of their own.</summary>
+    public class UserSoil044 : UserSoil
     {
-        public long UserSoilID { get; set; }
-        public string Name { get; set; }
-        public string Type { get; set; }
-        public string SoilSymbol { get; set; }
-        public string SoilState { get; set; }
-        public string ConsolidationType { get; set; }
-        public string GeoMethodType { get; set; }
-        public bool? CohesiveSoil { get; set; }
-        public bool? Active { get; set; }
-        public double? SoilSolidDensity { get; set; }
-        public double? WetDensity { get; set; }
-        public double? Moisture { get; set; }
-        public double? Poisson { get; set; }
-        public double? ConsolidometerModulus { get; set; }
-        public double? InitialConsolidometerModulus { get; set; }
-        public double? ConsolidationIndex { get; set; }
-        public double? Young { get; set; }
-        public double? InitialYoung { get; set; }
-        public double? ShearAngle { get; set; }
-        public double? Cohesion { get; set; }
-        public double? IL_S_ID { get; set; }
-        public double? PileEndCapacity { get; set; }
-        public double? PileSurfCapacity { get; set; }
-        public double? CriticalDepth { get; set; }
-        public long? ColourR { get; set; }
-        public long? ColourG { get; set; }
-        public long? ColourB { get; set; }
     }
 }
