@@ -115,7 +115,9 @@ namespace SheetPileWallAlgorithm
         /// Recomputes the design force of the first count layers and the wall's tendency to rotate:
         /// an anchored wall about its anchor level zA, whose force Sd takes the layers' net force;
         /// a free-standing wall about its toe. The limit holds when the passive side's moment is
-        /// at least the active side's.
+        /// at least the active side's; for an anchored wall only once its toe takes net passive
+        /// pressure, since until then deepening still adds to the moment about the anchor (with an
+        /// anchor near the excavation the soil above it can outweigh the rest at no embedment).
         /// </summary>
         private void RecalculateLayers(List<SoilLayer> layers, int count)
         {
@@ -132,7 +134,8 @@ namespace SheetPileWallAlgorithm
             }
 
             mSPWModel.Results.Sd = CantileverSheetPileWallFlag ? 0 : force;
-            mSPWModel.DisplacementCriteria.Displacement = CantileverSheetPileWallFlag ? -moment : moment;
+            bool toePushed = !CantileverSheetPileWallFlag && count > 0 && layers[count - 1].DownPoint.ehd > 0;
+            mSPWModel.DisplacementCriteria.Displacement = CantileverSheetPileWallFlag ? -moment : toePushed ? Math.Max(moment, error) : moment;
         }
 
         /// <summary>

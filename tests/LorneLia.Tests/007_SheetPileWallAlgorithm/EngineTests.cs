@@ -95,11 +95,14 @@ namespace LorneLia.Tests
         }
 
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void CalculatesAWallInOneSandLayer(bool cantilever)
+        [InlineData(false, -1)]
+        [InlineData(true, -1)]
+        // An anchor near the excavation: at no embedment the soil above it outweighs the rest.
+        [InlineData(false, -2.8)]
+        public void CalculatesAWallInOneSandLayer(bool cantilever, double zA)
         {
             var model = Wall(-4, cantilever);
+            model.WallGeometry.zA = zA;
             Calculate(model);
             AssertDesigned(model, cantilever);
         }
