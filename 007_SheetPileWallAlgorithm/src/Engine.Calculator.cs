@@ -100,7 +100,16 @@ namespace SheetPileWallAlgorithm
             double shearForce = 0;
             for (int layerNumber = 0; layerNumber < this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.Count; layerNumber++)
             {
-                this.AnchorProcess(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber], ref shearForce);
+                SoilLayer layer = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber];
+                this.AnchorProcess(layer, ref shearForce);
+
+                // The anchor's point load at a layer's top can turn the shear's sign across the
+                // boundary, so the moment peaks there too.
+                if (layerNumber > 0 && this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber - 1].DownPoint.T * layer.UpPoint.T < 0 &&
+                    !this.mPoints.ContainsKey(layer.UpPoint.z))
+                {
+                    this.mPoints.Add(layer.UpPoint.z, 0);
+                }
             }
 
             return true;

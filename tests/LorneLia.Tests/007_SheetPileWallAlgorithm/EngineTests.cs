@@ -151,6 +151,18 @@ namespace LorneLia.Tests
         }
 
         [Fact]
+        public void TheMaximumMomentTakesTheMomentAtTheAnchor()
+        {
+            var model = Wall(-4, false, 30);
+            double zA = model.WallGeometry.zA = -2.5;
+            Calculate(model);
+            // The anchor's moment is that of the design pressure above it, taken about zA.
+            double anchorMoment = model.Layers.Where(l => l.DownPoint.z >= zA).Sum(l => l.h * (l.UpPoint.ehd * (l.DownPoint.z - zA + l.h / 2) + (l.DownPoint.ehd - l.UpPoint.ehd) / 2 * (l.DownPoint.z - zA + l.h / 3)));
+            Assert.True(anchorMoment > 0);
+            Assert.True(model.Results.PartialResults.Mmax >= anchorMoment - 1e-6);
+        }
+
+        [Fact]
         public void AnOverStressedProfileIsFlagged()
         {
             var model = Wall(-5, true);
