@@ -1,3 +1,5 @@
+using static ObfuscatorRuntime.ProtectionHooks;
+
 internal partial class ILLicenseModule
 {
     public ILLicenseModule()

@@ -78,7 +78,7 @@ namespace SheetPileWallAlgorithm
             double mainTstep = 1;
 
             // Each pass deepens the wall by one more 0.01 step below the last kept layer. The
-            // search stops without a result once the added depth reaches |MaxDepth|.
+            // search stops without a result once the added depth reaches |maxT| of the algorithm settings.
             while (!belowCriteriaSatisfied && tStep * mainTstep < Math.Abs(model.AlgorithmSettings.maxT))
             {
                 // Each trial starts from a fresh clone of allLayers, so layers added by an
@@ -220,8 +220,8 @@ namespace SheetPileWallAlgorithm
 
             if (point.isUnderDredge)
             {
-                // Anchorage and its pressure continue from the values at the bottom point of the
-                // previous layer.
+                // Below the excavation the passive pressure continues from the values at the bottom
+                // point of the previous layer.
                 SetPointValue_ph(point, lastPoint.aboveWallAncorageK, isBelow);
                 Point_e_phd(point, lastPoint.aboveWallAncorageD, isBelow);
             }

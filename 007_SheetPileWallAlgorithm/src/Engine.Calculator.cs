@@ -63,7 +63,7 @@ namespace SheetPileWallAlgorithm
                     this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].DownPoint.ehd < -error)
                 {
                     // This branch runs only when the two ends have opposite signs. For up = 10,
-                    // down = -5 and L = 3, the denominator is 15 and z0 = 10·3/15 = 2 from the
+                    // down = -5 and h = 3, the denominator is 15 and z0 = 10·3/15 = 2 from the
                     // top; up = -10 and down = 5 give the same.
                     double denominator = Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd) +
                         Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].DownPoint.ehd);

@@ -258,7 +258,7 @@ namespace BIM.PlatformAccessLayer
                 foreach (var comment in document.Comments ?? new Comment[0])
                     comment.Media = (comment.Media ?? new Attachment[0]).Where(a => a.ContentLink != link).ToArray();
                 Write(documentFile, document);
-                return new Attachment { Title = Path.GetFileName(fileName), ContentLink = link, IME = Path.GetExtension(fileName).TrimStart('.') };
+                return new Attachment { Title = Path.GetFileName(fileName), ContentLink = link, IME = Path.GetExtension(fileName) };
             }
         }
 

@@ -15,8 +15,8 @@ namespace CommunicationComponents
     {
         /// <summary>
         /// This single window is shared by every caller. It is reset only when the previous one has
-        /// been disposed. It is typed as the plain form, so the update check loads this class
-        /// where WPF is absent (Mono).
+        /// been disposed. It holds the host as a plain form; the hosted control is reached through
+        /// the host while the form is built.
         /// </summary>
         private static Form updatesForm;
         /// <summary>

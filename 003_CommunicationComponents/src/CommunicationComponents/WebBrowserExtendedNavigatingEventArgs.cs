@@ -57,6 +57,28 @@ namespace CommunicationComponents
             this.PJANDCKFODDNOCMAELDMEFJBFNMCKGLNDGMN = frame;
         }
 
+        /// <summary>
+        /// Runs once, before the first instance or static member is used. It compares a salted hash
+        /// of the signing token of the assembly that owns the resolved type against a fixed string.
+        /// On mismatch it loops forever on the failure call, so type initialization never finishes
+        /// and callers never get an instance.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static WebBrowserExtendedNavigatingEventArgs()
+        {
+            // A strict ordinal string compare, so any difference in the Base64 text, including
+            // case or padding, counts as a mismatch.
+            if (NotEqual(HashToken(ToBase64(GetPublicKeyToken(GetAssemblyName(Type.GetTypeFromHandle(ResolveTypeHandle(33554478)).Assembly))), "e0BblV069"), "7aAZFNmoDJ9JxbSl5tzCO0X7hpsxtQ3LQ1rjFB90LDs="))
+            {
+                // This loop has no exit; only an exception or process termination inside the call
+                // ends it.
+                while (true)
+                {
+                    OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.ce4DmfsmSrOT856tDgfrkMb();
+                }
+            }
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeProtection()
         {

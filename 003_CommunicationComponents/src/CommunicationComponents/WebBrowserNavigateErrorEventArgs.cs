@@ -81,6 +81,26 @@ namespace CommunicationComponents
             this.NMMNMCDCJBJBMPMGCHPKEJOCFOCFCCFFINIB = cancel;
         }
 
+        /// <summary>
+        /// Runs once per AppDomain. A mismatched token makes the first use of this type hang, and
+        /// every later use hangs with it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static WebBrowserNavigateErrorEventArgs()
+        {
+            // Both sides are strings, so != compares values ordinally; any single-character change
+            // fails.
+            if ((string)HashToken(ToBase64(GetPublicKeyToken(GetAssemblyName(GetTypeFromHandle(ResolveTypeHandle(33554477)).Assembly))), "e8kaUAwBA") != "QcWBolO/Zi+4DAXIzaOdo0LEY/U1Zbi8lLe21H+GvHI=")
+            {
+                // There is no retry limit and no break; the loop ends only if the failure call
+                // throws or ends the process.
+                while (true)
+                {
+                    OnTamperDetected();
+                }
+            }
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static RuntimeTypeHandle ResolveTypeHandle(int token)
         {

@@ -161,7 +161,7 @@ namespace LorneLia.Tests
             // A file of a name already shown replaces it.
             Attachment plan = PlatformHelper.AddAttachment(_proxy, info, TempFile("plan.pdf", "plan 2"), ref overridden);
             Assert.Equal(comment.Media[0].ContentLink, overridden.Single().ContentLink);
-            Assert.Equal("pdf", plan.IME);
+            Assert.Equal(".pdf", plan.IME);
             Assert.Equal("plan 2", File.ReadAllText(PlatformHelper.DownloadAttachment(_proxy, plan)));
             Assert.Single(_proxy.GetDocument(info).Comments.Single().Media);
 

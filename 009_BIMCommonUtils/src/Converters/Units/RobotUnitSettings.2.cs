@@ -478,7 +478,7 @@ namespace BIMCommonUtils.Converters.Units
             Double.TryParse(
                 value2,
                 NumberStyles.Number,
-                CultureInfo.CreateSpecificCulture("en-US"),
+                CultureInfo.CreateSpecificCulture(StringTable.Get(1340)),
                 out value);
             // Callers get -1 for an unknown group, an unknown unit, an unparsable factor, or a
             // factor that is zero or negative. Dividing by the result without checking for -1
@@ -519,9 +519,9 @@ namespace BIMCommonUtils.Converters.Units
             {
                 throw new UnitsHelperException(
                     String.Concat(
-                        "Element for group: ",
+                        StringTable.Get(1362),
                         groupName,
-                        " does not exists!"
+                        StringTable.Get(1388)
                     )
                  );
             }
@@ -541,7 +541,7 @@ namespace BIMCommonUtils.Converters.Units
                 // The unit element must carry a precision attribute, or Value is read on null and
                 // throws.
                 unitByName.Attribute(UnitAttributes.Precision.ToString()).Value = String.Concat(
-                    "0.",
+                    StringTable.Get(1354),
                     unitPrecision.ToString()
                  );
             }

@@ -7,7 +7,6 @@ using System.Windows.Media.Animation;
 using System.ComponentModel;
 using System.Xml.Linq;
 using BIMCommonUtils;
-using BIMCommonUtils.Collections;
 
 namespace BIMCommonUtils.Converters.Units
 {
@@ -223,6 +222,33 @@ namespace BIMCommonUtils.Converters.Units
             set { _dictionary[GroupsEnum.ROBOT_NONE.ToString()] = value; }
         }
         #endregion
+
+        /// <summary>
+        /// The first instance fills the shared map with the default unit of each group.
+        /// </summary>
+        public RobotUnitSettings()
+        {
+            if (_dictionary == null)
+            {
+                _dictionary = new Dictionary<string, XElement>();
+                _noUnit = UnitsHelper.GetDefaultUnit(GroupsEnum.None, false);
+                _noUnitInt = UnitsHelper.GetDefaultUnit(GroupsEnum.NoneInt, false);
+                foreach (GroupsEnum group in new[] { GroupsEnum.ROBOT_STRUCTURE_DIMENSION, GroupsEnum.ROBOT_SECTION_DIMENSION,
+                    GroupsEnum.ROBOT_DIAMETERS_RC_BARS, GroupsEnum.ROBOT_AREA, GroupsEnum.StandaloneLength, GroupsEnum.Area,
+                    GroupsEnum.VolumeUnit, GroupsEnum.ROBOT_MOMENT_INERTIA, GroupsEnum.ROBOT_FORCE, GroupsEnum.ROBOT_FORCE2,
+                    GroupsEnum.ROBOT_DENSITY_OF_REINFORCEMENT, GroupsEnum.ROBOT_MOMENT, GroupsEnum.ROBOT_STRESS,
+                    GroupsEnum.ROBOT_STRESS2, GroupsEnum.ROBOT_DISPLACEMENT, GroupsEnum.ROBOT_ANGLE, GroupsEnum.ROBOT_WEIGHT,
+                    GroupsEnum.ROBOT_MASS, GroupsEnum.ROBOT_FORCE_BY_LENGTH, GroupsEnum.ROBOT_FORCE_BY_ANGLE,
+                    GroupsEnum.ROBOT_DENSITY, GroupsEnum.ROBOT_SPECIFIC_WEIGHT, GroupsEnum.ROBOT_NONE,
+                    GroupsEnum.ROBOT_FORCE_X_STRUCTURE_DIMENSION_BY_ANGLE, GroupsEnum.ROBOT_FORCE_X_SECTION_DIMENSION_BY_ANGLE,
+                    GroupsEnum.Force })
+                {
+                    _dictionary.Add(group.ToString(), UnitsHelper.GetDefaultUnit(group, false));
+                }
+                _dictionary.Add(GroupsEnum.None.ToString(), _noUnit);
+                _dictionary.Add(GroupsEnum.NoneInt.ToString(), _noUnitInt);
+            }
+        }
 
         /// <summary>
         /// Nastaví nový XElement pokud již neexistuje

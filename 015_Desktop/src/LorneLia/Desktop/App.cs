@@ -242,16 +242,28 @@ namespace LorneLia.Desktop
                 new System.Windows.FrameworkPropertyMetadata((object)null, System.Windows.FrameworkPropertyMetadataOptions.Inherits,
                     new System.Windows.PropertyChangedCallback(OnDataContextChanged)));
 
-            this.Properties["SheetPileWallModel"] = new SheetPileWallClassModel.SheetPileWallModel();
+            this.Properties[
+                OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(
+                    456)] = new SheetPileWallClassModel.SheetPileWallModel();
 
-            ((SheetPileWallClassModel.SheetPileWallModel)this.Properties["SheetPileWallModel"]).CalculationCriteria.IsUserDefined = false;
+            ((SheetPileWallClassModel.SheetPileWallModel)this.Properties[
+                OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(
+                    496)]).CalculationCriteria.IsUserDefined = false;
 
-            this.Properties["ENGINE"] = new SheetPileWallAlgorithm.Engine();
+            this.Properties[
+                OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(
+                    536)] = new SheetPileWallAlgorithm.Engine();
 
-            ((SheetPileWallAlgorithm.Engine)this.Properties["ENGINE"]).Initialize(
-                (SheetPileWallClassModel.SheetPileWallModel)this.Properties["SheetPileWallModel"]);
+            ((SheetPileWallAlgorithm.Engine)this.Properties[
+                OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(
+                    552)]).Initialize(
+                (SheetPileWallClassModel.SheetPileWallModel)this.Properties[
+                    OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(
+                        568)]);
 
-            ((SheetPileWallAlgorithm.Engine)this.Properties["ENGINE"]).SetCalculationParameters();
+            ((SheetPileWallAlgorithm.Engine)this.Properties[
+                OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(
+                    608)]).SetCalculationParameters();
 
             this.Properties[
                 OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(

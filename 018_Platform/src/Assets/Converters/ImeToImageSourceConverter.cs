@@ -10,12 +10,8 @@ namespace Platform.Assets.Converters
     {
       // Returns a pack URI string, not an ImageSource, so the binding target has to accept a path.
       string result;
-      // An IME comes with or without its dot ("pdf" or ".pdf"). Matching is case-sensitive, so
-      // ".JPG" or a null value falls to the default icon.
-      string ime = value as string;
-      if (ime != null && !ime.StartsWith("."))
-        ime = "." + ime;
-      switch (ime)
+      // Matching is exact and case-sensitive, so ".JPG" or a null value falls to the default icon.
+      switch (value as string)
       {
         case ".jpg":
         case ".gif":
