@@ -233,6 +233,8 @@ namespace MenuModule.ViewModel
             _geoSoilDataService.GetGeoDataService.DataTestCollection.Add(geoData);
 
             SetModel(SetDefaultXMLData(new SheetPileWallModel()));
+            // A new project has no file yet, so Save asks for one.
+            ProjectProperties.GetThis.FileNameWithPath = string.Empty;
 
             ControlUpdate.OnControlUpdate();
 

@@ -2,14 +2,16 @@ using System.ComponentModel;
 using System.Windows.Documents;
 using System.Windows.Input;
 using GeoCommonUtils;
+using GeoCommonUtils.ControlUpdate;
 using ReportModule.View;
 
 namespace ReportModule.ViewModel
 {
     /// <summary>
     /// Shows the report that the service prepares and saves it; saving waits for a prepared report.
+    /// The report is prepared again when the project or its results change.
     /// </summary>
-    public class ReportViewModel : INotifyPropertyChanged, IReportViewModel
+    public class ReportViewModel : INotifyPropertyChanged, IReportViewModel, IControlUpdate
     {
         private readonly IReportService reportService;
         private readonly RelayCommand saveCommand;
@@ -22,6 +24,12 @@ namespace ReportModule.ViewModel
             this.reportService.PropertyChanged += this.ReportService_PropertyChanged;
             this.CurrentView = view;
             this.currentView.CurrentViewModel = this;
+            GeoCommonUtils.ControlUpdate.ControlUpdate.Add(this);
+        }
+
+        public void ControlUpdate()
+        {
+            this.PrepareReport();
         }
 
         private void ReportService_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -32,6 +32,24 @@ namespace LorneLia.Tests
         }
 
         [Fact]
+        public void TheProgramsUnitsShowMomentsInKilonewtonMetresAndSectionModuliInCubicCentimetres()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            try
+            {
+                var units = new RobotUnitSettings();
+                Assert.Equal("348.07 kN*m", UnitsHelper.GetDisplayWithUnit(348074.81, units.RobotMoment));
+                Assert.Equal("2240.0 cm3", UnitsHelper.GetDisplayWithUnit(0.00224, units.VolumeUnit));
+                Assert.Equal("55.00 kN", UnitsHelper.GetDisplayWithUnit(55000, units.Force));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void EveryGroupOfTheRobotSettingsHasOneBaseUnit()
         {
             GroupsEnum[] groups =

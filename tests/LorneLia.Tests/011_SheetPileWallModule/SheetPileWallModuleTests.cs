@@ -1,15 +1,55 @@
 using System.Linq;
 using System.Runtime.Serialization;
+using GeoCommonUtils.ControlUpdate;
 using GeoSoilProfile;
 using ResultsModule;
+using ResultsModule.Component;
 using SheetPileWallModule;
 using SheetPileWallModule.Manufacturers;
+using SheetPileWallModule.ViewModel;
 using Xunit;
 
 namespace LorneLia.Tests
 {
     public class SheetPileWallModuleTests
     {
+        // The wall's calculation reads the engine from WPF's Application; here it only counts.
+        private sealed class CalculatingService : ISheetPileWallService
+        {
+            public int Calculations;
+            public double DepthExcavation { get { return 0; } }
+            public ObservableCollectionExtended<CalculationDataModel> SoilCollectionData { get; set; }
+            public ObservableCollectionExtended<CalculationDataModel> SoilCollectionDataLeft { get; set; }
+            public ObservableCollectionExtended<CalculationDataModel> SoilCollectionDataRight { get; set; }
+            public void SplitSoils() { }
+            public void Calculate() { Calculations++; }
+            public ISheetPileWallViewModel SheetPileWallViewModel { get; set; }
+            public IResultsService ResultsService { get; set; }
+        }
+
+        private sealed class Report : IControlUpdate
+        {
+            public int Preparations;
+            public void ControlUpdate() { Preparations++; }
+        }
+
+        [Fact]
+        public void CalculateRefreshesEveryScreenTheReportToo()
+        {
+            var service = new CalculatingService();
+            var report = new Report();
+            ControlUpdate.Add(report);
+            var results = new ResultsViewModel(service);
+            string refreshed = null;
+            results.PropertyChanged += (sender, e) => refreshed = e.PropertyName;
+
+            results.CalculateCommand.Execute(null);
+
+            Assert.Equal(1, service.Calculations);
+            Assert.Equal(1, report.Preparations);
+            Assert.Equal(string.Empty, refreshed);
+        }
+
         // The constructor only reads the model from WPF's Application, which Mono lacks; the
         // splitting methods use none of it.
         private static SheetPileWallService Service(GeoDataService profile)

@@ -71,7 +71,11 @@ namespace BIMCommonUtils.Converters.Units
 				break;
 			case GroupsEnum.Force:
 			case GroupsEnum.Torque:
+			case GroupsEnum.ROBOT_MOMENT:
 				factor = 1000.0;
+				break;
+			case GroupsEnum.VolumeUnit:
+				factor = 1E-06;
 				break;
 			case GroupsEnum.Temperature:
 				factor = 0.0;

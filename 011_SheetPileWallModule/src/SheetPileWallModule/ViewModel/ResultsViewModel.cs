@@ -1,5 +1,7 @@
+using System;
 using System.ComponentModel;
 using System.Windows;
+using BIMCommonUtils.Converters.Units;
 using System.Windows.Input;
 using GeoCommonUtils.ControlUpdate;
 using GeoSoilDatabase;
@@ -10,12 +12,14 @@ namespace SheetPileWallModule.ViewModel
 {
     /// <summary>
     /// The results screen: runs the calculation of the wall and shows the results it leaves on the
-    /// model, the new model's once another has been opened.
+    /// model, the new model's once another has been opened, in the program's units as the report
+    /// prints them.
     /// </summary>
     public class ResultsViewModel : INotifyPropertyChanged, IControlUpdate
     {
         private ISheetPileWallService _sheetPileWallService;
         private ICommand _calculateCommand;
+        private readonly RobotUnitSettings _robotUnits = new RobotUnitSettings();
 
         public ResultsViewModel(ISheetPileWallService sheetPileWallService)
         {
@@ -25,13 +29,24 @@ namespace SheetPileWallModule.ViewModel
 
         public void ControlUpdate()
         {
-            OnPropertyChanged("Results");
+            // An empty name refreshes every value shown.
+            OnPropertyChanged(string.Empty);
         }
 
         public SheetPileWallResult Results
         {
             get { return (Application.Current.Properties["SheetPileWallModel"] as SheetPileWallModel).Results; }
         }
+
+        public string T { get { return UnitsHelper.GetDisplayWithUnit(Math.Abs(Results.t), _robotUnits.RobotStructureDimension); } }
+
+        public string Sd { get { return UnitsHelper.GetDisplayWithUnit(Math.Abs(Results.Sd), _robotUnits.Force); } }
+
+        public string Mmax { get { return UnitsHelper.GetDisplayWithUnit(Math.Abs(Results.PartialResults.Mmax), _robotUnits.RobotMoment); } }
+
+        public string Stress { get { return UnitsHelper.GetDisplayWithUnit(Results.Stress, _robotUnits.RobotStress); } }
+
+        public string Wmin { get { return UnitsHelper.GetDisplayWithUnit(Math.Abs(Results.Wmin), _robotUnits.VolumeUnit); } }
 
         public ICommand CalculateCommand
         {
@@ -44,7 +59,8 @@ namespace SheetPileWallModule.ViewModel
                     _calculateCommand = new GetCommand<object>(parameter => _sheetPileWallService.SheetPileWallViewModel != null, parameter =>
                     {
                         _sheetPileWallService.Calculate();
-                        OnPropertyChanged("Results");
+                        // Every screen shows the new results, this one and the report too.
+                        GeoCommonUtils.ControlUpdate.ControlUpdate.OnControlUpdate();
                     });
                 }
                 return _calculateCommand;
