@@ -8,9 +8,8 @@ namespace SheetPileWallModule
 {
     /// <summary>
     /// Registers the wall service, one for the whole program unless the shell has registered it
-    /// already, and the wall view model, one as well; puts the wall screen into the side menu's wall
-    /// panels and the results screen into the results tab. The results and unit services come from
-    /// the ResultsModule.
+    /// already, and puts the wall screen into the side menu's wall panels and the results screen
+    /// into the results tab. The results and unit services come from the ResultsModule.
     /// </summary>
     public class SheetPileWallModuleClass : IModule
     {
@@ -30,11 +29,10 @@ namespace SheetPileWallModule
                 this.container.RegisterSingleton<ISheetPileWallService, SheetPileWallService>();
             }
             this.container.RegisterType<ISheetPileWallView, SheetPileWallView>();
-            this.container.RegisterSingleton<ISheetPileWallViewModel, SheetPileWallViewModel>();
 
             // One wall view model for the program, built before any Open, so that Open reaches it
             // through ControlUpdate; each wall panel gets its own view of it.
-            ISheetPileWallViewModel viewModel = this.container.Resolve<ISheetPileWallViewModel>();
+            ISheetPileWallViewModel viewModel = this.container.Resolve<SheetPileWallViewModel>();
             this.regionManager.RegisterViewWithRegion("SheetPileWallView", () =>
             {
                 ISheetPileWallView view = this.container.Resolve<ISheetPileWallView>();

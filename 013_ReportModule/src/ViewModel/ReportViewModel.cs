@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Input;
 using GeoCommonUtils;
@@ -9,7 +10,7 @@ namespace ReportModule.ViewModel
 {
     /// <summary>
     /// Shows the report that the service prepares and saves it; saving waits for a prepared report.
-    /// The report is prepared again when the project or its results change.
+    /// A report on screen is prepared again when the project or its results change.
     /// </summary>
     public class ReportViewModel : INotifyPropertyChanged, IReportViewModel, IControlUpdate
     {
@@ -29,7 +30,11 @@ namespace ReportModule.ViewModel
 
         public void ControlUpdate()
         {
-            this.PrepareReport();
+            // A report out of sight is prepared when its view is shown.
+            if ((this.currentView as UIElement)?.IsVisible == true)
+            {
+                this.PrepareReport();
+            }
         }
 
         private void ReportService_PropertyChanged(object sender, PropertyChangedEventArgs e)
