@@ -141,7 +141,13 @@ namespace CommunicationComponents
 						// If the offline file itself is what failed to load, navigating to it
 						// again would loop. The case-insensitive match then falls through to the
 						// message instead.
-						if(!FilePath.ToLower().Equals(e.Url.ToLower()))
+						String FailedPath = e.Url.Split('?')[0];
+						Uri FailedUri;
+						if(Uri.TryCreate(FailedPath, UriKind.Absolute, out FailedUri) && FailedUri.IsFile)
+						{
+							FailedPath = FailedUri.LocalPath;
+						}
+						if(!FilePath.ToLower().Equals(FailedPath.ToLower()))
 						{
             				// load the contact form if possible
 							if(File.Exists(FilePath))
