@@ -78,7 +78,7 @@ namespace SheetPileWallClassModel.CharacteristicPoints
 
         /// <summary>
         /// Deep copy: points and forces get their own instances so editing the copy leaves this
-        /// layer intact. Ead is not cloned and stays shared with the original.
+        /// layer intact. Ead is cloned as well.
         /// </summary>
         public SoilLayer Clone()
         {
@@ -97,6 +97,8 @@ namespace SheetPileWallClassModel.CharacteristicPoints
             row.Eapd = (ForceWithLocation)Eapd.Clone();
             row.Eawd = (ForceWithLocation)Eawd.Clone();
             row.Epd = (ForceWithLocation)Epd.Clone();
+
+            row.Ead = (ForceWithLocation)Ead.Clone();
 
             return row;
         }

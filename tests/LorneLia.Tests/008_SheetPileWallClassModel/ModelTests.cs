@@ -31,7 +31,7 @@ namespace LorneLia.Tests
             Assert.Equal(30, layer.UpPoint.SoilParameters.phiPrimk);
             Assert.Equal(0, layer.UpPoint.LeftSoilParameters.h);
             Assert.Equal(5, layer.Eagk.Force);
-            Assert.Same(layer.Ead, clone.Ead);
+            Assert.NotSame(layer.Ead, clone.Ead);
         }
     }
 }
