@@ -108,6 +108,7 @@ namespace BIMCommonUtils.Configuration
             // GetLanguage or GetConfigOption.
             try
             {
+                this.configuration = new XmlDocument();
                 this.configuration.Load( this.configurationFilePath );
             }
             catch
@@ -257,7 +258,7 @@ namespace BIMCommonUtils.Configuration
             // The binary folder is the directory part of location.
             string directory = Path.GetDirectoryName( location );
             ApplicationPath = directory;
-            ApplicationTempPath = Path.Combine( Path.GetTempPath(), Path.GetTempFileName() );
+            ApplicationTempPath = Path.Combine( Path.GetTempPath(), Path.GetRandomFileName() );
         }
 
         #endregion
