@@ -178,8 +178,8 @@ namespace BIMCommonUtils.Controls
         private static void OnTextToParseChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var block = d as BIMParameterTextBlock;
-            // The new value must not be null, since ToString is called on it directly.
-            ParseText(e.NewValue.ToString(), block);
+            // A null value is parsed as empty text.
+            ParseText((e.NewValue ?? "").ToString(), block);
         }
 
         private static Inline CreateNormalInline(string text, BIMParameterTextBlock block)
