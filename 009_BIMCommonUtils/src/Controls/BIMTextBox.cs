@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Linq;
 
 namespace BIMCommonUtils.Controls
 {
@@ -47,8 +48,8 @@ namespace BIMCommonUtils.Controls
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            // Rules are added only when Text is bound, and again on every DataContext change.
-            if (GetBindingExpression(TextProperty) == null)
+            // Rules are added only when Text is bound, and only once per binding.
+            if (GetBindingExpression(TextProperty) == null || GetBindingExpression(TextProperty).ParentBinding.ValidationRules.OfType<Validators.NumericCellValidationRule>().Any())
                 return;
 
             GetBindingExpression(TextProperty).ParentBinding.ValidationRules.Add(new Validators.NumericCellValidationRule());

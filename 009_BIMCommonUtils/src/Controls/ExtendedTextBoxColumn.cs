@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Collections.Generic;
+using System.Linq;
 using BIMCommonUtils.Validators;
 
 namespace BIMCommonUtils.Controls
@@ -89,14 +90,19 @@ namespace BIMCommonUtils.Controls
             // Checks the raw text before conversion, so non-numeric input is rejected by this rule
             // rather than by the converter.
             numericValRule.ValidationStep = ValidationStep.RawProposedValue;
-            binding.ParentBinding.ValidationRules.Add(numericValRule);
-            binding.ParentBinding.ValidationRules.Add(new NaNValidationRule());
-            // Caller rules run after the numeric and not-a-number checks. The same rule instances
-            // are added to each new editing box, so rules must be added before a cell enters edit
-            // mode.
+            if (!binding.ParentBinding.ValidationRules.OfType<NumericCellValidationRule>().Any())
+            {
+                binding.ParentBinding.ValidationRules.Add(numericValRule);
+                binding.ParentBinding.ValidationRules.Add(new NaNValidationRule());
+            }
+            // Caller rules run after the numeric and not-a-number checks. Each goes once into the
+            // column's shared binding; a rule added later joins at the next edit.
             foreach (var valRule in validationRules)
             {
-                binding.ParentBinding.ValidationRules.Add(valRule);
+                if (!binding.ParentBinding.ValidationRules.Contains(valRule))
+                {
+                    binding.ParentBinding.ValidationRules.Add(valRule);
+                }
             }
             return textBox;
         }
