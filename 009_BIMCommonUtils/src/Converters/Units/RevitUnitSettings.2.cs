@@ -588,7 +588,7 @@ namespace BIMCommonUtils.Converters.Units
                 typeGrp = GetGroupEnumFromGroupName(groupName).ToString();
                 if (ListOfProperties.Keys.Contains(typeGrp))
                 {
-                    SetRevitUnitProperGroup(groupName, unitName);
+                    SetRevitUnitProperGroup(typeGrp, unitName);
                 }
                 else
                 {
