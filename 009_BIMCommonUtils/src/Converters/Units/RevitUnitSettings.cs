@@ -503,7 +503,7 @@ namespace BIMCommonUtils.Converters.Units
                     {
                         throw new UnitsHelperException("Group name " + groupName + " not found. Please verify group name");
                     }
-                    SetRevitUnitProperGroup(groupName, unitName);
+                    SetRevitUnitProperGroup(group, unitName);
                     break;
             }
         }
