@@ -324,7 +324,7 @@ namespace BIMCommonUtils.Converters.Units
         /// <summary>
         /// Guards the constructor so later instances reuse the dictionary instead of rebuilding it.
         /// </summary>
-        private static bool initialized = false;
+        private static bool initialized;
 
         /// <summary>
         /// Default constructor of RobotUnitSettings.
