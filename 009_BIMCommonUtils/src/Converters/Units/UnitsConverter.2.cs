@@ -34,7 +34,13 @@ namespace BIMCommonUtils.Converters.Units
             ret = null;
             if(value is IConvertible)
             {
-                ret = System.Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                try
+                {
+                    ret = System.Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                }
+                catch(Exception)
+                {
+                }
             }
             else
             {
@@ -116,9 +122,9 @@ namespace BIMCommonUtils.Converters.Units
         {
             double _value;
             Debug.WriteLine(" value =" + value);
-            // A failed parse is ignored and leaves zero, so unreadable text writes back 0 in base
-            // units.
-            double.TryParse(value.ToString(), out _value);
+            // Text that does not parse is reported as a conversion failure and nothing is written back.
+            if (!double.TryParse(value.ToString(), out _value))
+                return System.Windows.DependencyProperty.UnsetValue;
             Debug.WriteLine(" _value =" + _value);
 			IAbstractSettings conv = parameter as IAbstractSettings;
             XElement unit;

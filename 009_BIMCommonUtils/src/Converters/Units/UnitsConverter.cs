@@ -55,7 +55,14 @@ namespace BIMCommonUtils.Converters.Units
             {
                 // Strings and other IConvertible values are read with the invariant culture, not
                 // the culture argument.
-                parsedValue = System.Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                try
+                {
+                    parsedValue = System.Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                }
+                catch (Exception)
+                {
+                    parsedValue = null;
+                }
             }
             else
             {
@@ -124,8 +131,11 @@ namespace BIMCommonUtils.Converters.Units
         {
             double result = 0.0;
             Debug.WriteLine("ConvertBack input: " + value);
-            // Text that does not parse leaves result at 0, which is still converted and returned.
-            Double.TryParse(value.ToString(), out result);
+            // Text that does not parse is reported as a conversion failure and nothing is written back.
+            if (!Double.TryParse(value.ToString(), out result))
+            {
+                return DependencyProperty.UnsetValue;
+            }
             Debug.WriteLine("ConvertBack parsed: " + result);
             IAbstractSettings settings = parameter as IAbstractSettings;
             // Without matching unit settings, the parsed number is returned unconverted.
