@@ -19,7 +19,15 @@ namespace BIMCommonUtils.Converters.Units
             // Converts with the invariant culture regardless of the culture passed in, so a string
             // such as "1,5" parses as if ',' were a group separator.
             if (value is IConvertible)
-                result = System.Convert.ToDouble(value, CultureInfo.InvariantCulture);
+            {
+                try
+                {
+                    result = System.Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                }
+                catch (Exception)
+                {
+                }
+            }
             else
             {
                 // Each fallback runs only after the one before it throws; if all of them fail,
@@ -101,9 +109,9 @@ namespace BIMCommonUtils.Converters.Units
             double i;
 
             System.Diagnostics.Debug.WriteLine($"ZNUL: {value}");
-            // If the parse fails, i is 0 and ends up as minValue, so text that cannot be read
-            // never produces zero.
-            double.TryParse(value.ToString(), out i);
+            // If the parse fails, the input is rejected and nothing is written back to the source.
+            if (!double.TryParse(value.ToString(), out i))
+                return DependencyProperty.UnsetValue;
             System.Diagnostics.Debug.WriteLine($"CB: {i}");
             var sss = parameter as IAbstractSettings;
 

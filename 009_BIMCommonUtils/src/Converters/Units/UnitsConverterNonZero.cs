@@ -126,9 +126,9 @@ namespace BIMCommonUtils.Converters.Units
         {
             double result = 0;
 
-            // Parses with the current culture. Unparsable text leaves 0, which the clamp below
-            // turns into minValue.
-            double.TryParse(value.ToString(), out result);
+            // Parses with the current culture. Unparsable text is rejected and nothing is written back.
+            if (!double.TryParse(value.ToString(), out result))
+                return System.Windows.DependencyProperty.UnsetValue;
 
             // The value goes back to base units before clamping, so the minimum applies to the
             // stored number, not the displayed one.
