@@ -209,7 +209,7 @@ namespace BIMCommonUtils.Converters.Units
 				result = value / factor;
 				break;
 			case "Addition":
-				result = value + factor;
+				result = value - factor;
 				break;
 			case "Temperature":
 				{
