@@ -24,11 +24,15 @@ namespace BIMCommonUtils.Converters.Units
                 // included, is read as an attribute.
                 if (Enum.IsDefined(typeof(UnitAttributes), s))
                 {
-                    return element.Attribute(XName.Get(s)).Value;
+                    XAttribute attribute = element.Attribute(XName.Get(s));
+                    if (attribute != null)
+                    {
+                        return attribute.Value;
+                    }
                 }
             }
-            // Non-XElement values, non-string parameters and unrecognised names all return the
-            // input unchanged.
+            // Non-XElement values, non-string parameters, unrecognised names and missing
+            // attributes all return the input unchanged.
             return value;
         }
 
