@@ -61,8 +61,8 @@ namespace BIMCommonUtils.DebuggerTool
                 root.AppendChild(branch);
             }
 
-            // A section name that is already registered makes Add throw.
-            children.Add(sectionName, branch);
+            // A section name that is already registered then refers to the newest section.
+            children[sectionName] = branch;
         }
 
         public void SaveParameterToRoot(string parameterName, string parameterValue, string internalId, DescendantComparsionMethod compareDescendants)
