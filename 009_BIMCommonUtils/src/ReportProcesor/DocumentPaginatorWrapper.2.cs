@@ -82,7 +82,7 @@ namespace BIMCommonUtils.ReportProcesor
                 currentPage.Children.Add(drawingVisual2);
                 currentPage.Transform = new TranslateTransform(_margin.Width, _margin.Height);
 
-                newPage = new DocumentPage(currentPage);
+                newPage = new DocumentPage(currentPage, _pageSize, Move(originalPage.BleedBox), Move(originalPage.ContentBox));
             }
             return newPage;
         }
