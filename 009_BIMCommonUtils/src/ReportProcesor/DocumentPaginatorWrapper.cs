@@ -117,7 +117,7 @@ namespace BIMCommonUtils.ReportProcesor
       newpage.Transform = new TranslateTransform(m_Margin.Width, m_Margin.Height);
 
       // Return the modified composite page.
-      return new DocumentPage(newpage);
+      return new DocumentPage(newpage, m_PageSize, Move(page.BleedBox), Move(page.ContentBox));
     }
     public override bool IsPageCountValid
     {
