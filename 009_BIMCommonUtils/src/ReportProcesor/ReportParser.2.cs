@@ -247,7 +247,7 @@ namespace BIMCommonUtils.ReportProcesor
             }
             catch (Exception)
             {
-                return true;
+                return false;
             }
             return true;
         }
@@ -271,16 +271,16 @@ namespace BIMCommonUtils.ReportProcesor
                             new TextRange(Document.ContentStart, Document.ContentEnd).Load(fileStream, DataFormats.Rtf);
                             Blocks = new List<Block>(Document.Blocks);
                         }
-                        break;
+                        return true;
                     }
                 }
             }
             catch (Exception)
             {
-                return true;
+                return false;
             }
             
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -370,8 +370,9 @@ namespace BIMCommonUtils.ReportProcesor
         ///       
         public virtual void CreateDynamicTable(ITableElements dataLines)
         {
-            // Numbering continues from tablesCount without resetting. Every top-level table gets
+            // Numbering starts from zero on each call. Every top-level table gets
             // 0.3 borders, not only the one that is filled.
+            tablesCount = 0;
             foreach (var block in Blocks)
             {
                 //Set Table Border
@@ -772,10 +773,13 @@ namespace BIMCommonUtils.ReportProcesor
                 {
                     var paragraph = GetParagraph(textRun);
                     if (paragraph == null) return;
-                    // RemoveRun is evaluated before the Control check, so a UI marker with no
+                    // The marker text is removed before the Control check, so a UI marker with no
                     // control set is still erased from the document. The control is appended at
                     // the end of the paragraph, not at the marker's position.
-                    if (!RemoveRun() || Control == null) return;
+                    var rest = Regex.Replace(textRun.Text, Resource1.UIRegex, string.Empty);
+                    if (rest.Length > 0) { textRun.Text = rest; textRun = null; }
+                    else if (!RemoveRun()) return;
+                    if (Control == null) return;
                     // Adding a UIElement to Inlines wraps it in an InlineUIContainer.
                     paragraph.Inlines.Add(Control);
                 }
@@ -850,8 +854,11 @@ namespace BIMCommonUtils.ReportProcesor
                 }
 
                 var paragraph = GetParagraph(TextRun);
-                if (paragraph == null || !RemoveRun()) return;
-                // The image is appended at the end of the paragraph once the marker run is gone.
+                if (paragraph == null) return;
+                var rest = Regex.Replace(TextRun.Text, Resource1.ImageRegex, string.Empty);
+                if (rest.Length > 0) { TextRun.Text = rest; TextRun = null; }
+                else if (!RemoveRun()) return;
+                // The image is appended at the end of the paragraph once the marker is gone.
                 AddImage(paragraph);
             }
 
@@ -931,9 +938,9 @@ namespace BIMCommonUtils.ReportProcesor
                         var lines = Text.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
                         if (lines.Count() > 1)
                         {
-                            // Multi-line text expects the marker run's parent to be a Span that
-                            // sits directly in a Paragraph.
-                            var paragraph = (textRun.Parent as Span).Parent as Paragraph;
+                            // Multi-line text expects the marker run to sit in a Paragraph,
+                            // directly or through one Span.
+                            var paragraph = textRun.Parent as Paragraph ?? (textRun.Parent as Span)?.Parent as Paragraph;
                             if (paragraph == null) return;
                             // Multi-line text does not go where the marker stood. The marker is
                             // cut from its run, and every line is appended at the end of the
