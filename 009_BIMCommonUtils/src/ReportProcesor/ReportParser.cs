@@ -204,8 +204,9 @@ namespace BIMCommonUtils.ReportProcesor
 			}
 			catch (Exception)
 			{
+				return false;
 			}
-			// Returns true whether or not the load succeeded. On failure, Blocks keeps its earlier
+			// Returns false when the load failed. On failure, Blocks keeps its earlier
 			// value.
 			return true;
 		}
@@ -225,14 +226,14 @@ namespace BIMCommonUtils.ReportProcesor
 							new TextRange(this.Document.ContentStart, this.Document.ContentEnd).Load(stream, System.Windows.DataFormats.Rtf);
 							this.Blocks = new List<Block>(this.document.Blocks);
 						}
-						break;
+						return true;
 					}
 				}
 			}
 			catch (Exception)
 			{
 			}
-			return true;
+			return false;
 		}
 		
 		public virtual void AnalizeReport(Style paragrpahStyle, Style tableStyle, Style cellStyle)
@@ -254,7 +255,7 @@ namespace BIMCommonUtils.ReportProcesor
 		/// <summary>
 		/// Table numbers are 1-based and count only top-level tables in Blocks. This overload does
 		/// not reset tablesCount, so a second call keeps counting from where the last one stopped.
-		/// Only ProcessTemplate and the three-argument overload reset it. For each table, the first
+		/// Only ProcessTemplate and the other two overloads reset it. For each table, the first
 		/// data element with its number wins.
 		/// </summary>
 		public virtual void CreateDynamicTable(IEnumerable<ITableElements> dataList)
@@ -311,11 +312,12 @@ namespace BIMCommonUtils.ReportProcesor
 		}
 		
 		/// <summary>
-		/// Every top-level table gets 0.3 borders, not only the one filled. tablesCount is not
-		/// reset here either.
+		/// Every top-level table gets 0.3 borders, not only the one filled. Numbering starts
+		/// from zero on each call.
 		/// </summary>
 		public virtual void CreateDynamicTable(ITableElements dataLines)
 		{
+			this.tablesCount = 0;
 			foreach (Block block in this.Blocks)
 			{
 				if (block is Table)
@@ -753,10 +755,20 @@ namespace BIMCommonUtils.ReportProcesor
 					{
 						return;
 					}
-					// RemoveRun is evaluated before the null check, so the tag text is removed
+					// The tag text is removed before the null check, so it is removed
 					// even when no control was set. The control is appended at the end of the
 					// paragraph, not where the tag stood.
-					if (!this.RemoveRun() || this.Element == null)
+					string rest = Regex.Replace(this.targetRun.Text, Resource1.UIRegex, string.Empty);
+					if (rest.Length > 0)
+					{
+						this.targetRun.Text = rest;
+						this.targetRun = null;
+					}
+					else if (!this.RemoveRun())
+					{
+						return;
+					}
+					if (this.Element == null)
 					{
 						return;
 					}
@@ -887,7 +899,17 @@ namespace BIMCommonUtils.ReportProcesor
 					return;
 				}
 				Paragraph paragraph = this.GetParagraph(this.TargetRun);
-				if (paragraph == null || !this.RemoveRun())
+				if (paragraph == null)
+				{
+					return;
+				}
+				string rest = Regex.Replace(this.TargetRun.Text, Resource1.ImageRegex, string.Empty);
+				if (rest.Length > 0)
+				{
+					this.TargetRun.Text = rest;
+					this.TargetRun = null;
+				}
+				else if (!this.RemoveRun())
 				{
 					return;
 				}
@@ -1022,13 +1044,14 @@ namespace BIMCommonUtils.ReportProcesor
 						this.Key = this.Value;
 						return;
 					}
-					Paragraph paragraph = (this.TargetRun.Parent as Span).Parent as Paragraph;
+					Span span = this.TargetRun.Parent as Span;
+					Paragraph paragraph = span == null ? this.TargetRun.Parent as Paragraph : span.Parent as Paragraph;
 					if (paragraph == null)
 					{
 						return;
 					}
 					// A multi-line value drops the tag from the run and appends every line to the
-					// end of the paragraph that holds the run's Span, each followed by a
+					// end of the paragraph that holds the run or its Span, each followed by a
 					// LineBreak. Key is not updated on this path.
 					this.TargetRun.Text = this.TargetRun.Text.Replace(this.Key, string.Empty);
 					for (int i = 0; i < lines.Count<string>(); i++)
