@@ -36,6 +36,7 @@ namespace BIMCommonUtils.ReportingServices
             int i = 0;
             ReportPart currentReportPart = new ReportPart(i);
             string currentBlockBoundary = string.Empty;
+            parts.Clear();
 
             while ((line = reader.ReadLine()) != null)
             {
@@ -158,6 +159,10 @@ namespace BIMCommonUtils.ReportingServices
                 // a single character, this adds nothing.
                 mergedLine = string.Concat(mergedLine, partLine[partLine.Length - 1].ToString().Replace(this.quotedPrintableEnding, string.Empty));
             }
+            if (mergedLine != string.Empty)
+            {
+                currentBlock.Add(mergedLine);
+            }
             #endregion
 
             // Clean the reportTag dictionary
@@ -220,8 +225,8 @@ namespace BIMCommonUtils.ReportingServices
                     string nextLinesToRead;
                     if (lengthLeft > this.quotedPrintableCharacterCount)
                     {
-                        // Never split an encoded "=3D" across two lines: when the last three
-                        // characters of the window are "=3D", the chunk stops before them so the
+                        // Never split an encoded "=3D" across two lines: when an "=3D" would cross
+                        // the end of the chunk, the chunk stops before it so the
                         // sequence starts the next line. Otherwise 75 characters are taken (with a
                         // limit of 76), leaving room for the soft-break ending.
                         if (blockLine[start + this.quotedPrintableCharacterCount - 3] == '=' &&
@@ -229,6 +234,12 @@ namespace BIMCommonUtils.ReportingServices
                             blockLine[start + this.quotedPrintableCharacterCount - 1] == 'D')
                         {
                             nextLinesToRead = blockLine.Substring(start, this.quotedPrintableCharacterCount - 3);
+                        }
+                        else if (blockLine[start + this.quotedPrintableCharacterCount - 2] == '=' &&
+                            blockLine[start + this.quotedPrintableCharacterCount - 1] == '3' &&
+                            blockLine[start + this.quotedPrintableCharacterCount] == 'D')
+                        {
+                            nextLinesToRead = blockLine.Substring(start, this.quotedPrintableCharacterCount - 2);
                         }
                         else
                         {
