@@ -60,6 +60,8 @@ namespace BIMCommonUtils.ReportingServices
 
                     // The start and end markers are searched from this row outward, and the row
                     // itself counts for both.
+                    RowIndexTrimerStart = null;
+                    RowIndexTrimerEnd = null;
                     GiveIndexes(Row.Value, lines);
                     Trim(lines);
                 }
@@ -77,8 +79,10 @@ namespace BIMCommonUtils.ReportingServices
                     if (i == RowIndexTrimerStart.Value)
                     {
                         // Keeps the text before "%[" on the start row. If both markers sit on one
-                        // row, only this branch runs, so that row is cut from "%[" to its end.
-                        lines[i] = lines[i].Replace(lines[i].Substring(ColumnIndexTrimerStart.Value, lines[i].Length - ColumnIndexTrimerStart.Value), string.Empty);
+                        // row, only this branch runs, so that row is cut from "%[" through "]%".
+                        var cutEnd = i == RowIndexTrimerEnd.Value && ColumnIndexTrimerEnd.Value >= ColumnIndexTrimerStart.Value
+                            ? ColumnIndexTrimerEnd.Value + TrimerEnd.Length : lines[i].Length;
+                        lines[i] = lines[i].Replace(lines[i].Substring(ColumnIndexTrimerStart.Value, cutEnd - ColumnIndexTrimerStart.Value), string.Empty);
                     }
                     else if (i == RowIndexTrimerEnd.Value)
                     {
@@ -108,6 +112,7 @@ namespace BIMCommonUtils.ReportingServices
                     // last space before the first '%' up to that '%', keeping the '%'.
                     var index = toLookString.IndexOf('%');
                     var i = index;
+                    indexRemoveToStart = 0;
                     for (; i > 0; i--)
                     {
                         if (toLookString[i] == ' ')
@@ -116,7 +121,8 @@ namespace BIMCommonUtils.ReportingServices
                             break;
                         }
                     }
-                    lines[l] = toLookString.Replace(toLookString.Substring(indexRemoveToStart, index - indexRemoveToStart), string.Empty);
+                    if (indexRemoveToStart < index)
+                        lines[l] = toLookString.Replace(toLookString.Substring(indexRemoveToStart, index - indexRemoveToStart), string.Empty);
                     toLookString = lines[l];
                 }
                 if (toLookString.Contains(textToRemove))
@@ -128,6 +134,7 @@ namespace BIMCommonUtils.ReportingServices
                     // is "<//td>b%", leaving "ac". For "a<//td>b<c" it stops before '<', leaving
                     // "a<c".
                     var i = indexRemoveStart + textToRemove.Length;
+                    indexRemoveEnd = i - 1;
                     for (; i < toLookString.Length; i++)
                     {
                         if (toLookString[i] == '%')
