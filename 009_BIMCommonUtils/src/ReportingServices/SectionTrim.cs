@@ -53,6 +53,8 @@ namespace BIMCommonUtils.ReportingServices
                     continue;
 
                 Row = i;
+                RowIndexTrimerStart = null;
+                RowIndexTrimerEnd = null;
                 CalculateTrimmerIndexes(Row.Value, lines);
                 TrimLinesContent(lines);
             }
@@ -67,11 +69,14 @@ namespace BIMCommonUtils.ReportingServices
                 for (var i = RowIndexTrimerStart.Value; i <= RowIndexTrimerEnd; i++)
                 {
                     // When both delimiters sit on one row, only this branch runs, cutting from the
-                    // start delimiter to the end of the line.
+                    // start delimiter through the end delimiter.
                     if (i == RowIndexTrimerStart)
                     {
+                        var cutEnd = i == RowIndexTrimerEnd && ColumnIndexTrimerEnd.Value >= ColumnIndexTrimerStart.Value
+                            ? ColumnIndexTrimerEnd.Value + End.Length
+                            : lines[i].Length;
                         lines[i] = lines[i].Replace(lines[i].Substring(ColumnIndexTrimerStart.Value,
-                            lines[i].Length - ColumnIndexTrimerStart.Value), String.Empty);
+                            cutEnd - ColumnIndexTrimerStart.Value), String.Empty);
                         continue;
                     }
                     if (i == RowIndexTrimerEnd)
@@ -101,6 +106,7 @@ namespace BIMCommonUtils.ReportingServices
                 {
                     continueNextLine = false;
                     var indexEndOfElement = currentLine.IndexOf('%');
+                    startIndexOfPatternToTrim = 0;
                     // Walks back from the '%' to the nearest space, so " a=50%" is cut, space
                     // through percent sign.
                     for (var indexFirstClosingTag = indexEndOfElement; indexFirstClosingTag > 0; indexFirstClosingTag--)
@@ -109,8 +115,9 @@ namespace BIMCommonUtils.ReportingServices
                         startIndexOfPatternToTrim = indexFirstClosingTag;
                         break;
                     }
-                    lines[j] = currentLine.Replace(currentLine.Substring(startIndexOfPatternToTrim,
-                        indexEndOfElement - startIndexOfPatternToTrim + 1), String.Empty);
+                    if (indexEndOfElement >= 0)
+                        lines[j] = currentLine.Replace(currentLine.Substring(startIndexOfPatternToTrim,
+                            indexEndOfElement - startIndexOfPatternToTrim + 1), String.Empty);
                     // desse modo, a variável currentLine deve ser atualizada
                     // pois esse método opera que todas as strings da lista será atualizada e não tem retorno
                     currentLine = lines[j];
@@ -121,6 +128,7 @@ namespace BIMCommonUtils.ReportingServices
                 if (currentLine.Contains(textToRemove))
                 {
                     currentPatternStringIndex = currentLine.IndexOf(textToRemove);
+                    endIndexOfPatternToTrim = currentPatternStringIndex + textToRemove.Length - 1;
                     // saindo do primeiro caracter dessa "tag"
                     for (var i = currentPatternStringIndex + textToRemove.Length; i < currentLine.Length; i++)
                     {
