@@ -54,10 +54,10 @@ namespace BIMCommonUtils.Resources
                 {
                     continue;
                 }
-                // Every ".Resources" is removed, case-sensitively, and the rest must name a type
-                // in the assembly; "A.Resources.B" becomes "A.B". Names that resolve to no type
-                // are skipped.
-                Type typeFromHandle = assembly.GetType(str.Replace(".Resources", string.Empty));
+                // A trailing ".resources" is removed, case-sensitively, and the rest must name a type
+                // in the assembly; "A.Resources.resources" becomes "A.Resources". Names that resolve
+                // to no type are skipped.
+                Type typeFromHandle = assembly.GetType(str.EndsWith(".resources", StringComparison.Ordinal) ? str.Substring(0, str.Length - ".resources".Length) : str);
                 if (typeFromHandle == null)
                 {
                     continue;
