@@ -50,8 +50,8 @@ namespace BIMCommonUtils.Resources
 
         private static readonly string DefaultIcon = "DefaultIcon";
         private static readonly string cIconLine = "{0},{1}";
-        private static readonly string Command = "Command";
-        private static readonly string cHotkeyLine = "Hotkey=\"{0}\"";
+        private static readonly string Command = @"shell\open\command";
+        private static readonly string cHotkeyLine = "\"{0}\" \"%1\"";
 
         #endregion
 
