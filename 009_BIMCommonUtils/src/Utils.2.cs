@@ -246,6 +246,7 @@ namespace BIMCommonUtils
 
             if (null == item)
             {
+                info.AddValue(name, string.Empty);
                 return;
             }
 
