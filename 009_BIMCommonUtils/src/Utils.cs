@@ -239,14 +239,14 @@ namespace BIMCommonUtils
         /// <param name="info">Represents the exception object being serialized.</param>
         /// <param name="context">Represents the context.</param>
         /// <param name="name">The list's name used to identify when serializing and deserializing tham.</param>
-        /// <param name="item">The object to serialize. Nothing is stored if it is <see langword="null"/>.</param>
+        /// <param name="item">The object to serialize. An empty value is stored if it is <see langword="null"/>.</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void Serialize(SerializationInfo info, StreamingContext context, string name, object item)
         {
             string text = null;
             if (item == null)
             {
-                return;
+                text = string.Empty;
             }
             else
             {
