@@ -10,7 +10,12 @@ namespace BIMCommonUtils.Validators {
 			ValidationResult result;
 			bool isNaN;
 
-			parsedValue = Convert.ToDouble(value);
+			try {
+				parsedValue = Convert.ToDouble(value, cultureInfo);
+			}
+			catch (FormatException) {
+				parsedValue = Double.NaN;
+			}
 			isNaN = Double.IsNaN(parsedValue);
 
 			if (isNaN) {
