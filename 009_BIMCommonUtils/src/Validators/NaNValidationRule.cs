@@ -12,14 +12,22 @@ using System.Windows.Controls.Primitives;
 namespace BIMCommonUtils.Validators
 {
     /// <summary>
-    /// Fails only when the value converts to NaN.
+    /// Fails when the value is not a number or converts to NaN.
     /// </summary>
     public class NaNValidationRule : ValidationRule
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override ValidationResult Validate(object value, CultureInfo cultureInfo)
         {
-            double d = Convert.ToDouble(value);
+            double d;
+            try
+            {
+                d = Convert.ToDouble(value, cultureInfo);
+            }
+            catch (FormatException)
+            {
+                return new ValidationResult(false, Texts.ValidationMessages.ValueNaN);
+            }
             bool bIsError = double.IsNaN(d);
 
             if (bIsError)
