@@ -7,7 +7,7 @@ namespace BIMCommonUtils
     {
         public static double ParseValue(object value, CultureInfo info)
         {
-            return double.Parse(value.ToString());
+            return double.Parse(Convert.ToString(value, info), info);
         }
 
         public static bool Eq(double value, double value2)
@@ -66,7 +66,7 @@ namespace BIMCommonUtils
         {
             bool result;
 
-            bool inCorrectOrder = !(c <= e);
+            bool inCorrectOrder = !(c - e < g);
 
             if (inCorrectOrder)
             {
@@ -84,7 +84,7 @@ namespace BIMCommonUtils
         {
             bool result;
 
-            bool inCorrectOrder = !(c >= e);
+            bool inCorrectOrder = !(e - c < g);
 
             if (!inCorrectOrder)
             {
