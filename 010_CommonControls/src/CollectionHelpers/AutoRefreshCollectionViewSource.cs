@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows.Data;
@@ -7,6 +8,8 @@ namespace CommonControls.CollectionHelpers
 {
     public class AutoRefreshCollectionViewSource : CollectionViewSource
     {
+        private readonly List<object> subscribedItems = new List<object>();
+
         protected override void OnSourceChanged(object oldSource, object newSource)
         {
             if (oldSource != null)
@@ -61,7 +64,7 @@ namespace CommonControls.CollectionHelpers
 
         private void ChildCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Only Add and Remove change item subscriptions; other actions leave them as they are.
+            // Add, Remove, Replace and Reset change item subscriptions; Move leaves them as they are.
             if (e.Action == NotifyCollectionChangedAction.Add)
             {
                 SubscribeToCollection(e.NewItems, false);
@@ -69,6 +72,23 @@ namespace CommonControls.CollectionHelpers
             else if (e.Action == NotifyCollectionChangedAction.Remove)
             {
                 SubscribeToCollection(e.OldItems, true);
+            }
+            else if (e.Action == NotifyCollectionChangedAction.Replace)
+            {
+                SubscribeToCollection(e.OldItems, true);
+                SubscribeToCollection(e.NewItems, false);
+            }
+            else if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                foreach (object item in subscribedItems.ToArray())
+                {
+                    SubscribeToItem(item, true);
+                }
+                IEnumerable current = sender as IEnumerable;
+                if (current != null)
+                {
+                    SubscribeToCollection(current, false);
+                }
             }
         }
 
@@ -82,10 +102,12 @@ namespace CommonControls.CollectionHelpers
             if (unsubscribe)
             {
                 npcChild.PropertyChanged -= ChildPropertyChanged;
+                subscribedItems.Remove(item);
             }
             else
             {
                 npcChild.PropertyChanged += ChildPropertyChanged;
+                subscribedItems.Add(item);
             }
         }
 
@@ -114,7 +136,11 @@ namespace CommonControls.CollectionHelpers
 
             // Items are subscribed even when the source cannot report collection changes, so a
             // fixed list still re-sorts when an item's value changes.
-            SubscribeToCollection((IEnumerable)e, unsubscribe);
+            IEnumerable items = e as IEnumerable;
+            if (items != null)
+            {
+                SubscribeToCollection(items, unsubscribe);
+            }
         }
     }
 }
