@@ -267,14 +267,14 @@ namespace CommonControls.Configuration
                 string file_path = GetConfPath();
 
                 string path = Path.GetDirectoryName(file_path);
-                // A rooted or relative file path both work here, but a bare file name gives an
-                // empty directory name, and CreateDirectory with an empty path throws an
-                // ArgumentException that is not caught.
-                if (!Directory.Exists(path))
+                // A rooted or relative file path both work here, and a bare file name gives an
+                // empty directory name, so no directory is created and the file is written
+                // relative to the current directory.
+                if (!string.IsNullOrEmpty(path) && !Directory.Exists(path))
                     Directory.CreateDirectory(path);
                 // If the directory still does not exist after the create, the save is dropped
                 // without any report.
-                if (!Directory.Exists(path))
+                if (!string.IsNullOrEmpty(path) && !Directory.Exists(path))
                     return;
 
                 ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap();
