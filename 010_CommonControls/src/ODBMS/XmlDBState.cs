@@ -23,6 +23,8 @@ namespace CommonControls.ODBMS
             _DatabaseFilePath = path;
             if (File.Exists(path))
                 Database.Load(path);
+            else
+                Database.RemoveAll();
             // A document loaded from a file may lack the root element; it is then created and
             // appended so MainNode is always attached to Database.
             if (Database.ChildNodes.Count > 0)
