@@ -27,7 +27,7 @@ namespace CommonControls
             string componentResourceKey = GetType().FullName.Replace(assemblyName.Name, "");
             componentResourceKey = componentResourceKey.Replace('.', '/');
 
-            string relative = string.Format(@"/PresentationFramework.Aero;v{1};31bf3856ad364e35;component{0}.xaml", assemblyName.Name, assemblyName.Version, componentResourceKey);
+            string relative = string.Format(@"/{0};v{1};component{2}.xaml", assemblyName.Name, assemblyName.Version, componentResourceKey);
 
             Uri resourceLocater = new Uri(relative, UriKind.Relative);
 
