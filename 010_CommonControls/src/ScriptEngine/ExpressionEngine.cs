@@ -249,7 +249,7 @@ namespace CommonControls.ScriptEngine
 
 				CreateField("ScriptField", typeof(object), MemberAttributes.Private | MemberAttributes.Static));
 
-			Source = "return ScriptField;";
+			Source = (Language == CodeLanguage.VBNet) ? "Return ScriptField" : "return ScriptField;";
 
 			ExpressionClass.Members.Add(
 
