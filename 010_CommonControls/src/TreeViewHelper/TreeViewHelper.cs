@@ -74,7 +74,7 @@ namespace CommonControls.TreeViewHelper {
                 if ( currentContainer != null && currentContainer.Items.Count > 0 )
                 {
                     // The expansion state is saved so a branch opened only for the search can be
-                    // restored when x is not under it.
+                    // restored when x is not under it and no deeper level is still pending.
                     bool isExpanded = currentContainer.IsExpanded;
                     currentContainer.IsExpanded = true;
                     if ( currentContainer.ItemContainerGenerator.Status != System.Windows.Controls.Primitives.GeneratorStatus.ContainersGenerated )
@@ -82,9 +82,9 @@ namespace CommonControls.TreeViewHelper {
                         EventHandler eh = null;
                         eh = delegate( object sender, EventArgs args ) {
                             if ( currentContainer.ItemContainerGenerator.Status == System.Windows.Controls.Primitives.GeneratorStatus.ContainersGenerated ) {
-                                // When the deferred search misses, the branch is collapsed even if
-                                // it was expanded before.
-                                if ( !SelectSubContainer( currentContainer, x ) ) {
+                                // When the deferred search misses and no deeper level is still pending,
+                                // the branch is collapsed even if it was expanded before.
+                                if ( !SelectSubContainer( currentContainer, x ) && !HasPendingLevel( currentContainer ) ) {
                                     currentContainer.IsExpanded = false;
                                 }
                                 currentContainer.ItemContainerGenerator.StatusChanged -= eh;
@@ -98,8 +98,23 @@ namespace CommonControls.TreeViewHelper {
                         if ( SelectSubContainer( currentContainer, x ) ) {
                             return true;
                         }
-                        currentContainer.IsExpanded = isExpanded;
+                        if ( !HasPendingLevel( currentContainer ) ) {
+                            currentContainer.IsExpanded = isExpanded;
+                        }
                     }
+                }
+            }
+            return false;
+        }
+        static bool HasPendingLevel ( ItemsControl e )
+        {
+            foreach ( object obj in e.Items )
+            {
+                TreeViewItem c = e.ItemContainerGenerator.ContainerFromItem ( obj ) as TreeViewItem;
+                if ( c != null && c.IsExpanded && c.Items.Count > 0 &&
+                     ( c.ItemContainerGenerator.Status != System.Windows.Controls.Primitives.GeneratorStatus.ContainersGenerated || HasPendingLevel( c ) ) )
+                {
+                    return true;
                 }
             }
             return false;
