@@ -17,16 +17,14 @@ namespace CommonControls
         public TextBoxForms()
         {
             innerTextBox = new System.Windows.Forms.TextBox();
-            InitializeComponent();
             
             //prevents InitializeComponent from loading the default resource
             this._contentLoaded = true;
             System.Reflection.AssemblyName aName;
             aName = this.GetType().Assembly.GetName();
-            string AssemblyPath = this.GetType().FullName.Replace(aName.Name, null).Replace('.', '/');
             // Builds a pack URI with assembly name and version so the XAML loads from this
             // control's own assembly, even when hosted inside another application.
-            System.Windows.Application.LoadComponent(this, new Uri("/" + aName.Name + ";v" + aName.Version + ";" + ";component/" + AssemblyPath, UriKind.Relative));
+            System.Windows.Application.LoadComponent(this, new Uri("/" + aName.Name + ";v" + aName.Version + ";component/WinFormsControl.xaml", UriKind.Relative));
             this.InitializeComponent();
             // The WinForms text box only appears once it becomes the host's child, after the XAML
             // has created formsHost.
