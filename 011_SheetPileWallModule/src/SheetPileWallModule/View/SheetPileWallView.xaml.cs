@@ -26,7 +26,7 @@ namespace SheetPileWallModule.View
 
             // Each call sets the allowed range, read in the given unit; for example, anchor level
             // accepts 0.01 to 1e6.
-            SetUpValidation(WelValidationRule, UnitNames.Length, 1e-07, 100);
+            SetUpValidation(WelValidationRule, UnitNames.MomentOfInertia, 1e-07, 100);
             SetUpValidation(WplValidationRule, UnitNames.MomentOfInertia, 1e-07, 100);
             // Both steel strength entries are unitless, and zero is accepted.
             SetUpValidation(StrengthOfSteelValidationRule, UnitNames.NoUnit, 0, 100);
