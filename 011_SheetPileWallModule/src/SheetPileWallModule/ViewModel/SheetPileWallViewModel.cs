@@ -321,6 +321,7 @@ namespace SheetPileWallModule.ViewModel
                     // Math.Abs applied before the negation means the stored level is never
                     // positive.
                     SheetPileWallModel.WallGeometry.zA = Math.Abs(value) * -1; 
+                    SheetPileWallModel.WallGeometry.z0 = Z0;
                     OnPropertyChanged("AnchorLevel");
                 }
             }
@@ -339,9 +340,9 @@ namespace SheetPileWallModule.ViewModel
                 if (value != Math.Abs(SheetPileWallModel.WallGeometry.zD))
                 {
                     SheetPileWallModel.WallGeometry.zD = Math.Abs(value) * -1;
-                    // z0 is recomputed only here, after zD has been updated, because Z0 reads
-                    // DepthExcavation. Changing the anchor level or the wall profile does not
-                    // refresh the stored z0 by itself.
+                    // z0 is recomputed here and when the anchor level changes, after zD or zA has
+                    // been updated, because Z0 reads DepthExcavation and AnchorLevel. Changing the
+                    // wall profile does not refresh the stored z0 by itself.
                     SheetPileWallModel.WallGeometry.z0 = Z0;
                     OnPropertyChanged("DepthExcavation");
                 }
@@ -421,6 +422,7 @@ namespace SheetPileWallModule.ViewModel
                 if (value == false)
                 {
                     SheetPileWallModel.WallGeometry.qk = 0;
+                    OnPropertyChanged("CharacteristicLifeLoad");
                 }
 
                 OnPropertyChanged("IsLifeLoadEnabled");
