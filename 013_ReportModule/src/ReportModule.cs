@@ -394,7 +394,10 @@ namespace ReportModule
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
         private string noteFileName
