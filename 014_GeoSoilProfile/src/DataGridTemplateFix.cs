@@ -19,7 +19,7 @@ namespace GeoSoilProfile
         {
             ComboBox uiEditElement = (ComboBox)base.GenerateElement(cell, dataItem);
             if (uiEditElement.SelectedValue == null)
-                uiEditElement.Text = "tested";
+                uiEditElement.Text = "";
             return uiEditElement;
         }
         protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem)
