@@ -550,6 +550,10 @@ namespace GeoSoilProfile
                     DataTestCollection[i].Dispose();
                 }
             }
+            foreach (GeoSoilDataModel item in DataTestCollection)
+            {
+                item.PropertyChanged -= OnMyItemChanged;
+            }
             DataTestCollection.Clear();
 
             // Items are added one by one, so each Add raises CollectionChanged and reruns

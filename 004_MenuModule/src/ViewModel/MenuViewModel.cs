@@ -229,7 +229,9 @@ namespace MenuModule.ViewModel
             if (AsSaveAsNeeded()) return;
 
             geoData = _geoSoilDataService.GetGeoDataService.DataTestCollection.LastOrDefault();
-            _geoSoilDataService.GetGeoDataService.DataTestCollection.Clear();
+            // Removing one by one raises Remove with the old items, so their change handlers are detached.
+            while (_geoSoilDataService.GetGeoDataService.DataTestCollection.Count > 0)
+                _geoSoilDataService.GetGeoDataService.DataTestCollection.RemoveAt(_geoSoilDataService.GetGeoDataService.DataTestCollection.Count - 1);
             _geoSoilDataService.GetGeoDataService.DataTestCollection.Add(geoData);
 
             SetModel(SetDefaultXMLData(new SheetPileWallModel()));

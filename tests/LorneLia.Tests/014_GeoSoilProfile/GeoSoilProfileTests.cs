@@ -78,6 +78,14 @@ namespace LorneLia.Tests
             Assert.Same(layers[0], layers[1].GetPreviousModel());
             layers[0].H = 1;
             Assert.Equal(-4d, layers[1].Z);
+
+            // Opening another profile detaches the layers it replaces.
+            GeoSoilDataModel replaced = layers[1];
+            loaded.CopySelected(Profile(1));
+            var raised = new List<string>();
+            loaded.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+            replaced.H = 2;
+            Assert.Empty(raised);
         }
     }
 }
