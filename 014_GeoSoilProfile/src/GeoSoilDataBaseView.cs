@@ -47,10 +47,13 @@ namespace GeoSoilProfile
 
         protected void LoadingRow(object sender, DataGridRowEventArgs e)
         {
-            dataGridRowsList.Add(e.Row);
-            // Rows can be recycled and loaded again, so one row may be listed and subscribed more
-            // than once.
-            dataGridRowsList.Last().MouseDoubleClick += new MouseButtonEventHandler(RowMouseDoubleClick);
+            if (!dataGridRowsList.Contains(e.Row))
+            {
+                dataGridRowsList.Add(e.Row);
+                // Rows can be recycled and loaded again, so each row is listed and subscribed only
+                // once.
+                dataGridRowsList.Last().MouseDoubleClick += new MouseButtonEventHandler(RowMouseDoubleClick);
+            }
         }
         protected void RowMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
