@@ -70,8 +70,7 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         double Y(int e)
         {
-            // Ks reads Kxx and Kw reads Kxy, so in those modes the plotted points use the Kxx or
-            // Kxy values while MaX scales the axis from the Ks or Kw values.
+            // Each mode reads the same value that MaX scales the axis from.
             switch (ChartMode)
             {
                 case ChartMode.Kxx:
@@ -79,9 +78,9 @@ namespace GeoSoilProfile.SoilViewer
                 case ChartMode.Kxy:
                     return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[e].Kxy;
                 case ChartMode.Ks:
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[e].Kxx;
+                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[e].Ks;
                 case ChartMode.Kw:
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[e].Kxy;
+                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[e].Kw;
                 default:
                     return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[e].Kxx;
             }
