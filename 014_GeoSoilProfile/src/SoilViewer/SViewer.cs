@@ -193,7 +193,11 @@ namespace GeoSoilProfile.SoilViewer
             if (SV_ItemsSource == null)
                 return false;
             if (SV_ItemsSource.GetCollection().Count <= 0)
+            {
+                if (InternalChildren.Count > 0)
+                    ClearShapes(ViewerMode.DrawEverything);
                 return false;
+            }
             // A single item has no layers to draw. The overlay saying layering is missing is shown
             // over an empty depth axis, and the scale comes from SV_MinScale.
             if (SV_ItemsSource.GetCollection().Count == 1)
@@ -464,9 +468,10 @@ namespace GeoSoilProfile.SoilViewer
                 AddShapes();
                 return;
             }
-            // The result of a water-only redraw is not used here.
-            if (e == ViewerMode.Water)
-                Draw(e);
+            // A water-only redraw adds the new water line shapes last.
+            if (e == ViewerMode.Water && Draw(e))
+                foreach (var item in waterLine.GetLevelLineShapes())
+                    InternalChildren.Add(item);
         }
 
         private void AddShapes()
@@ -497,6 +502,9 @@ namespace GeoSoilProfile.SoilViewer
                     InternalChildren.Add(item);
             if (formationLine != null)
                 foreach (var item in formationLine.GetLevelLineShapes())
+                    InternalChildren.Add(item);
+            if (waterLine != null)
+                foreach (var item in waterLine.GetLevelLineShapes())
                     InternalChildren.Add(item);
         }
 
@@ -673,7 +681,11 @@ namespace GeoSoilProfile.SoilViewer
             Draw(viewer, ViewerMode.DrawEverything);
         }
 
-        private static void OnSoilWaterChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) => RemoveShapes((SViewer)d, ViewerMode.Water);
+        private static void OnSoilWaterChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            RemoveShapes((SViewer)d, ViewerMode.Water);
+            Draw((SViewer)d, ViewerMode.Water);
+        }
 
         private static void OnSoilFormationChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -687,7 +699,11 @@ namespace GeoSoilProfile.SoilViewer
             Draw(viewer, ViewerMode.DrawEverything);
         }
 
-        private static void OnWaterLineVisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) => RemoveShapes((SViewer)d, ViewerMode.Water);
+        private static void OnWaterLineVisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            RemoveShapes((SViewer)d, ViewerMode.Water);
+            Draw((SViewer)d, ViewerMode.Water);
+        }
 
         private static void OnFormationLineVisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) => Draw((SViewer)d, ViewerMode.DrawEverything);
 
