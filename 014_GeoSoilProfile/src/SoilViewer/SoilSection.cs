@@ -90,7 +90,6 @@ namespace GeoSoilProfile.SoilViewer
 
         public void SetText(double x)
         {
-            _minorTextBlock.SetValue(System.Windows.Controls.Canvas.TopProperty, x);
             _minorTextBlock.SetValue(System.Windows.Controls.Canvas.LeftProperty, x);
         }
 
