@@ -91,6 +91,10 @@ namespace LorneLia.Desktop
       {
         string message = ex.Message;
       }
+      catch (System.Xml.XmlException ex)
+      {
+        string message = ex.Message;
+      }
       return settings;
     }
 
