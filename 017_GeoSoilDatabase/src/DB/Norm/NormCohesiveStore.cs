@@ -15,9 +15,11 @@ namespace GeoSoilDatabase.DB.Norm
 
             CohesiveSoil cohesiveSoil = (CohesiveSoil)GetCohesiveSoil(soilID, geoDBEntities);
             UserCohesiveSoil userCohesiveSoil = (UserCohesiveSoil)GetUserCohesiveSoil(soilID, geoDBEntities);
-            // IL is read before any null check on the user row, so a missing row throws a
-            // NullReferenceException here instead of reaching the null check below; the same holds
-            // for a null IL value, which throws InvalidOperationException.
+            // A missing user row or a null IL value yields null before IL is read.
+            if (userCohesiveSoil == null || !userCohesiveSoil.IL.HasValue)
+            {
+                return null;
+            }
             double IL = userCohesiveSoil.IL.Value;
             // The state is chosen from the liquidity index alone; when no state covers this IL the
             // method returns null, so no partial record is built.

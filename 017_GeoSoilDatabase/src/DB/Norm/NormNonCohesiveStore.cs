@@ -16,7 +16,7 @@ namespace GeoSoilDatabase.DB.Norm
             if (nonCohesiveSoil == null) return null;
             var nonCohesivePropertyGroup = (string)nonCohesiveSoil.Group;
             var userNonCohesiveSoil = (UserNonCohesiveSoil)NormRowStore.GetUserNonCohesiveSoilRow(soilID, geoDBEntities);
-            if (userNonCohesiveSoil == null) return null;
+            if (userNonCohesiveSoil == null || !userNonCohesiveSoil.ID.HasValue) return null;
             // The user row's ID value is used directly as the density index that drives state,
             // capacity, modulus and friction lookups.
             double densityIndex = userNonCohesiveSoil.ID.Value;
