@@ -60,6 +60,7 @@ namespace LorneLia.Tests
             GeoSoilEntity sand = GeoDBGlobalSoilID.GetDefaultNormSoilCollection(catalogue).Single(s => s.G_Name == "Piasek drobny");
 
             Assert.True(NormParameter.ModifiedID(ref sand, 0.8));
+            Assert.Equal(0.8, sand.G_IDIL);
 
             Assert.Equal((78788 * 0.64 + 57455 * 0.8 + 31467) * 1000.0, sand.G_Eo, 3);
             Assert.Equal(sand.G_Eo / 0.8, sand.G_E, 3);

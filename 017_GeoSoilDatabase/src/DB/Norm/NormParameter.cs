@@ -294,6 +294,8 @@ namespace GeoSoilDatabase.DB.Norm
                     // This fixed 1.1 is passed as the Sb factor of the friction coefficient.
                     Double d_gammaDPerMoisture = 1.1;
 
+                    geoSoilEntity.G_IDIL = IL;
+
                     // Re-applies the soil's current consolidation to recompute strength and
                     // stiffness. Capacities are set only if that succeeds.
                     result = ModifiedConsolid(ref geoSoilEntity, geoSoilEntity.G_Consolid, d_gammaDPerMoisture);
@@ -331,6 +333,8 @@ namespace GeoSoilDatabase.DB.Norm
             using (GeoDBEntities conDB = new GeoDBEntities(EntityConnectionString))
             {
                 string g_rodzaj_wilgotnosci = geoSoilEntity.G_MoistureType;
+
+                geoSoilEntity.G_IDIL = ID;
 
                 ModifiedMoistureType(ref geoSoilEntity, g_rodzaj_wilgotnosci);
 
@@ -414,8 +418,8 @@ namespace GeoSoilDatabase.DB.Norm
                 return ModifiedID(ref geoSoilEntity, IDIL);
             }
 
-            // Only this fallback branch stores IDIL on the soil. The two recalculation branches
-            // above do not assign G_IDIL.
+            // This fallback branch stores IDIL on the soil directly. The two recalculation
+            // branches above leave that to ModifiedIL and ModifiedID.
             geoSoilEntity.G_IDIL = IDIL;
 
             return result;
