@@ -49,7 +49,7 @@ namespace GeoSoilDatabase
 		{
 			// Any name not listed below, including a neutral or invariant culture, yields None.
 			LocalizationNameEnum result = LocalizationNameEnum.None;
-			string obj = System.Globalization.CultureInfo.CurrentCulture.Name;
+			string obj = cultureInfo.Name;
 			if (obj == null)
 			{
 				result = LocalizationNameEnum.None;
