@@ -208,8 +208,8 @@ namespace Platform.ViewModel
         ObservableCollection<TagViewModel> _allTags = new ObservableCollection<TagViewModel>();
 
         /// <summary>
-        /// These static fields keep the selected values and dropdown lists alive across instances
-        /// and window openings until they are overwritten.
+        /// These static fields keep the dropdown lists alive across instances and window openings;
+        /// each project load refills them and clears the selected values.
         /// </summary>
         private static string _selectedOwner = string.Empty;
         private static string _selectedProject = string.Empty;
@@ -268,7 +268,7 @@ namespace Platform.ViewModel
         public void RefreshTreeview()
         {
             Projects = null;
-            Projects = InitProjects;
+            Projects = new ObservableCollection<ProjectViewModel>(InitProjects.Select(p => new ProjectViewModel(p.ProjectInfo, this)));
         }
 
         #endregion
@@ -288,16 +288,18 @@ namespace Platform.ViewModel
         /// <summary>
         /// Projects and InitProjects each receive their own ProjectViewModel per project. Filtering
         /// can then clear documents in Projects while InitProjects keeps the complete set to
-        /// rebuild from. On a cancelled call nothing is loaded, but the busy indicator is still
+        /// rebuild from. On a cancelled or failed call nothing is loaded, but the busy indicator is still
         /// switched off.
         /// </summary>
         private void GetUserProjectsComplete(object sender, GetUserProjectsCompletedEventArgs e)
         {
-            if (!e.Cancelled)
+            if (!e.Cancelled && e.Error == null)
             {
+                // A new window starts with no owner or project picked, so the full lists show.
+                _selectedOwner = _selectedProject = string.Empty;
                 ProjectOwners.Clear();
-                ProjectsNames.Clear();
-                TaskAuthors.Clear();
+                _projectsNames.Clear();
+                _taskAuthors.Clear();
                 List<String> sharedTags = new List<string>();
                 List<String> companyNames = new List<string>();
                 List<String> ownerNames = new List<string>();
@@ -326,11 +328,11 @@ namespace Platform.ViewModel
                 ProjectOwners.Insert(0, rp.Labels["PlatformBrowserVM_SelectOwner"]);
                 ownerNames.ForEach(item => ProjectOwners.Add(item));
                 companyNames.Sort();
-                ProjectsNames.Insert(0, rp.Labels["PlatformBrowserVM_SelectProject"]);
-                companyNames.ForEach(item => ProjectsNames.Add(item));
+                _projectsNames.Insert(0, rp.Labels["PlatformBrowserVM_SelectProject"]);
+                companyNames.ForEach(item => _projectsNames.Add(item));
                 authors.Sort();
-                TaskAuthors.Insert(0, rp.Labels["PlatformBrowserVM_SelectAuthor"]);
-                authors.ForEach(item => TaskAuthors.Add(item));
+                _taskAuthors.Insert(0, rp.Labels["PlatformBrowserVM_SelectAuthor"]);
+                authors.ForEach(item => _taskAuthors.Add(item));
 
                 //process collected tags
                 if (sharedTags.Count > 0)
@@ -1141,8 +1143,8 @@ namespace Platform.ViewModel
 
             if (this.IsNetworkAvailable)
             {
-                // Starts as true once online, so the value only becomes false if the removal call
-                // returns false or throws.
+                // Starts as true once online, so the value only becomes false if login fails or the
+                // removal call returns false or throws.
                 ret = true; 
                 // We want to wait 0.5 second even if operation is faster then that
                 this.IsBusyIndicatorActive = true;
@@ -1153,13 +1155,16 @@ namespace Platform.ViewModel
                 try
                 {
                     PlatformProxy myProxy = new PlatformProxy();
-                    if (LoginHelper.Login(myProxy, ParentWindow))
+                    bool loggedIn = false;
+                    RunOnUiThread(() => loggedIn = LoginHelper.Login(myProxy, ParentWindow));
+                    if (loggedIn)
                     {
                         ret = myProxy.RemoveDocument(info);
 
                     }
                     else
                     {
+                        ret = false;
                         this._error = 4; // Not logged in
                     }
                 }
@@ -1170,15 +1175,24 @@ namespace Platform.ViewModel
                 finally
                 {
                     this.IsBusyIndicatorActive = false;
-                    Error();
+                    RunOnUiThread(() => Error());
                 }
             }
             else
             {
-                this.Error(3); // No internet connectivity
+                RunOnUiThread(() => this.Error(3)); // No internet connectivity
             }
 
             return ret;
+        }
+
+        private void RunOnUiThread(Action action)
+        {
+            var dispatcher = ParentWindow != null ? ParentWindow.Dispatcher : Application.Current?.Dispatcher;
+            if (dispatcher == null || dispatcher.CheckAccess())
+                action();
+            else
+                dispatcher.Invoke(action);
         }
 
 
@@ -1187,11 +1201,19 @@ namespace Platform.ViewModel
         void IDocumentDataContext.RemoveDocument(DocumentInfo info, Action<DocumentInfo, Boolean> callBack)
         {
             RemoveDocumentDelegate del = RemoveDocumentAction;
-            // EndInvoke hands back the result or rethrows an exception from RemoveDocumentAction.
+            // EndInvoke hands back the result or rethrows an exception from RemoveDocumentAction, which counts as a failed removal.
             // The callback runs on the worker thread, so it must dispatch any UI work itself.
             del.BeginInvoke(info, ar =>
                                 {
-                                    Boolean ret = del.EndInvoke(ar);
+                                    Boolean ret;
+                                    try
+                                    {
+                                        ret = del.EndInvoke(ar);
+                                    }
+                                    catch
+                                    {
+                                        ret = false;
+                                    }
                                     if (callBack != null)
                                         callBack(info, ret);
                                 }, null);
