@@ -121,16 +121,19 @@ namespace Platform.ViewModel
         #region public members
 
         /// <summary>
-        /// Swaps in a new AllProjects collection rather than clearing the old one, so a binding
-        /// still holding the previous instance keeps showing the old list. A null result leaves the
-        /// current projects untouched.
+        /// Clears and refills the existing AllProjects collection, so a binding holding it sees the
+        /// loaded projects. A null result leaves the current projects untouched.
         /// </summary>
         public void OnGetUserProjectsCompleted(object sender, GetUserProjectsCompletedEventArgs args)
         {
+            if (args.Error != null || args.Cancelled)
+            {
+                return;
+            }
             var projects = args.Result;
             if (projects != null)
             {
-                AllProjects = new ObservableCollection<ProjectViewModel>();
+                AllProjects.Clear();
                 foreach (ProjectInfo p in projects)
                 {
                     AllProjects.Add(new ProjectViewModel(p));
