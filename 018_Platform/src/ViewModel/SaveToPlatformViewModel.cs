@@ -108,7 +108,7 @@ namespace Platform.ViewModel
 
         private void GetUserProjectsComplete(object sender, GetUserProjectsCompletedEventArgs e)
         {
-            if(!e.Cancelled)
+            if(!e.Cancelled && e.Error == null)
             {
                 var resourceProvider = new ResourceProvider();
 
@@ -139,6 +139,12 @@ namespace Platform.ViewModel
                 if(_selectedProjectInfo != null)
                 {
                    _selectedProject = _selectedProjectInfo.Name;
+                   _documentsObservationFiltered.Clear();
+                   foreach (var projectDocument in _selectedProjectInfo.Documents)
+                   {
+                       _documentsObservationFiltered.Add(projectDocument);
+                   }
+                   OnPropertyChanged("Documents");
                 }
             
                 ownerNames.Sort();
@@ -173,7 +179,7 @@ namespace Platform.ViewModel
                 }
                
             }
-            // The busy indicator is cleared even when the load was cancelled, so the dialog is
+            // The busy indicator is cleared even when the load was cancelled or failed, so the dialog is
             // never left blocked.
             IsBusyIndicatorActive = false;
         }
@@ -337,27 +343,29 @@ namespace Platform.ViewModel
                 {
                     // The tag update runs on a worker thread and starts after this setter has
                     // returned, so the checkboxes and Save button update a little later.
+                    var tagsSnapshot = AllTags.ToList();
+                    var selectedDocument = value;
                     var thread = new Thread(() =>
                         {
                             //Select all tags of document
                             //(reset the values)
-                            foreach (var item in this.AllTags)
+                            foreach (var item in tagsSnapshot)
                             {
                                 item.IsSelected = false;
                             }
 
                             // The tag for this calculation is always checked, whether or not the
                             // document already carries it.
-                            var tag = AllTags.FirstOrDefault(t => t.TagName == _calcAppId);
+                            var tag = tagsSnapshot.FirstOrDefault(t => t.TagName == _calcAppId);
                             if (tag != null)
                             {
                                 tag.IsSelected = true;
                             }
 
-                            foreach (var item in _selectedDocumentInfo.Tags)
+                            foreach (var item in selectedDocument.Tags)
                             {
                                 string tagName = item;
-                                tag = AllTags.FirstOrDefault(t => t.TagName == tagName);
+                                tag = tagsSnapshot.FirstOrDefault(t => t.TagName == tagName);
                                 if (tag != null)
                                 {
                                     tag.IsSelected = true;
