@@ -168,6 +168,11 @@ namespace LorneLia.Tests
             Assert.True(PlatformHelper.RemoveAttachment(_proxy, info, plan));
             Assert.Empty(_proxy.GetDocument(info).Attachments);
             Assert.False(PlatformHelper.RemoveAttachment(_proxy, info, plan));
+
+            // An attachment stored without an IME counts as a file; the native calculation does not.
+            var document = new DocumentViewModel(info);
+            document.DocumentDetails = new Document { Info = info, Attachments = new[] { new Attachment { Title = "plan.pdf" }, new Attachment { Title = "quay", IME = "native" } } };
+            Assert.Equal(1, document.CountAttachments);
         }
 
         [Fact]

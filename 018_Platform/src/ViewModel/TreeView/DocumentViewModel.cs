@@ -241,10 +241,10 @@ namespace Platform.ViewModel.TreeView
                         }
                     }
                     // Attachments whose IME contains "native" are left out of the shown count. For
-                    // example, three attachments with one IME "native" give 2. A null IME throws
+                    // example, three attachments with one IME "native" give 2. A null IME is counted
                     // here. AddAttachment and RemoveAttachment later change the count by one
                     // without this filter.
-                    CountAttachments = this.Attachments.Where(a => !a.IME.Contains("native")).Count();
+                    CountAttachments = this.Attachments.Where(a => a.IME == null || !a.IME.Contains("native")).Count();
 
 
                     if (_doc.Comments != null && this.Comments.Count() == 0)
@@ -400,9 +400,9 @@ namespace Platform.ViewModel.TreeView
                         // The setter runs first, so the attachment view models and the "native"
                         // count exist before the title and IME defaults below are applied.
                         DocumentDetails = _context.GetDocument(this.Info);
-                        if(DocumentDetails != null)
+                        if(DocumentDetails != null && DocumentDetails.Attachments != null)
                         {
-                            // Unlike the setter, this loop requires Attachments to be non-null.
+                            // Like the setter, this loop skips a null Attachments list.
                             foreach (var a in DocumentDetails.Attachments)
                             {                                
                                 if (string.IsNullOrEmpty(a.Title))
