@@ -74,15 +74,15 @@ namespace GeoSoilProfile.SoilViewer
             switch (ChartMode)
             {
                 case ChartMode.Kxx:
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[e].Kxx;
+                    return resultList[e].Kxx;
                 case ChartMode.Kxy:
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[e].Kxy;
+                    return resultList[e].Kxy;
                 case ChartMode.Ks:
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[e].Ks;
+                    return resultList[e].Ks;
                 case ChartMode.Kw:
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[e].Kw;
+                    return resultList[e].Kw;
                 default:
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[e].Kxx;
+                    return resultList[e].Kxx;
             }
         }
 
@@ -96,15 +96,15 @@ namespace GeoSoilProfile.SoilViewer
             switch (ChartMode)
             {
                 case ChartMode.Kxx:
-                    return FHAKHCLPCCDJGPPDFLLKNLGLFEKGNIKFIEDA[e].KxxStep;
+                    return stepList[e].KxxStep;
                 case ChartMode.Kxy:
-                    return FHAKHCLPCCDJGPPDFLLKNLGLFEKGNIKFIEDA[e].KxyStep;
+                    return stepList[e].KxyStep;
                 case ChartMode.Ks:
-                    return FHAKHCLPCCDJGPPDFLLKNLGLFEKGNIKFIEDA[e].KxxStep;
+                    return stepList[e].KxxStep;
                 case ChartMode.Kw:
-                    return FHAKHCLPCCDJGPPDFLLKNLGLFEKGNIKFIEDA[e].KxyStep;
+                    return stepList[e].KxyStep;
                 default:
-                    return FHAKHCLPCCDJGPPDFLLKNLGLFEKGNIKFIEDA[e].KxxStep;
+                    return stepList[e].KxxStep;
             }
         }
 
@@ -118,15 +118,15 @@ namespace GeoSoilProfile.SoilViewer
                 case ChartMode.Kxx:
                     // Max throws on an empty point list, so at least one point must exist before
                     // the axis scale is computed.
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Select(k => k.Kxx).Max();
+                    return resultList.Select(k => k.Kxx).Max();
                 case ChartMode.Kxy:
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Select(k => k.Kxy).Max();
+                    return resultList.Select(k => k.Kxy).Max();
                 case ChartMode.Ks:
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Select(k => k.Ks).Max();
+                    return resultList.Select(k => k.Ks).Max();
                 case ChartMode.Kw:
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Select(k => k.Kw).Max();
+                    return resultList.Select(k => k.Kw).Max();
                 default:
-                    return DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Select(k => k.Kxx).Max();
+                    return resultList.Select(k => k.Kxx).Max();
             }
         }
 
@@ -206,7 +206,7 @@ namespace GeoSoilProfile.SoilViewer
                     continue;
                 // Depths are stored as negative Z, so the sign is flipped to give a positive
                 // depth.
-                x = -DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[v + 1].Z;
+                x = -resultList[v + 1].Z;
                 y = Y(v + 1);
                 return true;
             }
@@ -220,12 +220,12 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         Point PointBefore(double e)
         {
-            for (int x = 0; x < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count; x++)
+            for (int x = 0; x < resultList.Count; x++)
             {
                 // Point 0 is never tested itself; the first point deeper than e makes the one
                 // before it the upper bound.
-                if (x > 0 && -DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[x].Z > e)
-                    return new Point(-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[x - 1].Z, Y(x - 1));
+                if (x > 0 && -resultList[x].Z > e)
+                    return new Point(-resultList[x - 1].Z, Y(x - 1));
             }
             // When no point is deeper than e, (0, 0) is returned and the interpolation then starts
             // from the origin.

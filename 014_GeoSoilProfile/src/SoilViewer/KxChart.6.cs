@@ -17,12 +17,12 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         private Point CalculateKy(double z)
         {
-            for (int i = 0; i < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count; i++)
+            for (int i = 0; i < resultList.Count; i++)
             {
                 
-                if (-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[i].Z > z)
+                if (-resultList[i].Z > z)
                 {
-                    return new Point(-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[i].Z, Y(i));
+                    return new Point(-resultList[i].Z, Y(i));
                 }
                
             }
@@ -134,9 +134,9 @@ namespace GeoSoilProfile.SoilViewer
 
             // A single NaN Kxx skips the whole resize and leaves the current layout as it is. An
             // empty list still resizes.
-            for (int i = 0; i < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count; i++)
+            for (int i = 0; i < resultList.Count; i++)
             {
-                if (double.IsNaN(DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[i].Kxx))
+                if (double.IsNaN(resultList[i].Kxx))
                 {
                     resizeIt = false;
                     break;

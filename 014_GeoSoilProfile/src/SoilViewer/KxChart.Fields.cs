@@ -37,8 +37,8 @@ namespace GeoSoilProfile.SoilViewer
         private ChartMode ChartMode { get; set; }
 
         // The results and the steps between them.
-        private readonly ObservableCollection<KResults> DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH;
-        private readonly ObservableCollection<kResults> FHAKHCLPCCDJGPPDFLLKNLGLFEKGNIKFIEDA;
+        private readonly ObservableCollection<KResults> resultList;
+        private readonly ObservableCollection<kResults> stepList;
         private readonly ChartUnits IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD = new ChartUnits();
         private readonly ViewerSettings HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL;
 
@@ -93,8 +93,8 @@ namespace GeoSoilProfile.SoilViewer
         public KxChart(ObservableCollection<KResults> results, ObservableCollection<kResults> steps, List<LevelLine> mainLevelLines, ChartMode chartMode,
             double topOffset, int left, double maxPixelWidth, double segmentation, ViewerSettings vSettings)
         {
-            DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH = results;
-            FHAKHCLPCCDJGPPDFLLKNLGLFEKGNIKFIEDA = steps;
+            resultList = results;
+            stepList = steps;
             ChartMode = chartMode;
             EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL = topOffset;
             chartLeft = left;
@@ -120,12 +120,12 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         private void SetMaxValue()
         {
-            AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL = DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count > 0 ? MaX() : 0d;
+            AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL = resultList.Count > 0 ? MaX() : 0d;
         }
 
         private double DepthToY(int index)
         {
-            return -DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[index].Z * FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI + EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+            return -resultList[index].Z * FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI + EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
         }
 
         private double ValueToX(double value)
@@ -141,7 +141,7 @@ namespace GeoSoilProfile.SoilViewer
         {
             Line depthAxis = HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL;
             Line valueAxis = JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI;
-            double bottom = DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count > 0 ? DepthToY(DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count - 1) : EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+            double bottom = resultList.Count > 0 ? DepthToY(resultList.Count - 1) : EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
             depthAxis.X1 = depthAxis.X2 = chartLeft;
             depthAxis.Y1 = EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
             depthAxis.Y2 = bottom;
@@ -158,7 +158,7 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         private void DrawValues()
         {
-            for (int i = 0; i < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count; i++)
+            for (int i = 0; i < resultList.Count; i++)
             {
                 AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Add(new Ellipse { Width = 5d, Height = 5d, Fill = HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartBrush });
                 if (i % 2 == 1)
@@ -274,10 +274,10 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         private Point GetNextPoint(double e)
         {
-            for (int x = 0; x < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count; x++)
+            for (int x = 0; x < resultList.Count; x++)
             {
-                if (-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[x].Z > e)
-                    return new Point(-DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[x].Z, Y(x));
+                if (-resultList[x].Z > e)
+                    return new Point(-resultList[x].Z, Y(x));
             }
             return default(Point);
         }

@@ -18,7 +18,7 @@ namespace GeoSoilProfile.SoilViewer
 
             // Steps by two, so a list of 2n entries yields n axis labels; an odd trailing entry is
             // ignored, and a list of fewer than two entries yields none.
-            for (int i = 0; i < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count - 1; i += 2)
+            for (int i = 0; i < resultList.Count - 1; i += 2)
             {
                 TextBlock xLabel = new TextBlock();
                 xLabel.Text = FormatValue(GetDataValue(i + 1), IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotStress);
@@ -52,7 +52,7 @@ namespace GeoSoilProfile.SoilViewer
 
             // Starts at the second pair; markIndex advances once per pair, so for i = 2, 4, 6 it
             // takes the values 1, 2, 3.
-            for (int i = 2; i < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count - 1; i += 2)
+            for (int i = 2; i < resultList.Count - 1; i += 2)
             {
                 double level = GetDataValue(i);
 
@@ -83,7 +83,7 @@ namespace GeoSoilProfile.SoilViewer
         {
             int j = 0;
 
-            for (int i = 0; i < DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH.Count - 1; i += 2)
+            for (int i = 0; i < resultList.Count - 1; i += 2)
             {
                 MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.TopProperty, GetAxisLabelTop(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[j]) - 13);
                 MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.LeftProperty, GetAxisLabelLeft(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[j]) + 8);
@@ -120,13 +120,13 @@ namespace GeoSoilProfile.SoilViewer
 
                     if (GeoCommonUtils.ProjectProperties.GetThis.IsMetricStructureDimension)
                     {
-                        levelText = DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[dataIndex].Z.ToString("METRIC_LEVEL_FORMAT", CultureInfo.CurrentCulture.NumberFormat);
+                        levelText = resultList[dataIndex].Z.ToString("METRIC_LEVEL_FORMAT", CultureInfo.CurrentCulture.NumberFormat);
                     }
                     else
                     {
                         // Converts the stored level to feet by dividing by this factor, so 3.0
                         // becomes about 9.84.
-                        levelText = (DGAEHLAPEDIACMMEKAENEIONLJAPOCAFEHDH[dataIndex].Z / 0.30487).ToString("IMPERIAL_LEVEL_FORMAT", CultureInfo.CurrentCulture.NumberFormat);
+                        levelText = (resultList[dataIndex].Z / 0.30487).ToString("IMPERIAL_LEVEL_FORMAT", CultureInfo.CurrentCulture.NumberFormat);
                     }
 
                     // The line is created with a left value of 30 and ends at the X1 of the object
