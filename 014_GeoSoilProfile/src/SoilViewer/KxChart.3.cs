@@ -33,7 +33,7 @@ namespace GeoSoilProfile.SoilViewer
                     Y2 = (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].GetValue(Canvas.TopProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].Height / 2 + 0.05,
                     X1 = (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].GetValue(Canvas.LeftProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].Width,
                     X2 = (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].GetValue(Canvas.LeftProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].Width + 51,
-                    Stroke = this.HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartTextBrush,
+                    Stroke = this.viewerSettings.chartTextBrush,
                     StrokeThickness = 1,
                 };
 

@@ -29,20 +29,20 @@ namespace GeoSoilProfile.SoilViewer
             switch (e)
             {
                 case ChartMode.Kxx:
-                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(984) + UnitsHelper.GetFormattedDisplayNameUnit(IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotKunit);
-                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1004) + UnitsHelper.GetFormattedDisplayNameUnit(IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotUnit);
+                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(984) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotKunit);
+                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1004) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
                     break;
                 case ChartMode.Kxy:
-                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(1024) + UnitsHelper.GetFormattedDisplayNameUnit(IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotStress);
-                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1044) + UnitsHelper.GetFormattedDisplayNameUnit(IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotUnit);
+                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(1024) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotStress);
+                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1044) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
                     break;
                 case ChartMode.Ks:
-                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(1064) + UnitsHelper.GetFormattedDisplayNameUnit(IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotKunit);
-                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1082) + UnitsHelper.GetFormattedDisplayNameUnit(IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotUnit);
+                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(1064) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotKunit);
+                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1082) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
                     break;
                 case ChartMode.Kw:
-                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(1100) + UnitsHelper.GetFormattedDisplayNameUnit(IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotKunit);
-                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1118) + UnitsHelper.GetFormattedDisplayNameUnit(IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotUnit);
+                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(1100) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotKunit);
+                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1118) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
                     break;
             }
         }
@@ -166,9 +166,9 @@ namespace GeoSoilProfile.SoilViewer
             if (FindAtHeight(newY + 0.45, out Z1, out Z2))
             {
                 return string.Format(Keynote(1182),
-                    UnitsHelper.GetFormattedValue(newY / FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI, IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotLength),
+                    UnitsHelper.GetFormattedValue(newY / FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI, chartUnits.RobotLength),
                     Unit(),
-                    UnitsHelper.GetFormattedValue(Z2, IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotKunit));
+                    UnitsHelper.GetFormattedValue(Z2, chartUnits.RobotKunit));
             }
 
             // Dividing by the scale factor turns chart units back into depth, which PointBefore
@@ -184,9 +184,9 @@ namespace GeoSoilProfile.SoilViewer
             // the same depth, the division is by zero and the result is infinite or NaN.
             double yResult = X1Y2.Y + Math.Round(y, 2) * (X2Y2.Y - X1Y2.Y) / (X2Y2.X - X1Y2.X);
             return string.Format(Keynote(1218),
-                UnitsHelper.GetFormattedValue(newY / FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI, IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotLength),
+                UnitsHelper.GetFormattedValue(newY / FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI, chartUnits.RobotLength),
                 Unit(),
-                UnitsHelper.GetFormattedValue(yResult, IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotKunit));
+                UnitsHelper.GetFormattedValue(yResult, chartUnits.RobotKunit));
         }
 
         /// <summary>

@@ -39,8 +39,8 @@ namespace GeoSoilProfile.SoilViewer
         // The results and the steps between them.
         private readonly ObservableCollection<KResults> resultList;
         private readonly ObservableCollection<kResults> stepList;
-        private readonly ChartUnits IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD = new ChartUnits();
-        private readonly ViewerSettings HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL;
+        private readonly ChartUnits chartUnits = new ChartUnits();
+        private readonly ViewerSettings viewerSettings;
 
         // Scale (pixels per depth unit), width, largest value, top offset and left edge of the chart.
         private double FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI;
@@ -100,7 +100,7 @@ namespace GeoSoilProfile.SoilViewer
             chartLeft = left;
             MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF = maxPixelWidth;
             FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI = segmentation;
-            HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL = vSettings;
+            viewerSettings = vSettings;
 
             foreach (Shape template in new Shape[] { BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI, FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB, coneTip2 })
                 template.Fill = vSettings.chartBrush;
@@ -160,11 +160,11 @@ namespace GeoSoilProfile.SoilViewer
         {
             for (int i = 0; i < resultList.Count; i++)
             {
-                AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Add(new Ellipse { Width = 5d, Height = 5d, Fill = HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartBrush });
+                AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Add(new Ellipse { Width = 5d, Height = 5d, Fill = viewerSettings.chartBrush });
                 if (i % 2 == 1)
-                    FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO.Add(new Line { Stroke = HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartBrush, StrokeThickness = 1d });
+                    FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO.Add(new Line { Stroke = viewerSettings.chartBrush, StrokeThickness = 1d });
                 if (i > 0)
-                    PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI.Add(new Line { Stroke = HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartBrush, StrokeThickness = 2d });
+                    PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI.Add(new Line { Stroke = viewerSettings.chartBrush, StrokeThickness = 2d });
             }
             PositionPoints();
             PositionMarks();

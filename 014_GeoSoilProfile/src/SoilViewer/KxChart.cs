@@ -21,8 +21,8 @@ namespace GeoSoilProfile.SoilViewer
             for (int i = 0; i < resultList.Count - 1; i += 2)
             {
                 TextBlock xLabel = new TextBlock();
-                xLabel.Text = FormatValue(GetDataValue(i + 1), IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotStress);
-                xLabel.Foreground = HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartTextBrush;
+                xLabel.Text = FormatValue(GetDataValue(i + 1), chartUnits.RobotStress);
+                xLabel.Foreground = viewerSettings.chartTextBrush;
                 xLabel.FontSize = 10;
                 MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG.Add(xLabel);
 
@@ -35,8 +35,8 @@ namespace GeoSoilProfile.SoilViewer
             }
 
             TextBlock firstLabel = new TextBlock();
-            firstLabel.Text = FormatValue(GetDataValue(0), IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotStress);
-            firstLabel.Foreground = HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartTextBrush;
+            firstLabel.Text = FormatValue(GetDataValue(0), chartUnits.RobotStress);
+            firstLabel.Foreground = viewerSettings.chartTextBrush;
             firstLabel.FontSize = 10;
             // The first level label always exists and sits at mark 0, which is why the later loop
             // starts j at 1.
@@ -62,8 +62,8 @@ namespace GeoSoilProfile.SoilViewer
                 if (level != GetDataValue(i - 1))
                 {
                     TextBlock yLabel = new TextBlock();
-                    yLabel.Text = FormatValue(level, IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD.RobotStress);
-                    yLabel.Foreground = HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartTextBrush;
+                    yLabel.Text = FormatValue(level, chartUnits.RobotStress);
+                    yLabel.Foreground = viewerSettings.chartTextBrush;
                     yLabel.FontSize = 10;
                     NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL.Add(yLabel);
 
@@ -131,7 +131,7 @@ namespace GeoSoilProfile.SoilViewer
 
                     // The line is created with a left value of 30 and ends at the X1 of the object
                     // it is drawn against.
-                    LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC.Add(new LevelLine(30, HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL.X1, FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i].Y1, levelText, HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL));
+                    LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC.Add(new LevelLine(30, HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL.X1, FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i].Y1, levelText, viewerSettings));
                 }
                 dataIndex += 2;
             }
@@ -178,8 +178,8 @@ namespace GeoSoilProfile.SoilViewer
             for (int i = 1; i < AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Count; i += 2)
             {
                 TextBlock nodeLabel = new TextBlock();
-                nodeLabel.Text = FormatValue(GetNodeValue(j), GetNodeUnitFactor(IPMFIODOFAGMIOMBEAGNMACAODBJAIJOCFKD));
-                nodeLabel.Foreground = HCJFCJAAIBDNOAJLHEFKDGPCHAJCGJHHAEGL.chartTextBrush;
+                nodeLabel.Text = FormatValue(GetNodeValue(j), GetNodeUnitFactor(chartUnits));
+                nodeLabel.Foreground = viewerSettings.chartTextBrush;
                 nodeLabel.FontSize = 10;
                 PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL.Add(nodeLabel);
 
