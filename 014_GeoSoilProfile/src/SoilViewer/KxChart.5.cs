@@ -166,14 +166,14 @@ namespace GeoSoilProfile.SoilViewer
             if (FindAtHeight(newY + 0.45, out Z1, out Z2))
             {
                 return string.Format(Keynote(1182),
-                    UnitsHelper.GetFormattedValue(newY / FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI, chartUnits.RobotLength),
+                    UnitsHelper.GetFormattedValue(newY / depthScale, chartUnits.RobotLength),
                     Unit(),
                     UnitsHelper.GetFormattedValue(Z2, chartUnits.RobotKunit));
             }
 
             // Dividing by the scale factor turns chart units back into depth, which PointBefore
             // and GetNextPoint compare against.
-            double y = newY / FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI;
+            double y = newY / depthScale;
             var X1Y2 = PointBefore(y);
             var X2Y2 = GetNextPoint(y);
             // After this line y is the distance below the previous point, not an absolute depth.
@@ -184,7 +184,7 @@ namespace GeoSoilProfile.SoilViewer
             // the same depth, the division is by zero and the result is infinite or NaN.
             double yResult = X1Y2.Y + Math.Round(y, 2) * (X2Y2.Y - X1Y2.Y) / (X2Y2.X - X1Y2.X);
             return string.Format(Keynote(1218),
-                UnitsHelper.GetFormattedValue(newY / FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI, chartUnits.RobotLength),
+                UnitsHelper.GetFormattedValue(newY / depthScale, chartUnits.RobotLength),
                 Unit(),
                 UnitsHelper.GetFormattedValue(yResult, chartUnits.RobotKunit));
         }
@@ -202,7 +202,7 @@ namespace GeoSoilProfile.SoilViewer
             {
                 // Index v of the line list is matched to point v + 1, so the point list must hold
                 // at least one more entry than the line list.
-                if (Math.Abs(e - PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI[v].Y1 + EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL) >= 0.5)
+                if (Math.Abs(e - PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI[v].Y1 + chartTop) >= 0.5)
                     continue;
                 // Depths are stored as negative Z, so the sign is flipped to give a positive
                 // depth.

@@ -126,9 +126,9 @@ namespace GeoSoilProfile.SoilViewer
         {
             // Holds the value from before the recalculation below; RefreshValueLabels receives
             // this earlier value.
-            double maxwidth = AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL;
-            FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI = -viewerSegmentation;
-            MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF = maxPixelWidth;
+            double maxwidth = maxValue;
+            depthScale = -viewerSegmentation;
+            chartWidth = maxPixelWidth;
 
             bool resizeIt = true;
 
@@ -149,7 +149,7 @@ namespace GeoSoilProfile.SoilViewer
                
                 // Checked after SetMaxValue runs, so a zero or negative result stops the layout
                 // steps.
-                if (AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL > 0 )
+                if (maxValue > 0 )
                 {
                     PositionAxes();
                     PositionPoints();

@@ -43,10 +43,10 @@ namespace GeoSoilProfile.SoilViewer
         private readonly ViewerSettings viewerSettings;
 
         // Scale (pixels per depth unit), width, largest value, top offset and left edge of the chart.
-        private double FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI;
-        private double MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF;
-        private double AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL;
-        private readonly double EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+        private double depthScale;
+        private double chartWidth;
+        private double maxValue;
+        private readonly double chartTop;
         private readonly double chartLeft;
 
         // Axes (depth, value), their captions and the depth scale bar.
@@ -96,10 +96,10 @@ namespace GeoSoilProfile.SoilViewer
             resultList = results;
             stepList = steps;
             ChartMode = chartMode;
-            EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL = topOffset;
+            chartTop = topOffset;
             chartLeft = left;
-            MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF = maxPixelWidth;
-            FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI = segmentation;
+            chartWidth = maxPixelWidth;
+            depthScale = segmentation;
             viewerSettings = vSettings;
 
             foreach (Shape template in new Shape[] { BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI, FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB, coneTip2 })
@@ -120,17 +120,17 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         private void SetMaxValue()
         {
-            AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL = resultList.Count > 0 ? MaX() : 0d;
+            maxValue = resultList.Count > 0 ? MaX() : 0d;
         }
 
         private double DepthToY(int index)
         {
-            return -resultList[index].Z * FBHHLPECJJILEHHLLOHHANAKHGNGNHEDAMCI + EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+            return -resultList[index].Z * depthScale + chartTop;
         }
 
         private double ValueToX(double value)
         {
-            return chartLeft + (AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL > 0 ? value / AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL * MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF : 0d);
+            return chartLeft + (maxValue > 0 ? value / maxValue * chartWidth : 0d);
         }
 
         /// <summary>
@@ -141,13 +141,13 @@ namespace GeoSoilProfile.SoilViewer
         {
             Line depthAxis = HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL;
             Line valueAxis = JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI;
-            double bottom = resultList.Count > 0 ? DepthToY(resultList.Count - 1) : EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+            double bottom = resultList.Count > 0 ? DepthToY(resultList.Count - 1) : chartTop;
             depthAxis.X1 = depthAxis.X2 = chartLeft;
-            depthAxis.Y1 = EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+            depthAxis.Y1 = chartTop;
             depthAxis.Y2 = bottom;
             valueAxis.X1 = chartLeft;
-            valueAxis.X2 = chartLeft + MDGCFHCGCMOEDABABNJPDECKNMIFFDPHENKF;
-            valueAxis.Y1 = valueAxis.Y2 = EINIINLIOKPBLIPNGJMOGKFOLLKGINBBBMNL;
+            valueAxis.X2 = chartLeft + chartWidth;
+            valueAxis.Y1 = valueAxis.Y2 = chartTop;
             Canvas.SetLeft(depthAxis, 0d);
             Canvas.SetLeft(valueAxis, 0d);
         }
@@ -234,7 +234,7 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         private void RefreshValueLabels(double previousMax)
         {
-            if (previousMax == AEELEOLLPIANHKFNDKCGGONNNAEMDNIPLJLL)
+            if (previousMax == maxValue)
                 return;
             MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG.Clear();
             NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL.Clear();
