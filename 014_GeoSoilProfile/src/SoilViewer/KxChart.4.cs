@@ -138,19 +138,19 @@ namespace GeoSoilProfile.SoilViewer
 
             HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL();
             if (DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM())
-                el(KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP, new SolidColorBrush(Color.FromRgb(145, 145, 145)));
+                el(depthScaleBar, new SolidColorBrush(Color.FromRgb(145, 145, 145)));
 
-            dg(KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP, 9d);
+            dg(depthScaleBar, 9d);
             // The scale bar covers the vertical span from the first point's top to the last
             // point's top. The 1.5 added to the height matches the 1.5 offset of its top edge.
             // Tops at 20 and 220 give a bar at 21.5 with height 201.5.
-            KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.Height = (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last(), Canvas.TopProperty) - (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0], Canvas.TopProperty) + 1.5;
-            KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.SetValue(Canvas.TopProperty, (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0], Canvas.TopProperty) + 1.5);
+            depthScaleBar.Height = (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last(), Canvas.TopProperty) - (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0], Canvas.TopProperty) + 1.5;
+            depthScaleBar.SetValue(Canvas.TopProperty, (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0], Canvas.TopProperty) + 1.5);
             // Bar width is 9, and moving it 4.5 left of X1 centres it on that line.
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP, Canvas.LeftProperty, HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL.X1 - 4.5);
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(depthScaleBar, Canvas.LeftProperty, depthAxisLine.X1 - 4.5);
             DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM();
             // A ZIndex of 80 keeps the bar above canvas children with lower ZIndex values.
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP, Panel.ZIndexProperty, 80);
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(depthScaleBar, Panel.ZIndexProperty, 80);
         }
 
         #endregion

@@ -17,10 +17,10 @@ namespace GeoSoilProfile.SoilViewer
         {
             // Both axis labels are shifted 25 units left of their reference elements so the text
             // sits centred over the axis arrow.
-            NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.SetValue(Canvas.LeftProperty, Canvas.GetLeft(HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL) - 25d);
-            KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.SetValue(Canvas.LeftProperty, Canvas.GetLeft(JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI) - 25d);
-            NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.SetValue(Canvas.TopProperty, -4d);
-            KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.SetValue(Canvas.TopProperty, -2d);
+            valueCaption.SetValue(Canvas.LeftProperty, Canvas.GetLeft(depthAxisLine) - 25d);
+            depthCaption.SetValue(Canvas.LeftProperty, Canvas.GetLeft(valueAxisLine) - 25d);
+            valueCaption.SetValue(Canvas.TopProperty, -4d);
+            depthCaption.SetValue(Canvas.TopProperty, -2d);
 
             // Each mode sets the value-axis caption with a stiffness or stress unit and the
             // depth-axis caption with the length unit, so both labels change whenever ChartMode
@@ -29,20 +29,20 @@ namespace GeoSoilProfile.SoilViewer
             switch (e)
             {
                 case ChartMode.Kxx:
-                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(984) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotKunit);
-                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1004) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
+                    valueCaption.Text = Keynote(984) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotKunit);
+                    depthCaption.Text = Keynote(1004) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
                     break;
                 case ChartMode.Kxy:
-                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(1024) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotStress);
-                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1044) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
+                    valueCaption.Text = Keynote(1024) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotStress);
+                    depthCaption.Text = Keynote(1044) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
                     break;
                 case ChartMode.Ks:
-                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(1064) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotKunit);
-                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1082) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
+                    valueCaption.Text = Keynote(1064) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotKunit);
+                    depthCaption.Text = Keynote(1082) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
                     break;
                 case ChartMode.Kw:
-                    NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Text = Keynote(1100) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotKunit);
-                    KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Text = Keynote(1118) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
+                    valueCaption.Text = Keynote(1100) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotKunit);
+                    depthCaption.Text = Keynote(1118) + UnitsHelper.GetFormattedDisplayNameUnit(chartUnits.RobotUnit);
                     break;
             }
         }
@@ -55,14 +55,14 @@ namespace GeoSoilProfile.SoilViewer
             // Legend entries are placed relative to the depth-axis label and to the bottom edge of
             // the reference element; entry 0 sits on that edge, entry 2 17 units below it and
             // entry 1 35 units below it.
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[0].SetValue(Canvas.LeftProperty, Canvas.GetLeft(JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI) + 35d);
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[0].SetValue(Canvas.TopProperty, (double)KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.GetValue(Canvas.TopProperty) + KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.Height);
+            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[0].SetValue(Canvas.LeftProperty, Canvas.GetLeft(valueAxisLine) + 35d);
+            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[0].SetValue(Canvas.TopProperty, (double)depthScaleBar.GetValue(Canvas.TopProperty) + depthScaleBar.Height);
 
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[1].SetValue(Canvas.LeftProperty, Canvas.GetLeft(JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI) + 2d);
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[1].SetValue(Canvas.TopProperty, (double)KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.GetValue(Canvas.TopProperty) + KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.Height + 35d);
+            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[1].SetValue(Canvas.LeftProperty, Canvas.GetLeft(valueAxisLine) + 2d);
+            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[1].SetValue(Canvas.TopProperty, (double)depthScaleBar.GetValue(Canvas.TopProperty) + depthScaleBar.Height + 35d);
 
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[2].SetValue(Canvas.LeftProperty, Canvas.GetLeft(JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI) + 16d);
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[2].SetValue(Canvas.TopProperty, (double)KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.GetValue(Canvas.TopProperty) + KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.Height + 17d);
+            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[2].SetValue(Canvas.LeftProperty, Canvas.GetLeft(valueAxisLine) + 16d);
+            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[2].SetValue(Canvas.TopProperty, (double)depthScaleBar.GetValue(Canvas.TopProperty) + depthScaleBar.Height + 17d);
         }
 
         /// <summary>

@@ -34,8 +34,8 @@ namespace GeoSoilProfile.SoilViewer
         {
             List<FrameworkElement> shapeList = new List<FrameworkElement>();
 
-            shapeList.Add(HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL);
-            shapeList.Add(JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI);
+            shapeList.Add(depthAxisLine);
+            shapeList.Add(valueAxisLine);
              
             for (int i = 0; i < AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Count; i++)
             {
@@ -108,8 +108,8 @@ namespace GeoSoilProfile.SoilViewer
             }
 
            
-            shapeList.Add(NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN);
-            shapeList.Add(KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP);
+            shapeList.Add(valueCaption);
+            shapeList.Add(depthCaption);
 
             // The Count check keeps Last() from throwing on an empty list.
             if (GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Count > 0)
@@ -117,7 +117,7 @@ namespace GeoSoilProfile.SoilViewer
                 shapeList.Add(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last());
             }
             shapeList.Add(FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB);
-            shapeList.Add(KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP);
+            shapeList.Add(depthScaleBar);
             
             return shapeList;
         }
@@ -158,10 +158,10 @@ namespace GeoSoilProfile.SoilViewer
                     
                     // Spans the Canvas.Top of the first and last AFMAMEA... items plus 1.5; for
                     // tops of 10 and 210 the height is 201.5. The list must not be empty.
-                    KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.Height = (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().GetValue(Canvas.TopProperty) - (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0].GetValue(Canvas.TopProperty) + 1.5;
-                    // Sits 4.5 left of HJKGGNL...'s X1.
-                    KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.SetValue(Canvas.LeftProperty, HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL.X1 - 4.5);
-                    KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP.SetValue(Canvas.TopProperty, (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0].GetValue(Canvas.TopProperty) + 1.5);
+                    depthScaleBar.Height = (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().GetValue(Canvas.TopProperty) - (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0].GetValue(Canvas.TopProperty) + 1.5;
+                    // Sits 4.5 left of depthAxisLine's X1.
+                    depthScaleBar.SetValue(Canvas.LeftProperty, depthAxisLine.X1 - 4.5);
+                    depthScaleBar.SetValue(Canvas.TopProperty, (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0].GetValue(Canvas.TopProperty) + 1.5);
                     this.UpdateChart();
                     UpdateY();
                     UpdateLevelLines(mainLevelLines);

@@ -50,11 +50,11 @@ namespace GeoSoilProfile.SoilViewer
         private readonly double chartLeft;
 
         // Axes (depth, value), their captions and the depth scale bar.
-        private readonly Line HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL = new Line();
-        private readonly Line JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI = new Line();
-        private readonly TextBlock NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN = new TextBlock();
-        private readonly TextBlock KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP = new TextBlock();
-        private readonly Rectangle KOKFMAMEJDHNLJFNNCMCJKBGGJJEIANMEFLP = new Rectangle();
+        private readonly Line depthAxisLine = new Line();
+        private readonly Line valueAxisLine = new Line();
+        private readonly TextBlock valueCaption = new TextBlock();
+        private readonly TextBlock depthCaption = new TextBlock();
+        private readonly Rectangle depthScaleBar = new Rectangle();
 
         // Points, the marks of each pair, the lines between points and the level lines of the marks.
         private readonly List<Ellipse> AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM = new List<Ellipse>();
@@ -104,10 +104,10 @@ namespace GeoSoilProfile.SoilViewer
 
             foreach (Shape template in new Shape[] { BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI, FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB, coneTip2 })
                 template.Fill = vSettings.chartBrush;
-            foreach (Shape template in new Shape[] { CDKCJOKFNHAMDFFKFDHFJDMODCPHPBHAMAHL, DNCLJBEJCICLFDGLLDHFKDEFBFGELFBGFFGC, coneTip1, HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL, JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI })
+            foreach (Shape template in new Shape[] { CDKCJOKFNHAMDFFKFDHFJDMODCPHPBHAMAHL, DNCLJBEJCICLFDGLLDHFKDEFBFGELFBGFFGC, coneTip1, depthAxisLine, valueAxisLine })
                 template.Stroke = vSettings.chartBrush;
-            NHADBFIOBEBOHLAJPMIEBBBCAJLOCGIJIJJN.Foreground = vSettings.chartTextBrush;
-            KCNDGNMFPCKCHKJGAPPIDEBKGNOCGABGINEP.Foreground = vSettings.chartTextBrush;
+            valueCaption.Foreground = vSettings.chartTextBrush;
+            depthCaption.Foreground = vSettings.chartTextBrush;
 
             SetMaxValue();
             PositionAxes();
@@ -139,8 +139,8 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         private void PositionAxes()
         {
-            Line depthAxis = HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL;
-            Line valueAxis = JOGLJACOCLBHOGELDBEBINAEAOMLNFFABBHI;
+            Line depthAxis = depthAxisLine;
+            Line valueAxis = valueAxisLine;
             double bottom = resultList.Count > 0 ? DepthToY(resultList.Count - 1) : chartTop;
             depthAxis.X1 = depthAxis.X2 = chartLeft;
             depthAxis.Y1 = chartTop;

@@ -131,7 +131,7 @@ namespace GeoSoilProfile.SoilViewer
 
                     // The line is created with a left value of 30 and ends at the X1 of the object
                     // it is drawn against.
-                    LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC.Add(new LevelLine(30, HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL.X1, FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i].Y1, levelText, viewerSettings));
+                    LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC.Add(new LevelLine(30, depthAxisLine.X1, FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i].Y1, levelText, viewerSettings));
                 }
                 dataIndex += 2;
             }
@@ -149,7 +149,7 @@ namespace GeoSoilProfile.SoilViewer
             {
                 if (IsNotMainLevel(i, mainLevelLines))
                 {
-                    LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC[lineIndex].SetPosition(LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC[lineIndex].X1, FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i].Y1, HJKGGNLJHJLMHELDIHDKLNBLKOJKKOFBDNPL.X1, FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i].Y1);
+                    LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC[lineIndex].SetPosition(LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC[lineIndex].X1, FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i].Y1, depthAxisLine.X1, FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i].Y1);
                     lineIndex++;
                 }
             }
