@@ -20,19 +20,19 @@ namespace GeoSoilProfile.SoilViewer
             }
 
             // Visits only the odd indices and stops before the last item of
-            // AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM, so every second depth point gets a leader
+            // points, so every second depth point gets a leader
             // line. With Count 6 the lines go to items 1 and 3 but not 5. With Count 2 or less the
             // loop does not run.
-            for (lineIndex = 0, count = 1; count < this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Count - 1; lineIndex++, count = count + 2) //CreateLines
+            for (lineIndex = 0, count = 1; count < this.points.Count - 1; lineIndex++, count = count + 2) //CreateLines
             {
                 // The line is horizontal because Y1 equals Y2. It starts at the item's right edge,
                 // sits at its vertical centre plus 0.05, and runs 51 units to the right.
                 Line lijntje = new Line()
                 {
-                    Y1 = (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].GetValue(Canvas.TopProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].Height / 2 + 0.05,
-                    Y2 = (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].GetValue(Canvas.TopProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].Height / 2 + 0.05,
-                    X1 = (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].GetValue(Canvas.LeftProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].Width,
-                    X2 = (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].GetValue(Canvas.LeftProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[count].Width + 51,
+                    Y1 = (double)this.points[count].GetValue(Canvas.TopProperty) + this.points[count].Height / 2 + 0.05,
+                    Y2 = (double)this.points[count].GetValue(Canvas.TopProperty) + this.points[count].Height / 2 + 0.05,
+                    X1 = (double)this.points[count].GetValue(Canvas.LeftProperty) + this.points[count].Width,
+                    X2 = (double)this.points[count].GetValue(Canvas.LeftProperty) + this.points[count].Width + 51,
                     Stroke = this.viewerSettings.chartTextBrush,
                     StrokeThickness = 1,
                 };
@@ -53,9 +53,9 @@ namespace GeoSoilProfile.SoilViewer
 
             this.GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last().SetValue(Panel.ZIndexProperty, 100);
             // The column and the water line below are placed against the last item of
-            // AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM. Last() throws if that list is empty.
-            Canvas.SetTop(this.GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last(), (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().GetValue(Canvas.TopProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().Height / 2 + 0.5);
-            Canvas.SetLeft(this.GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last(), (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().GetValue(Canvas.LeftProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().Width);
+            // points. Last() throws if that list is empty.
+            Canvas.SetTop(this.GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last(), (double)this.points.Last().GetValue(Canvas.TopProperty) + this.points.Last().Height / 2 + 0.5);
+            Canvas.SetLeft(this.GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last(), (double)this.points.Last().GetValue(Canvas.LeftProperty) + this.points.Last().Width);
 
             this.FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Add(new Polyline //WaterLine
             {
@@ -65,9 +65,9 @@ namespace GeoSoilProfile.SoilViewer
             });
 
             this.FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last().SetValue(Panel.ZIndexProperty, 100);
-            Canvas.SetTop(this.FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last(), (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().GetValue(Canvas.TopProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().Height / 2 + 0.5);
+            Canvas.SetTop(this.FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last(), (double)this.points.Last().GetValue(Canvas.TopProperty) + this.points.Last().Height / 2 + 0.5);
             // The water line is offset one unit further right than the column.
-            Canvas.SetLeft(this.FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last(), (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().GetValue(Canvas.LeftProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().Width + 1);
+            Canvas.SetLeft(this.FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last(), (double)this.points.Last().GetValue(Canvas.LeftProperty) + this.points.Last().Width + 1);
         }
 
         private void CreateIntervalSymbols()
@@ -86,7 +86,7 @@ namespace GeoSoilProfile.SoilViewer
 
             // Unlike the line loop, the bound here is Count itself, so an odd last index also gets
             // a symbol. With Count 6 the symbols go to items 1, 3 and 5.
-            for (countDawat1 = 0, countDawat2 = 1; countDawat2 < this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Count; countDawat1++, countDawat2 = countDawat2 + 2)
+            for (countDawat1 = 0, countDawat2 = 1; countDawat2 < this.points.Count; countDawat1++, countDawat2 = countDawat2 + 2)
             {
                 this.BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN.Add(new Polygon()
                 {
@@ -100,13 +100,13 @@ namespace GeoSoilProfile.SoilViewer
                 // same holds for AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK.
                 this.BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[countDawat1].SetValue(Panel.ZIndexProperty, 100);
                 Canvas.SetTop(this.BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[countDawat1],
-                    (double)(this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[countDawat2].GetValue(Canvas.TopProperty)) +
-                    this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[countDawat2].Height / 2 + 0.5);
+                    (double)(this.points[countDawat2].GetValue(Canvas.TopProperty)) +
+                    this.points[countDawat2].Height / 2 + 0.5);
                 // The symbol is placed 10 units inside the item's right edge, at its vertical
                 // centre plus 0.5.
                 Canvas.SetLeft(this.BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[countDawat1],
-                    (double)(this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[countDawat2].GetValue(Canvas.LeftProperty)) +
-                    this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[countDawat2].Width - 10);
+                    (double)(this.points[countDawat2].GetValue(Canvas.LeftProperty)) +
+                    this.points[countDawat2].Width - 10);
 
                 this.AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK.Add(new Polyline()
                 {
@@ -119,8 +119,8 @@ namespace GeoSoilProfile.SoilViewer
                 // Z-index 200 draws the polyline above the polygon, which is at 100, at the same
                 // spot.
                 Canvas.SetZIndex(this.AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[countDawat1], 200);
-                Canvas.SetTop(this.AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[countDawat1], (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[countDawat2].GetValue(Canvas.TopProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[countDawat2].Height / 2 + 0.5);
-                Canvas.SetLeft(this.AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[countDawat1], (double)this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[countDawat2].GetValue(Canvas.LeftProperty) + this.AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[countDawat2].Width - 10);
+                Canvas.SetTop(this.AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[countDawat1], (double)this.points[countDawat2].GetValue(Canvas.TopProperty) + this.points[countDawat2].Height / 2 + 0.5);
+                Canvas.SetLeft(this.AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[countDawat1], (double)this.points[countDawat2].GetValue(Canvas.LeftProperty) + this.points[countDawat2].Width - 10);
             }
         }
     }

@@ -35,9 +35,9 @@ namespace GeoSoilProfile.SoilViewer
             // Visits every second entry of the point list, starting at index 1, so e counts
             // odd-indexed points: 0, 1, 2 and so on. With 7 entries, x takes 1, 3 and 5, and e
             // ends at 3.
-            for (int x = 1; x < dy(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM); x += 2, e++)
+            for (int x = 1; x < dy(points); x += 2, e++)
             {
-                Ellipse ellipse = AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[x];
+                Ellipse ellipse = points[x];
 
                 if (ChartMode != ChartMode.Ks)
                 {
@@ -97,7 +97,7 @@ namespace GeoSoilProfile.SoilViewer
             }
 
             // Last() throws on an empty list, so the method needs at least one point.
-            Ellipse lastEllipse = AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last();
+            Ellipse lastEllipse = points.Last();
 
             if (!skipBottom)
             {
@@ -144,8 +144,8 @@ namespace GeoSoilProfile.SoilViewer
             // The scale bar covers the vertical span from the first point's top to the last
             // point's top. The 1.5 added to the height matches the 1.5 offset of its top edge.
             // Tops at 20 and 220 give a bar at 21.5 with height 201.5.
-            depthScaleBar.Height = (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last(), Canvas.TopProperty) - (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0], Canvas.TopProperty) + 1.5;
-            depthScaleBar.SetValue(Canvas.TopProperty, (double) eq(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0], Canvas.TopProperty) + 1.5);
+            depthScaleBar.Height = (double) eq(points.Last(), Canvas.TopProperty) - (double) eq(points[0], Canvas.TopProperty) + 1.5;
+            depthScaleBar.SetValue(Canvas.TopProperty, (double) eq(points[0], Canvas.TopProperty) + 1.5);
             // Bar width is 9, and moving it 4.5 left of X1 centres it on that line.
             AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(depthScaleBar, Canvas.LeftProperty, depthAxisLine.X1 - 4.5);
             DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM();

@@ -198,11 +198,11 @@ namespace GeoSoilProfile.SoilViewer
         /// <returns>True when a point was found</returns>
         bool FindAtHeight(double e, out double x, out double y)
         {
-            for (int v = 0; v < PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI.Count; v++)
+            for (int v = 0; v < graphLines.Count; v++)
             {
                 // Index v of the line list is matched to point v + 1, so the point list must hold
                 // at least one more entry than the line list.
-                if (Math.Abs(e - PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI[v].Y1 + chartTop) >= 0.5)
+                if (Math.Abs(e - graphLines[v].Y1 + chartTop) >= 0.5)
                     continue;
                 // Depths are stored as negative Z, so the sign is flipped to give a positive
                 // depth.

@@ -37,24 +37,24 @@ namespace GeoSoilProfile.SoilViewer
             shapeList.Add(depthAxisLine);
             shapeList.Add(valueAxisLine);
              
-            for (int i = 0; i < AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Count; i++)
+            for (int i = 0; i < points.Count; i++)
             {
-                shapeList.Add(AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[i]);
+                shapeList.Add(points[i]);
             }
 
-            for (int i = 0; i < FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO.Count; i++)
+            for (int i = 0; i < marks.Count; i++)
             {
-                shapeList.Add(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i]);
+                shapeList.Add(marks[i]);
             }
 
-            for (int i = 0; i < PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI.Count; i++)
+            for (int i = 0; i < graphLines.Count; i++)
             {
-                shapeList.Add(PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI[i]);
+                shapeList.Add(graphLines[i]);
             }
-            for (int i = 0; i < LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC.Count; i++)
+            for (int i = 0; i < levelLines.Count; i++)
             {
                 
-                    foreach (FrameworkElement shape in LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC[i].GetLevelLineShapes())
+                    foreach (FrameworkElement shape in levelLines[i].GetLevelLineShapes())
                     {
                         shapeList.Add(shape);
                     }
@@ -156,12 +156,12 @@ namespace GeoSoilProfile.SoilViewer
                     PositionMarks();
                     PositionLines();
                     
-                    // Spans the Canvas.Top of the first and last AFMAMEA... items plus 1.5; for
+                    // Spans the Canvas.Top of the first and last points items plus 1.5; for
                     // tops of 10 and 210 the height is 201.5. The list must not be empty.
-                    depthScaleBar.Height = (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Last().GetValue(Canvas.TopProperty) - (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0].GetValue(Canvas.TopProperty) + 1.5;
+                    depthScaleBar.Height = (double)points.Last().GetValue(Canvas.TopProperty) - (double)points[0].GetValue(Canvas.TopProperty) + 1.5;
                     // Sits 4.5 left of depthAxisLine's X1.
                     depthScaleBar.SetValue(Canvas.LeftProperty, depthAxisLine.X1 - 4.5);
-                    depthScaleBar.SetValue(Canvas.TopProperty, (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[0].GetValue(Canvas.TopProperty) + 1.5);
+                    depthScaleBar.SetValue(Canvas.TopProperty, (double)points[0].GetValue(Canvas.TopProperty) + 1.5);
                     this.UpdateChart();
                     UpdateY();
                     UpdateLevelLines(mainLevelLines);

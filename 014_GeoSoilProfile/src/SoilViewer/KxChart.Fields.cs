@@ -57,10 +57,10 @@ namespace GeoSoilProfile.SoilViewer
         private readonly Rectangle depthScaleBar = new Rectangle();
 
         // Points, the marks of each pair, the lines between points and the level lines of the marks.
-        private readonly List<Ellipse> AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM = new List<Ellipse>();
-        private readonly List<Line> FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO = new List<Line>();
-        private readonly List<Line> PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI = new List<Line>();
-        private readonly List<LevelLine> LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC = new List<LevelLine>();
+        private readonly List<Ellipse> points = new List<Ellipse>();
+        private readonly List<Line> marks = new List<Line>();
+        private readonly List<Line> graphLines = new List<Line>();
+        private readonly List<LevelLine> levelLines = new List<LevelLine>();
         private readonly List<Line> BPAKEHFBCEHJHIDAINPJJINGAKEGMICIMKPJ = new List<Line>();
 
         // Value, level and node labels, the level of each labelled mark, and the legend.
@@ -160,11 +160,11 @@ namespace GeoSoilProfile.SoilViewer
         {
             for (int i = 0; i < resultList.Count; i++)
             {
-                AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Add(new Ellipse { Width = 5d, Height = 5d, Fill = viewerSettings.chartBrush });
+                points.Add(new Ellipse { Width = 5d, Height = 5d, Fill = viewerSettings.chartBrush });
                 if (i % 2 == 1)
-                    FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO.Add(new Line { Stroke = viewerSettings.chartBrush, StrokeThickness = 1d });
+                    marks.Add(new Line { Stroke = viewerSettings.chartBrush, StrokeThickness = 1d });
                 if (i > 0)
-                    PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI.Add(new Line { Stroke = viewerSettings.chartBrush, StrokeThickness = 2d });
+                    graphLines.Add(new Line { Stroke = viewerSettings.chartBrush, StrokeThickness = 2d });
             }
             PositionPoints();
             PositionMarks();
@@ -173,9 +173,9 @@ namespace GeoSoilProfile.SoilViewer
 
         private void PositionPoints()
         {
-            for (int i = 0; i < AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Count; i++)
+            for (int i = 0; i < points.Count; i++)
             {
-                Ellipse point = AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[i];
+                Ellipse point = points[i];
                 point.SetValue(Panel.ZIndexProperty, 100);
                 point.SetValue(Canvas.TopProperty, DepthToY(i) - point.Height / 2d);
                 point.SetValue(Canvas.LeftProperty, ValueToX(Y(i)) - point.Width / 2d);
@@ -187,9 +187,9 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         private void PositionMarks()
         {
-            for (int j = 0; j < FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO.Count; j++)
+            for (int j = 0; j < marks.Count; j++)
             {
-                Line mark = FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[j];
+                Line mark = marks[j];
                 mark.X1 = chartLeft;
                 mark.X2 = ValueToX(Y(2 * j + 1));
                 mark.Y1 = mark.Y2 = DepthToY(2 * j + 1);
@@ -198,9 +198,9 @@ namespace GeoSoilProfile.SoilViewer
 
         private void PositionLines()
         {
-            for (int v = 0; v < PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI.Count; v++)
+            for (int v = 0; v < graphLines.Count; v++)
             {
-                Line line = PLMABAIEOOGNBMLKOCOCIDCCLJBILDGEJDPI[v];
+                Line line = graphLines[v];
                 line.X1 = ValueToX(Y(v));
                 line.X2 = ValueToX(Y(v + 1));
                 line.Y1 = DepthToY(v + 1);

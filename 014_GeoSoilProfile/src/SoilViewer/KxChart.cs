@@ -29,8 +29,8 @@ namespace GeoSoilProfile.SoilViewer
                 MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Panel.ZIndexProperty, 100);
                 // The label index j also indexes the mark list, so the mark list must hold at
                 // least as many entries as there are data pairs.
-                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.TopProperty, GetAxisLabelTop(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[j]) - 13);
-                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.LeftProperty, GetAxisLabelLeft(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[j]) + 8);
+                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.TopProperty, GetAxisLabelTop(marks[j]) - 13);
+                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.LeftProperty, GetAxisLabelLeft(marks[j]) + 8);
                 j++;
             }
 
@@ -43,8 +43,8 @@ namespace GeoSoilProfile.SoilViewer
             NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL.Add(firstLabel);
 
             NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Panel.ZIndexProperty, 100);
-            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.TopProperty, GetLevelLabelTop(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[0]));
-            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[0]) + 8);
+            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[0]));
+            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[0]) + 8);
 
             j = 1;
             int markIndex = j;
@@ -68,8 +68,8 @@ namespace GeoSoilProfile.SoilViewer
                     NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL.Add(yLabel);
 
                     NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Panel.ZIndexProperty, 100);
-                    NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.TopProperty, GetLevelLabelTop(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[markIndex]));
-                    NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[markIndex]) + 8);
+                    NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[markIndex]));
+                    NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[markIndex]) + 8);
 
                     // The dictionary key is the mark index; since markIndex never repeats, Add
                     // never meets a duplicate key after the Clear above.
@@ -85,21 +85,21 @@ namespace GeoSoilProfile.SoilViewer
 
             for (int i = 0; i < resultList.Count - 1; i += 2)
             {
-                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.TopProperty, GetAxisLabelTop(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[j]) - 13);
-                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.LeftProperty, GetAxisLabelLeft(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[j]) + 8);
+                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.TopProperty, GetAxisLabelTop(marks[j]) - 13);
+                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.LeftProperty, GetAxisLabelLeft(marks[j]) + 8);
                 j++;
             }
 
-            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.TopProperty, GetLevelLabelTop(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[0]));
-            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[0]) + 8);
+            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[0]));
+            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[0]) + 8);
 
             j = 1;
             // Relies on the dictionary yielding entries in the order they were added so that j
             // matches the label order built in UpdateX.
             foreach (var item in MCOILODMGAJFGGJNCOCOEFOIBEBCLOLCEGMA)
             {
-                NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.TopProperty, GetLevelLabelTop(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[item.Key]));
-                NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[item.Key]) + 8);
+                NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[item.Key]));
+                NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[item.Key]) + 8);
                 j++;
             }
         }
@@ -112,7 +112,7 @@ namespace GeoSoilProfile.SoilViewer
         {
             int dataIndex = 0;
 
-            for (int i = 0; i < FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO.Count; i++)
+            for (int i = 0; i < marks.Count; i++)
             {
                 if (IsNotMainLevel(i, mainLevelLines))
                 {
@@ -131,7 +131,7 @@ namespace GeoSoilProfile.SoilViewer
 
                     // The line is created with a left value of 30 and ends at the X1 of the object
                     // it is drawn against.
-                    LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC.Add(new LevelLine(30, depthAxisLine.X1, FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i].Y1, levelText, viewerSettings));
+                    levelLines.Add(new LevelLine(30, depthAxisLine.X1, marks[i].Y1, levelText, viewerSettings));
                 }
                 dataIndex += 2;
             }
@@ -145,11 +145,11 @@ namespace GeoSoilProfile.SoilViewer
         {
             int lineIndex = 0;
 
-            for (int i = 0; i < FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO.Count; i++)
+            for (int i = 0; i < marks.Count; i++)
             {
                 if (IsNotMainLevel(i, mainLevelLines))
                 {
-                    LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC[lineIndex].SetPosition(LJODCNMBLDBEKPALFOGGNILGHDHNMLCNIGGC[lineIndex].X1, FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i].Y1, depthAxisLine.X1, FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[i].Y1);
+                    levelLines[lineIndex].SetPosition(levelLines[lineIndex].X1, marks[i].Y1, depthAxisLine.X1, marks[i].Y1);
                     lineIndex++;
                 }
             }
@@ -161,7 +161,7 @@ namespace GeoSoilProfile.SoilViewer
             {
                 // Uses exact double equality, so a main line matches only when its coordinate is
                 // identical to the mark's Y1.
-                if (FLOGICCHCFALJOHNINKPCDACOIDCGHKIMHPO[markIndex].Y1 == mainLevelLines[i].YCoord)
+                if (marks[markIndex].Y1 == mainLevelLines[i].YCoord)
                 {
                     return false;
                 }
@@ -175,7 +175,7 @@ namespace GeoSoilProfile.SoilViewer
 
             // Reads every second element starting at index 1, giving one label per pair of
             // elements.
-            for (int i = 1; i < AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Count; i += 2)
+            for (int i = 1; i < points.Count; i += 2)
             {
                 TextBlock nodeLabel = new TextBlock();
                 nodeLabel.Text = FormatValue(GetNodeValue(j), GetNodeUnitFactor(chartUnits));
@@ -187,8 +187,8 @@ namespace GeoSoilProfile.SoilViewer
                 PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Panel.ZIndexProperty, 99);
                 // Reads back the Canvas position already set on the element, so that element must
                 // be placed before this runs.
-                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.TopProperty, (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[i].GetValue(Canvas.TopProperty) - 9.9);
-                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.LeftProperty, (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[i].GetValue(Canvas.LeftProperty) + 27);
+                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.TopProperty, (double)points[i].GetValue(Canvas.TopProperty) - 9.9);
+                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.LeftProperty, (double)points[i].GetValue(Canvas.LeftProperty) + 27);
                 j++;
             }
         }
@@ -197,10 +197,10 @@ namespace GeoSoilProfile.SoilViewer
         {
             int j = 0;
 
-            for (int i = 1; i < AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM.Count; i += 2)
+            for (int i = 1; i < points.Count; i += 2)
             {
-                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.TopProperty, (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[i].GetValue(Canvas.TopProperty) - 9.9);
-                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.LeftProperty, (double)AFMAMEABDLGDEGNGDFMMDIHHIADBHJGBHOPM[i].GetValue(Canvas.LeftProperty) + 27);
+                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.TopProperty, (double)points[i].GetValue(Canvas.TopProperty) - 9.9);
+                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.LeftProperty, (double)points[i].GetValue(Canvas.LeftProperty) + 27);
                 j++;
             }
         }
