@@ -55,14 +55,14 @@ namespace GeoSoilProfile.SoilViewer
             // Legend entries are placed relative to the depth-axis label and to the bottom edge of
             // the reference element; entry 0 sits on that edge, entry 2 17 units below it and
             // entry 1 35 units below it.
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[0].SetValue(Canvas.LeftProperty, Canvas.GetLeft(valueAxisLine) + 35d);
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[0].SetValue(Canvas.TopProperty, (double)depthScaleBar.GetValue(Canvas.TopProperty) + depthScaleBar.Height);
+            legendLabels[0].SetValue(Canvas.LeftProperty, Canvas.GetLeft(valueAxisLine) + 35d);
+            legendLabels[0].SetValue(Canvas.TopProperty, (double)depthScaleBar.GetValue(Canvas.TopProperty) + depthScaleBar.Height);
 
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[1].SetValue(Canvas.LeftProperty, Canvas.GetLeft(valueAxisLine) + 2d);
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[1].SetValue(Canvas.TopProperty, (double)depthScaleBar.GetValue(Canvas.TopProperty) + depthScaleBar.Height + 35d);
+            legendLabels[1].SetValue(Canvas.LeftProperty, Canvas.GetLeft(valueAxisLine) + 2d);
+            legendLabels[1].SetValue(Canvas.TopProperty, (double)depthScaleBar.GetValue(Canvas.TopProperty) + depthScaleBar.Height + 35d);
 
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[2].SetValue(Canvas.LeftProperty, Canvas.GetLeft(valueAxisLine) + 16d);
-            DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[2].SetValue(Canvas.TopProperty, (double)depthScaleBar.GetValue(Canvas.TopProperty) + depthScaleBar.Height + 17d);
+            legendLabels[2].SetValue(Canvas.LeftProperty, Canvas.GetLeft(valueAxisLine) + 16d);
+            legendLabels[2].SetValue(Canvas.TopProperty, (double)depthScaleBar.GetValue(Canvas.TopProperty) + depthScaleBar.Height + 17d);
         }
 
         /// <summary>

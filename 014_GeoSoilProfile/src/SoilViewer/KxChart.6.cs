@@ -61,14 +61,14 @@ namespace GeoSoilProfile.SoilViewer
                
             }
 
-            for (int i = 0; i < NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL.Count; i++)
+            for (int i = 0; i < levelLabels.Count; i++)
             {
-                shapeList.Add(NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[i]);
+                shapeList.Add(levelLabels[i]);
             }
 
-            for (int i = 0; i < MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG.Count; i++)
+            for (int i = 0; i < valueLabels.Count; i++)
             {
-                shapeList.Add(MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[i]);
+                shapeList.Add(valueLabels[i]);
             }
 
            if (this.ChartMode == Resource.ChartMode.Ks || this.ChartMode == Resource.ChartMode.Kw)
@@ -93,18 +93,18 @@ namespace GeoSoilProfile.SoilViewer
                     shapeList.Add(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[i]);
             }
 
-            for (int i = 0; i < PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL.Count; i++)
+            for (int i = 0; i < nodeLabels.Count; i++)
             {
-                shapeList.Add(PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[i]);
+                shapeList.Add(nodeLabels[i]);
             }
             for (int i = 0; i < BPAKEHFBCEHJHIDAINPJJINGAKEGMICIMKPJ.Count; i++)
             {
                 shapeList.Add(BPAKEHFBCEHJHIDAINPJJINGAKEGMICIMKPJ[i]);
             }
-            // Exactly three items are read, so DCIPIJO... must hold at least three.
+            // Exactly three items are read, so legendLabels must hold at least three.
             for (int i = 0; i < 3; i++)
             {
-                shapeList.Add(DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG[i]);
+                shapeList.Add(legendLabels[i]);
             }
 
            

@@ -64,11 +64,11 @@ namespace GeoSoilProfile.SoilViewer
         private readonly List<Line> BPAKEHFBCEHJHIDAINPJJINGAKEGMICIMKPJ = new List<Line>();
 
         // Value, level and node labels, the level of each labelled mark, and the legend.
-        private readonly List<TextBlock> MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG = new List<TextBlock>();
-        private readonly List<TextBlock> NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL = new List<TextBlock>();
-        private readonly List<TextBlock> PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL = new List<TextBlock>();
-        private readonly Dictionary<int, double> MCOILODMGAJFGGJNCOCOEFOIBEBCLOLCEGMA = new Dictionary<int, double>();
-        private readonly List<TextBlock> DCIPIJOABBIIPOEKOKBBCKFGKNGFNKOGOBLG = new List<TextBlock> { new TextBlock(), new TextBlock(), new TextBlock() };
+        private readonly List<TextBlock> valueLabels = new List<TextBlock>();
+        private readonly List<TextBlock> levelLabels = new List<TextBlock>();
+        private readonly List<TextBlock> nodeLabels = new List<TextBlock>();
+        private readonly Dictionary<int, double> levelsByMark = new Dictionary<int, double>();
+        private readonly List<TextBlock> legendLabels = new List<TextBlock> { new TextBlock(), new TextBlock(), new TextBlock() };
 
         // Leader lines, column and water-line symbols, interval symbols and the bottom marker, with
         // the template shapes they copy.
@@ -236,8 +236,8 @@ namespace GeoSoilProfile.SoilViewer
         {
             if (previousMax == maxValue)
                 return;
-            MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG.Clear();
-            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL.Clear();
+            valueLabels.Clear();
+            levelLabels.Clear();
             UpdateX();
         }
 

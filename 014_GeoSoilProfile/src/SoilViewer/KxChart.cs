@@ -24,13 +24,13 @@ namespace GeoSoilProfile.SoilViewer
                 xLabel.Text = FormatValue(GetDataValue(i + 1), chartUnits.RobotStress);
                 xLabel.Foreground = viewerSettings.chartTextBrush;
                 xLabel.FontSize = 10;
-                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG.Add(xLabel);
+                valueLabels.Add(xLabel);
 
-                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Panel.ZIndexProperty, 100);
+                valueLabels[j].SetValue(Panel.ZIndexProperty, 100);
                 // The label index j also indexes the mark list, so the mark list must hold at
                 // least as many entries as there are data pairs.
-                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.TopProperty, GetAxisLabelTop(marks[j]) - 13);
-                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.LeftProperty, GetAxisLabelLeft(marks[j]) + 8);
+                valueLabels[j].SetValue(Canvas.TopProperty, GetAxisLabelTop(marks[j]) - 13);
+                valueLabels[j].SetValue(Canvas.LeftProperty, GetAxisLabelLeft(marks[j]) + 8);
                 j++;
             }
 
@@ -40,15 +40,15 @@ namespace GeoSoilProfile.SoilViewer
             firstLabel.FontSize = 10;
             // The first level label always exists and sits at mark 0, which is why the later loop
             // starts j at 1.
-            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL.Add(firstLabel);
+            levelLabels.Add(firstLabel);
 
-            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Panel.ZIndexProperty, 100);
-            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[0]));
-            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[0]) + 8);
+            levelLabels[0].SetValue(Panel.ZIndexProperty, 100);
+            levelLabels[0].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[0]));
+            levelLabels[0].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[0]) + 8);
 
             j = 1;
             int markIndex = j;
-            MCOILODMGAJFGGJNCOCOEFOIBEBCLOLCEGMA.Clear();
+            levelsByMark.Clear();
 
             // Starts at the second pair; markIndex advances once per pair, so for i = 2, 4, 6 it
             // takes the values 1, 2, 3.
@@ -65,15 +65,15 @@ namespace GeoSoilProfile.SoilViewer
                     yLabel.Text = FormatValue(level, chartUnits.RobotStress);
                     yLabel.Foreground = viewerSettings.chartTextBrush;
                     yLabel.FontSize = 10;
-                    NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL.Add(yLabel);
+                    levelLabels.Add(yLabel);
 
-                    NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Panel.ZIndexProperty, 100);
-                    NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[markIndex]));
-                    NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[markIndex]) + 8);
+                    levelLabels[j].SetValue(Panel.ZIndexProperty, 100);
+                    levelLabels[j].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[markIndex]));
+                    levelLabels[j].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[markIndex]) + 8);
 
                     // The dictionary key is the mark index; since markIndex never repeats, Add
                     // never meets a duplicate key after the Clear above.
-                    MCOILODMGAJFGGJNCOCOEFOIBEBCLOLCEGMA.Add(markIndex, level);
+                    levelsByMark.Add(markIndex, level);
                     j++;
                 }
                 markIndex++;
@@ -85,21 +85,21 @@ namespace GeoSoilProfile.SoilViewer
 
             for (int i = 0; i < resultList.Count - 1; i += 2)
             {
-                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.TopProperty, GetAxisLabelTop(marks[j]) - 13);
-                MGBIAOJGGKKHOAEHJNCKFCCNNIKELPDPOJJG[j].SetValue(Canvas.LeftProperty, GetAxisLabelLeft(marks[j]) + 8);
+                valueLabels[j].SetValue(Canvas.TopProperty, GetAxisLabelTop(marks[j]) - 13);
+                valueLabels[j].SetValue(Canvas.LeftProperty, GetAxisLabelLeft(marks[j]) + 8);
                 j++;
             }
 
-            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[0]));
-            NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[0].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[0]) + 8);
+            levelLabels[0].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[0]));
+            levelLabels[0].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[0]) + 8);
 
             j = 1;
             // Relies on the dictionary yielding entries in the order they were added so that j
             // matches the label order built in UpdateX.
-            foreach (var item in MCOILODMGAJFGGJNCOCOEFOIBEBCLOLCEGMA)
+            foreach (var item in levelsByMark)
             {
-                NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[item.Key]));
-                NPDOEAOBBJMGCNEABKDPBPNAIBFJCFOELGIL[j].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[item.Key]) + 8);
+                levelLabels[j].SetValue(Canvas.TopProperty, GetLevelLabelTop(marks[item.Key]));
+                levelLabels[j].SetValue(Canvas.LeftProperty, GetLevelLabelLeft(marks[item.Key]) + 8);
                 j++;
             }
         }
@@ -181,14 +181,14 @@ namespace GeoSoilProfile.SoilViewer
                 nodeLabel.Text = FormatValue(GetNodeValue(j), GetNodeUnitFactor(chartUnits));
                 nodeLabel.Foreground = viewerSettings.chartTextBrush;
                 nodeLabel.FontSize = 10;
-                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL.Add(nodeLabel);
+                nodeLabels.Add(nodeLabel);
 
                 // Z index 99 keeps node labels beneath the axis and level labels, which use 100.
-                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Panel.ZIndexProperty, 99);
+                nodeLabels[j].SetValue(Panel.ZIndexProperty, 99);
                 // Reads back the Canvas position already set on the element, so that element must
                 // be placed before this runs.
-                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.TopProperty, (double)points[i].GetValue(Canvas.TopProperty) - 9.9);
-                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.LeftProperty, (double)points[i].GetValue(Canvas.LeftProperty) + 27);
+                nodeLabels[j].SetValue(Canvas.TopProperty, (double)points[i].GetValue(Canvas.TopProperty) - 9.9);
+                nodeLabels[j].SetValue(Canvas.LeftProperty, (double)points[i].GetValue(Canvas.LeftProperty) + 27);
                 j++;
             }
         }
@@ -199,8 +199,8 @@ namespace GeoSoilProfile.SoilViewer
 
             for (int i = 1; i < points.Count; i += 2)
             {
-                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.TopProperty, (double)points[i].GetValue(Canvas.TopProperty) - 9.9);
-                PGMMDCHIIPJLEEBABEAGOLMFDFJHCIEIMINL[j].SetValue(Canvas.LeftProperty, (double)points[i].GetValue(Canvas.LeftProperty) + 27);
+                nodeLabels[j].SetValue(Canvas.TopProperty, (double)points[i].GetValue(Canvas.TopProperty) - 9.9);
+                nodeLabels[j].SetValue(Canvas.LeftProperty, (double)points[i].GetValue(Canvas.LeftProperty) + 27);
                 j++;
             }
         }
