@@ -37,37 +37,37 @@ namespace GeoSoilProfile.SoilViewer
                     StrokeThickness = 1,
                 };
 
-                this.CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN.Add(lijntje);
-                // lineIndex indexes CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN by count of lines made in
+                this.leaderLines.Add(lijntje);
+                // lineIndex indexes leaderLines by count of lines made in
                 // this call. It only points at the line just added if that list was empty on
                 // entry.
-                this.CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[lineIndex].SetValue(Panel.ZIndexProperty, 100);
+                this.leaderLines[lineIndex].SetValue(Panel.ZIndexProperty, 100);
             }
 
-            this.GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Add(new Polygon() //GroundWaterColumn
+            this.groundWaterColumns.Add(new Polygon() //GroundWaterColumn
             {
-                Points = (PointCollection)this.BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI.Points,
-                Fill = this.BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI.Fill,
+                Points = (PointCollection)this.tipTemplate.Points,
+                Fill = this.tipTemplate.Fill,
                 StrokeThickness = 0,
             });
 
-            this.GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last().SetValue(Panel.ZIndexProperty, 100);
+            this.groundWaterColumns.Last().SetValue(Panel.ZIndexProperty, 100);
             // The column and the water line below are placed against the last item of
             // points. Last() throws if that list is empty.
-            Canvas.SetTop(this.GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last(), (double)this.points.Last().GetValue(Canvas.TopProperty) + this.points.Last().Height / 2 + 0.5);
-            Canvas.SetLeft(this.GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last(), (double)this.points.Last().GetValue(Canvas.LeftProperty) + this.points.Last().Width);
+            Canvas.SetTop(this.groundWaterColumns.Last(), (double)this.points.Last().GetValue(Canvas.TopProperty) + this.points.Last().Height / 2 + 0.5);
+            Canvas.SetLeft(this.groundWaterColumns.Last(), (double)this.points.Last().GetValue(Canvas.LeftProperty) + this.points.Last().Width);
 
-            this.FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Add(new Polyline //WaterLine
+            this.waterLines.Add(new Polyline //WaterLine
             {
-                Points = this.CDKCJOKFNHAMDFFKFDHFJDMODCPHPBHAMAHL.Points,
-                Stroke = this.CDKCJOKFNHAMDFFKFDHFJDMODCPHPBHAMAHL.Stroke,
-                StrokeThickness = this.CDKCJOKFNHAMDFFKFDHFJDMODCPHPBHAMAHL.StrokeThickness,
+                Points = this.waterLineTemplate.Points,
+                Stroke = this.waterLineTemplate.Stroke,
+                StrokeThickness = this.waterLineTemplate.StrokeThickness,
             });
 
-            this.FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last().SetValue(Panel.ZIndexProperty, 100);
-            Canvas.SetTop(this.FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last(), (double)this.points.Last().GetValue(Canvas.TopProperty) + this.points.Last().Height / 2 + 0.5);
+            this.waterLines.Last().SetValue(Panel.ZIndexProperty, 100);
+            Canvas.SetTop(this.waterLines.Last(), (double)this.points.Last().GetValue(Canvas.TopProperty) + this.points.Last().Height / 2 + 0.5);
             // The water line is offset one unit further right than the column.
-            Canvas.SetLeft(this.FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last(), (double)this.points.Last().GetValue(Canvas.LeftProperty) + this.points.Last().Width + 1);
+            Canvas.SetLeft(this.waterLines.Last(), (double)this.points.Last().GetValue(Canvas.LeftProperty) + this.points.Last().Width + 1);
         }
 
         private void CreateIntervalSymbols()
@@ -88,39 +88,39 @@ namespace GeoSoilProfile.SoilViewer
             // a symbol. With Count 6 the symbols go to items 1, 3 and 5.
             for (countDawat1 = 0, countDawat2 = 1; countDawat2 < this.points.Count; countDawat1++, countDawat2 = countDawat2 + 2)
             {
-                this.BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN.Add(new Polygon()
+                this.intervalTips.Add(new Polygon()
                 {
-                    Points = this.BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI.Points,
-                    Fill = this.BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI.Fill,
-                    StrokeThickness = this.BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI.StrokeThickness,
+                    Points = this.tipTemplate.Points,
+                    Fill = this.tipTemplate.Fill,
+                    StrokeThickness = this.tipTemplate.StrokeThickness,
                     RenderTransform = aantoomtekenslapcor,
                 });
 
-                // countDawat1 assumes BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN was empty on entry. The
-                // same holds for AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK.
-                this.BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[countDawat1].SetValue(Panel.ZIndexProperty, 100);
-                Canvas.SetTop(this.BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[countDawat1],
+                // countDawat1 assumes intervalTips was empty on entry. The
+                // same holds for intervalLines.
+                this.intervalTips[countDawat1].SetValue(Panel.ZIndexProperty, 100);
+                Canvas.SetTop(this.intervalTips[countDawat1],
                     (double)(this.points[countDawat2].GetValue(Canvas.TopProperty)) +
                     this.points[countDawat2].Height / 2 + 0.5);
                 // The symbol is placed 10 units inside the item's right edge, at its vertical
                 // centre plus 0.5.
-                Canvas.SetLeft(this.BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[countDawat1],
+                Canvas.SetLeft(this.intervalTips[countDawat1],
                     (double)(this.points[countDawat2].GetValue(Canvas.LeftProperty)) +
                     this.points[countDawat2].Width - 10);
 
-                this.AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK.Add(new Polyline()
+                this.intervalLines.Add(new Polyline()
                 {
-                    Points = this.DNCLJBEJCICLFDGLLDHFKDEFBFGELFBGFFGC.Points,
-                    Stroke = this.DNCLJBEJCICLFDGLLDHFKDEFBFGELFBGFFGC.Stroke,
-                    StrokeThickness = this.DNCLJBEJCICLFDGLLDHFKDEFBFGELFBGFFGC.StrokeThickness,
+                    Points = this.intervalLineTemplate.Points,
+                    Stroke = this.intervalLineTemplate.Stroke,
+                    StrokeThickness = this.intervalLineTemplate.StrokeThickness,
                     RenderTransform = aantoomtekenslapcor,
                 });
 
                 // Z-index 200 draws the polyline above the polygon, which is at 100, at the same
                 // spot.
-                Canvas.SetZIndex(this.AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[countDawat1], 200);
-                Canvas.SetTop(this.AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[countDawat1], (double)this.points[countDawat2].GetValue(Canvas.TopProperty) + this.points[countDawat2].Height / 2 + 0.5);
-                Canvas.SetLeft(this.AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[countDawat1], (double)this.points[countDawat2].GetValue(Canvas.LeftProperty) + this.points[countDawat2].Width - 10);
+                Canvas.SetZIndex(this.intervalLines[countDawat1], 200);
+                Canvas.SetTop(this.intervalLines[countDawat1], (double)this.points[countDawat2].GetValue(Canvas.TopProperty) + this.points[countDawat2].Height / 2 + 0.5);
+                Canvas.SetLeft(this.intervalLines[countDawat1], (double)this.points[countDawat2].GetValue(Canvas.LeftProperty) + this.points[countDawat2].Width - 10);
             }
         }
     }

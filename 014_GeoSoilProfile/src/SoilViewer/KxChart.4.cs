@@ -46,10 +46,10 @@ namespace GeoSoilProfile.SoilViewer
                         // In modes other than Ks and Kw, only the two shapes at index e are moved
                         // to this point's vertical centre. The second one sits 1 unit to the right
                         // of the first.
-                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
-                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse));
-                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
-                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) + 1d);
+                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse));
+                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(waterLines[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(waterLines[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) + 1d);
                         continue;
                     }
 
@@ -64,35 +64,35 @@ namespace GeoSoilProfile.SoilViewer
 
                 // Points pass the ChartMode.Ks checks and the ChartMode.Kw checks, except that in
                 // Kw mode the loop stops here when the gate call returns false.
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[e], Canvas.TopProperty, (double) ellipse.GetValue(Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalTips[e], Canvas.TopProperty, (double) ellipse.GetValue(Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
                 HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL();
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) - 10d);
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalTips[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) - 10d);
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalLines[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
                 HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL();
                 if (!DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM())
                     break;
 
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) - 10d);
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalLines[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) - 10d);
 
                 // Once e reaches the count from ed, there is no line left at this index. Slot 0 of
                 // both shape lists is moved to this point instead, so a later point overwrites an
                 // earlier one.
-                if (e >= ed(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN))
+                if (e >= ed(leaderLines))
                 {
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[0], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + ellipse.Height / 2d + 0.5);
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[0], Canvas.LeftProperty, (double) ellipse.GetValue(Canvas.LeftProperty) + ds(ellipse));
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC[0], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC[0], Canvas.LeftProperty, (double) ellipse.GetValue(Canvas.LeftProperty) + ds(ellipse) + 1d);
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns[0], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + ellipse.Height / 2d + 0.5);
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns[0], Canvas.LeftProperty, (double) ellipse.GetValue(Canvas.LeftProperty) + ds(ellipse));
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(waterLines[0], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(waterLines[0], Canvas.LeftProperty, (double) ellipse.GetValue(Canvas.LeftProperty) + ds(ellipse) + 1d);
                 }
                 else
                 {
                     // The line is drawn horizontally at the point's vertical centre plus 0.05. It
                     // starts at the point's left plus ds and runs 51 units to the right of that
                     // start.
-                    de(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[e], (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.05);
-                    df(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[e], (double) ellipse.GetValue(Canvas.TopProperty) + dq(ellipse) / 2d + 0.05);
-                    CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[e].X1 = (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse);
-                    dd(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[e], dr(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[e]) + 51d);
+                    de(leaderLines[e], (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.05);
+                    df(leaderLines[e], (double) ellipse.GetValue(Canvas.TopProperty) + dq(ellipse) / 2d + 0.05);
+                    leaderLines[e].X1 = (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse);
+                    dd(leaderLines[e], dr(leaderLines[e]) + 51d);
                 }
             }
 
@@ -104,25 +104,25 @@ namespace GeoSoilProfile.SoilViewer
                 // The second-last shape sits at the bottom edge of the last point and is centred
                 // on it horizontally. The last shape goes 15 units lower and 14 units further
                 // left.
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[ee(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL) - 2], Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse));
-                GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[ee(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL) - 2].SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5);
+                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns[ee(groundWaterColumns) - 2], Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse));
+                groundWaterColumns[ee(groundWaterColumns) - 2].SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5);
 
                 // The body runs once and then repeats while the call returns false. Setting the
                 // same values again does not move the shapes any further.
                 do
                 {
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last(), Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse) + 15d);
-                    GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last().SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5 - 14d);
+                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns.Last(), Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse) + 15d);
+                    groundWaterColumns.Last().SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5 - 14d);
                 }
                 while (!DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM());
             }
 
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last(), Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse));
-            FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Last().SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5);
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(waterLines.Last(), Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse));
+            waterLines.Last().SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5);
             // The bottom marker uses the same 15-unit drop and 14-unit left shift as the last
             // shape above. It is placed even when skipBottom is set.
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB, Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse) + 15d);
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB, Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + lastEllipse.Width / 2d + 0.5 - 14d);
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bottomMarker, Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse) + 15d);
+            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bottomMarker, Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + lastEllipse.Width / 2d + 0.5 - 14d);
         }
 
         /// <summary>

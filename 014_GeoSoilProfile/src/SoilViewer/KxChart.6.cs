@@ -73,24 +73,24 @@ namespace GeoSoilProfile.SoilViewer
 
            if (this.ChartMode == Resource.ChartMode.Ks || this.ChartMode == Resource.ChartMode.Kw)
                 {
-                    for (int i = 0; i < CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN.Count; i++)
+                    for (int i = 0; i < leaderLines.Count; i++)
                     {
-                        shapeList.Add(CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN[i]);
+                        shapeList.Add(leaderLines[i]);
                     }
-                    // Stops one short, so the last item of AKEGALJ... is never added here.
-                    // BDDAPGI... is read at the same index and needs at least Count - 1 items.
-                    for (int i = 0; i < AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK.Count - 1; i++)
+                    // Stops one short, so the last item of intervalLines is never added here.
+                    // intervalTips is read at the same index and needs at least Count - 1 items.
+                    for (int i = 0; i < intervalLines.Count - 1; i++)
                    {
-                          shapeList.Add(AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK[i]);
-                          shapeList.Add(BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN[i]);                    
+                          shapeList.Add(intervalLines[i]);
+                          shapeList.Add(intervalTips[i]);                    
                  
                     }
                 }    
-            // Reads GADHMMK... at each index of FAKEAJH..., so it needs at least as many items.
-            for (int i = 0; i < FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC.Count; i++)
+            // Reads groundWaterColumns at each index of waterLines, so it needs at least as many items.
+            for (int i = 0; i < waterLines.Count; i++)
             {
-                    shapeList.Add(FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC[i]);
-                    shapeList.Add(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL[i]);
+                    shapeList.Add(waterLines[i]);
+                    shapeList.Add(groundWaterColumns[i]);
             }
 
             for (int i = 0; i < nodeLabels.Count; i++)
@@ -112,11 +112,11 @@ namespace GeoSoilProfile.SoilViewer
             shapeList.Add(depthCaption);
 
             // The Count check keeps Last() from throwing on an empty list.
-            if (GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Count > 0)
+            if (groundWaterColumns.Count > 0)
             {
-                shapeList.Add(GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL.Last());
+                shapeList.Add(groundWaterColumns.Last());
             }
-            shapeList.Add(FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB);
+            shapeList.Add(bottomMarker);
             shapeList.Add(depthScaleBar);
             
             return shapeList;

@@ -72,15 +72,15 @@ namespace GeoSoilProfile.SoilViewer
 
         // Leader lines, column and water-line symbols, interval symbols and the bottom marker, with
         // the template shapes they copy.
-        private readonly List<Line> CCLNPPIFOHACMLDAJFBEKLLADDIOHCCJAIPN = new List<Line>();
-        private readonly List<Polygon> GADHMMKGBCNPBCKPIFOHCOOAHJGILCBFEGFL = new List<Polygon>();
-        private readonly List<Polyline> FAKEAJHNLGAMBAKBELHPAJOIFNNOPFGHCDOC = new List<Polyline>();
-        private readonly List<Polygon> BDDAPGIKACLBCFLNNCJDJPEFHAHODMNIMGGN = new List<Polygon>();
-        private readonly List<Polyline> AKEGALJCCDJACLALOFMMDPDJCIOEIMDCNHAK = new List<Polyline>();
-        private readonly Polygon BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI = new Polygon { Points = new PointCollection { new Point(0, 0), new Point(8, 3), new Point(0, 6) } };
-        private readonly Polyline CDKCJOKFNHAMDFFKFDHFJDMODCPHPBHAMAHL = new Polyline { Points = new PointCollection { new Point(0, 0), new Point(50, 0) }, StrokeThickness = 1 };
-        private readonly Polyline DNCLJBEJCICLFDGLLDHFKDEFBFGELFBGFFGC = new Polyline { Points = new PointCollection { new Point(0, 0), new Point(0, 10) }, StrokeThickness = 1 };
-        private readonly Polygon FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB = new Polygon { Points = new PointCollection { new Point(0, 0), new Point(8, 3), new Point(0, 6) } };
+        private readonly List<Line> leaderLines = new List<Line>();
+        private readonly List<Polygon> groundWaterColumns = new List<Polygon>();
+        private readonly List<Polyline> waterLines = new List<Polyline>();
+        private readonly List<Polygon> intervalTips = new List<Polygon>();
+        private readonly List<Polyline> intervalLines = new List<Polyline>();
+        private readonly Polygon tipTemplate = new Polygon { Points = new PointCollection { new Point(0, 0), new Point(8, 3), new Point(0, 6) } };
+        private readonly Polyline waterLineTemplate = new Polyline { Points = new PointCollection { new Point(0, 0), new Point(50, 0) }, StrokeThickness = 1 };
+        private readonly Polyline intervalLineTemplate = new Polyline { Points = new PointCollection { new Point(0, 0), new Point(0, 10) }, StrokeThickness = 1 };
+        private readonly Polygon bottomMarker = new Polygon { Points = new PointCollection { new Point(0, 0), new Point(8, 3), new Point(0, 6) } };
 
         // The cone symbols of the point markers.
         private readonly List<Ellipse> ellipseList = new List<Ellipse>();
@@ -102,9 +102,9 @@ namespace GeoSoilProfile.SoilViewer
             depthScale = segmentation;
             viewerSettings = vSettings;
 
-            foreach (Shape template in new Shape[] { BPOCBGPJFEDMOGIAHJDJEFEKGCKOCPHHKHEI, FMJPMHHIDAOOFLAFBPNKDJMLAIGGGPLJMMIB, coneTip2 })
+            foreach (Shape template in new Shape[] { tipTemplate, bottomMarker, coneTip2 })
                 template.Fill = vSettings.chartBrush;
-            foreach (Shape template in new Shape[] { CDKCJOKFNHAMDFFKFDHFJDMODCPHPBHAMAHL, DNCLJBEJCICLFDGLLDHFKDEFBFGELFBGFFGC, coneTip1, depthAxisLine, valueAxisLine })
+            foreach (Shape template in new Shape[] { waterLineTemplate, intervalLineTemplate, coneTip1, depthAxisLine, valueAxisLine })
                 template.Stroke = vSettings.chartBrush;
             valueCaption.Foreground = vSettings.chartTextBrush;
             depthCaption.Foreground = vSettings.chartTextBrush;
