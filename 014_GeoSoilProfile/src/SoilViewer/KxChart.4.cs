@@ -55,7 +55,7 @@ namespace GeoSoilProfile.SoilViewer
 
                     // In Kw mode a false result ends the loop and also skips placing the bottom
                     // shapes after it.
-                    if (!DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM())
+                    if (!AlwaysTrue())
                     {
                         skipBottom = true;
                         break;
@@ -65,11 +65,11 @@ namespace GeoSoilProfile.SoilViewer
                 // Points pass the ChartMode.Ks checks and the ChartMode.Kw checks, except that in
                 // Kw mode the loop stops here when the gate call returns false.
                 AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalTips[e], Canvas.TopProperty, (double) ellipse.GetValue(Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
-                HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL();
+                NoOp();
                 AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalTips[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) - 10d);
                 AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalLines[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
-                HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL();
-                if (!DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM())
+                NoOp();
+                if (!AlwaysTrue())
                     break;
 
                 AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalLines[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) - 10d);
@@ -114,7 +114,7 @@ namespace GeoSoilProfile.SoilViewer
                     AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns.Last(), Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse) + 15d);
                     groundWaterColumns.Last().SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5 - 14d);
                 }
-                while (!DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM());
+                while (!AlwaysTrue());
             }
 
             AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(waterLines.Last(), Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse));
@@ -136,8 +136,8 @@ namespace GeoSoilProfile.SoilViewer
             if (!OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.MNGAFBCPJCAPDECEPLLFCJPMPMMLGGEELMCL(124))
                 return;
 
-            HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL();
-            if (DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM())
+            NoOp();
+            if (AlwaysTrue())
                 el(depthScaleBar, new SolidColorBrush(Color.FromRgb(145, 145, 145)));
 
             dg(depthScaleBar, 9d);
@@ -148,7 +148,7 @@ namespace GeoSoilProfile.SoilViewer
             depthScaleBar.SetValue(Canvas.TopProperty, (double) eq(points[0], Canvas.TopProperty) + 1.5);
             // Bar width is 9, and moving it 4.5 left of X1 centres it on that line.
             AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(depthScaleBar, Canvas.LeftProperty, depthAxisLine.X1 - 4.5);
-            DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM();
+            AlwaysTrue();
             // A ZIndex of 80 keeps the bar above canvas children with lower ZIndex values.
             AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(depthScaleBar, Panel.ZIndexProperty, 80);
         }

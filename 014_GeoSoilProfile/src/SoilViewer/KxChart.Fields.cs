@@ -306,7 +306,7 @@ namespace GeoSoilProfile.SoilViewer
         private static void AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(DependencyObject element, DependencyProperty property, object value) { element.SetValue(property, value); }
 
         // The obfuscator's filler between statements: an empty call and a test that always holds.
-        private static void HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL() { }
-        private static bool DHDDMPMBFOFEOFJJDLELKJNIFNHJPJLKDAFM() { return true; }
+        private static void NoOp() { }
+        private static bool AlwaysTrue() { return true; }
     }
 }
