@@ -46,7 +46,7 @@ namespace GeoSoilProfile.SoilViewer
 
             this.groundWaterColumns.Add(new Polygon() //GroundWaterColumn
             {
-                Points = (PointCollection)this.tipTemplate.Points,
+                Points = this.tipTemplate.Points,
                 Fill = this.tipTemplate.Fill,
                 StrokeThickness = 0,
             });
