@@ -35,20 +35,20 @@ namespace SheetPileWallAlgorithm
                     aboveSoilWeightDesign += points[i].SoilParameters.gammaPrimd * points[i].SoilParameters.h;
                 }
 
-                if (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.isGroundWater)
+                if (mSPWModel.WallGeometry.isGroundWater)
                 {
-                    if (!OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.isWaterLevelDifference)
+                    if (!mSPWModel.WallGeometry.isWaterLevelDifference)
                     {
                         // Without a level difference the left water level is overwritten with the
                         // right one, so both sides share zwP and the water pressure is computed
                         // normally.
-                        OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwL = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP;
+                        mSPWModel.WallGeometry.zwL = mSPWModel.WallGeometry.zwP;
                     }
 
                     // With a level difference and the left level shallower in absolute value than
                     // zwP, water pressure is set to zero at every point.
-                    if (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.isWaterLevelDifference
-                        && Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwL) < Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP))
+                    if (mSPWModel.WallGeometry.isWaterLevelDifference
+                        && Math.Abs(mSPWModel.WallGeometry.zwL) < Math.Abs(mSPWModel.WallGeometry.zwP))
                     {
                         points[i].eawhk = 0;
                         points[i].eawhd = 0;
@@ -82,10 +82,10 @@ namespace SheetPileWallAlgorithm
         {
             // Matching uses exact double equality on z, so only points whose z equals z1 exactly
             // are removed. The result always returns true, even when nothing matched.
-            List<CharacteristicPoint> characteristicPoints = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CharacteristicPoints.Where(charPoint => charPoint.z == z1).ToList();
+            List<CharacteristicPoint> characteristicPoints = mSPWModel.CharacteristicPoints.Where(charPoint => charPoint.z == z1).ToList();
             foreach (CharacteristicPoint item in characteristicPoints)
             {
-                OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CharacteristicPoints.Remove(item);
+                mSPWModel.CharacteristicPoints.Remove(item);
             }
 
             return true;
@@ -93,24 +93,24 @@ namespace SheetPileWallAlgorithm
 
         private void CalculateDesignSoilParameters(ref CharacteristicPoint charPoint)
         {
-            charPoint.SoilParameters.CalculateDeltak(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.WallType);
+            charPoint.SoilParameters.CalculateDeltak(mSPWModel.WallGeometry.WallType);
             charPoint.SoilParameters.CalculateKah();
             charPoint.SoilParameters.CalculateKph();
             // The design friction angle reduces tan(phi), not the angle itself; angles are in
             // degrees. For example, phi'k = 30 degrees and gamma_phi = 1.25 give atan(0.577 /
             // 1.25), about 24.8 degrees.
-            charPoint.SoilParameters.phiPrimd = Math.Atan(Math.Tan(charPoint.SoilParameters.phiPrimk * Math.PI / 180) / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaPhiPrim) * 180 / Math.PI;
-            charPoint.SoilParameters.cPrimd = charPoint.SoilParameters.cPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaCPrim;
-            charPoint.SoilParameters.gammaPrimd = charPoint.SoilParameters.gammaPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGamma;
+            charPoint.SoilParameters.phiPrimd = Math.Atan(Math.Tan(charPoint.SoilParameters.phiPrimk * Math.PI / 180) / mSPWModel.CalculationCriteria.gammaPhiPrim) * 180 / Math.PI;
+            charPoint.SoilParameters.cPrimd = charPoint.SoilParameters.cPrimk / mSPWModel.CalculationCriteria.gammaCPrim;
+            charPoint.SoilParameters.gammaPrimd = charPoint.SoilParameters.gammaPrimk / mSPWModel.CalculationCriteria.gammaGamma;
             charPoint.SoilParameters.CalculateKahd();
             charPoint.SoilParameters.CalculateKphd();
 
-            charPoint.LeftSoilParameters.CalculateDeltak(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.WallType);
+            charPoint.LeftSoilParameters.CalculateDeltak(mSPWModel.WallGeometry.WallType);
             charPoint.LeftSoilParameters.CalculateKah();
             charPoint.LeftSoilParameters.CalculateKph();
-            charPoint.LeftSoilParameters.phiPrimd = Math.Atan(Math.Tan(charPoint.LeftSoilParameters.phiPrimk * Math.PI / 180) / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaPhiPrim) * 180 / Math.PI;
-            charPoint.LeftSoilParameters.cPrimd = charPoint.LeftSoilParameters.cPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaCPrim;
-            charPoint.LeftSoilParameters.gammaPrimd = charPoint.LeftSoilParameters.gammaPrimk / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGamma;
+            charPoint.LeftSoilParameters.phiPrimd = Math.Atan(Math.Tan(charPoint.LeftSoilParameters.phiPrimk * Math.PI / 180) / mSPWModel.CalculationCriteria.gammaPhiPrim) * 180 / Math.PI;
+            charPoint.LeftSoilParameters.cPrimd = charPoint.LeftSoilParameters.cPrimk / mSPWModel.CalculationCriteria.gammaCPrim;
+            charPoint.LeftSoilParameters.gammaPrimd = charPoint.LeftSoilParameters.gammaPrimk / mSPWModel.CalculationCriteria.gammaGamma;
             charPoint.LeftSoilParameters.CalculateKahd();
             charPoint.LeftSoilParameters.CalculateKphd();
         }
@@ -172,7 +172,7 @@ namespace SheetPileWallAlgorithm
         {
             // The surcharge pressure is constant with depth and depends only on Ka and the two
             // surface loads, the permanent pk and the variable qk.
-            point.eaphk = point.SoilParameters.Kah * (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.pk + OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.qk);
+            point.eaphk = point.SoilParameters.Kah * (mSPWModel.WallGeometry.pk + mSPWModel.WallGeometry.qk);
             return point;
         }
     }

@@ -90,23 +90,23 @@ namespace SheetPileWallAlgorithm
             double e_aw = 0;
             double e_awh = 0, width = 0, high = 0;
 
-            width = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwH;
-            e_aw = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.gammawd * width;
+            width = mSPWModel.WallGeometry.zwH;
+            e_aw = mSPWModel.WallGeometry.gammawd * width;
 
             // Water pressure is 0 above zwP and the full GammaW·zwH at or below zwP − zwH. In
             // between it grows linearly. For example, zwP 10, zwH 4 and GammaW 10 give 40 in full,
             // and Z 8 gives 2·40/4 = 20.
-            if (currentPoint.z > OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP)
+            if (currentPoint.z > mSPWModel.WallGeometry.zwP)
             {
                 e_awh = 0;
             }
-            else if (currentPoint.z <= OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP - width)
+            else if (currentPoint.z <= mSPWModel.WallGeometry.zwP - width)
             {
                 e_awh = e_aw;
             }
             else
             {
-                high = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP - currentPoint.z;
+                high = mSPWModel.WallGeometry.zwP - currentPoint.z;
                 // With a zero water height there is no linear zone, and 0 is used instead of
                 // dividing by zero.
                 e_awh = width != 0 ? high * e_aw / width : 0;
@@ -120,12 +120,12 @@ namespace SheetPileWallAlgorithm
             List<CharacteristicPoint> allPoints = new List<CharacteristicPoint>();
 
             // Points are sorted top-down by z. At equal z, the upper layer's point comes first.
-            allPoints = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CharacteristicPoints.OrderByDescending(p => p.z).ThenBy(p => p.layerNumber).ToList();
+            allPoints = mSPWModel.CharacteristicPoints.OrderByDescending(p => p.z).ThenBy(p => p.layerNumber).ToList();
             // With no points, the stored list is left as it is.
             if (allPoints.Count > 0)
             {
                 CalculatePoints_e(ref allPoints);
-                OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CharacteristicPoints = allPoints;
+                mSPWModel.CharacteristicPoints = allPoints;
             }
             return true;
         }
@@ -184,7 +184,7 @@ namespace SheetPileWallAlgorithm
             // active R set.
             point.ephd = (point.LeftSoilParameters.Kphd * aboveWallAncorage + 2 *
                              point.LeftSoilParameters.cPrimd * Math.Sqrt(point.LeftSoilParameters.Kphd))
-                         / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRe;
+                         / mSPWModel.CalculationCriteria.gammaRe;
             // The vertical stress used is kept on the point alongside the pressure.
             point.aboveWallAncorageD = aboveWallAncorage;
         }
@@ -202,22 +202,22 @@ namespace SheetPileWallAlgorithm
             double e_aw = 0;
             double e_ahd = 0, width = 0, high = 0;
 
-            width = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwH;
+            width = mSPWModel.WallGeometry.zwH;
             // This is the design counterpart of the characteristic water pressure, scaled by the
             // excavation partial factor and spread by the same piecewise rule.
-            e_aw = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.gammawd * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGp * width;
+            e_aw = mSPWModel.WallGeometry.gammawd * mSPWModel.CalculationCriteria.gammaGp * width;
 
-            if (point.z > OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP)
+            if (point.z > mSPWModel.WallGeometry.zwP)
             {
                 e_ahd = 0;
             }
-            else if (point.z <= OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP - width)
+            else if (point.z <= mSPWModel.WallGeometry.zwP - width)
             {
                 e_ahd = e_aw;
             }
             else                                                     
             {
-                high = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zwP - point.z;
+                high = mSPWModel.WallGeometry.zwP - point.z;
                 e_ahd = width != 0 ? high * e_aw / width : 0;
             }
             point.eawhd = e_ahd;
@@ -235,8 +235,8 @@ namespace SheetPileWallAlgorithm
         {
             // The design surcharge pressure: the permanent load pk and the variable load qk, each
             // with its action factor, times the design Ka.
-            point.eaphd = point.SoilParameters.Kahd * (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.pk * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGp
-                                                   + OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.qk * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaQp);
+            point.eaphd = point.SoilParameters.Kahd * (mSPWModel.WallGeometry.pk * mSPWModel.CalculationCriteria.gammaGp
+                                                   + mSPWModel.WallGeometry.qk * mSPWModel.CalculationCriteria.gammaQp);
         }
 
         private void Points_e_aghd(ref List<CharacteristicPoint> points)

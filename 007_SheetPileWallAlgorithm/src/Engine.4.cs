@@ -57,12 +57,12 @@ namespace SheetPileWallAlgorithm
             Point_e_aghd(Point_To_Use, GetActiveDepthValue(point_To_Location), up);
             Point_e_agh(Point_To_Use, GetActiveValue(point_To_Location), up);
 
-            if (ConsidersWater(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry))
+            if (ConsidersWater(mSPWModel.WallGeometry))
             {
                 // Water pressure terms are zeroed only when water conditions hold levels and the
                 // first level lies below the second; otherwise both water terms are computed.
-                if (HasWaterLevels(GetWaterConditions(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI))
-                    && GetLevelValue(GetFirstWaterLevel(GetWaterConditions(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI))) < GetLevelValue(GetSecondWaterLevel(GetWaterConditions(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI))))
+                if (HasWaterLevels(GetWaterConditions(mSPWModel))
+                    && GetLevelValue(GetFirstWaterLevel(GetWaterConditions(mSPWModel))) < GetLevelValue(GetSecondWaterLevel(GetWaterConditions(mSPWModel))))
                 {
                     SetFirstWaterPressure(Point_To_Use, 0d);
                     SetSecondWaterPressure(Point_To_Use, 0d);
@@ -170,19 +170,19 @@ namespace SheetPileWallAlgorithm
         {
             // FirstOrDefault returns null when no entry matches, so reading ValueA would throw;
             // one matching entry is expected for each factor.
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGp = (double)SafetyFactorsCollections.InfluenceColl.Where(IsA1GammaGp).FirstOrDefault().ValueA;
-            SetSecondFactor(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA1SecondFactor).FirstOrDefault().ValueA);
-            SetThirdFactor(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA1ThirdFactor).FirstOrDefault().ValueA);
-            SetFourthFactor(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA1FourthFactor).FirstOrDefault().ValueA);
+            mSPWModel.CalculationCriteria.gammaGp = (double)SafetyFactorsCollections.InfluenceColl.Where(IsA1GammaGp).FirstOrDefault().ValueA;
+            SetSecondFactor(mSPWModel.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA1SecondFactor).FirstOrDefault().ValueA);
+            SetThirdFactor(mSPWModel.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA1ThirdFactor).FirstOrDefault().ValueA);
+            SetFourthFactor(mSPWModel.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA1FourthFactor).FirstOrDefault().ValueA);
         }
 
         public void setA2()
         {
             // Set A2 reads ValueB of the same entries that set A1 reads through ValueA.
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGp = (double)SafetyFactorsCollections.InfluenceColl.Where(IsA2GammaGp).FirstOrDefault().ValueB;
-            SetSecondFactor(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA2SecondFactor).FirstOrDefault().ValueB);
-            SetThirdFactor(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA2ThirdFactor).FirstOrDefault().ValueB);
-            SetFourthFactor(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA2FourthFactor).FirstOrDefault().ValueB);
+            mSPWModel.CalculationCriteria.gammaGp = (double)SafetyFactorsCollections.InfluenceColl.Where(IsA2GammaGp).FirstOrDefault().ValueB;
+            SetSecondFactor(mSPWModel.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA2SecondFactor).FirstOrDefault().ValueB);
+            SetThirdFactor(mSPWModel.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA2ThirdFactor).FirstOrDefault().ValueB);
+            SetFourthFactor(mSPWModel.CalculationCriteria, (double)SafetyFactorsCollections.InfluenceColl.Where(IsA2FourthFactor).FirstOrDefault().ValueB);
         }
     }
 }

@@ -17,10 +17,10 @@ namespace SheetPileWallAlgorithm
         {
             // Set R4 is the resistance table's fourth column. This method must run before
             // ProfileReviewCalculation, because that method reads gammaRh.
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "148").First().ValueD;
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "166").First().ValueD;
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "184").First().ValueD;
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaA = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "202").First().ValueD;
+            mSPWModel.CalculationCriteria.gammaRv = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "148").First().ValueD;
+            mSPWModel.CalculationCriteria.gammaRh = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "166").First().ValueD;
+            mSPWModel.CalculationCriteria.gammaRe = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "184").First().ValueD;
+            mSPWModel.CalculationCriteria.gammaA = SafetyFactorsCollections.ResistanceColl.Where(item => item.Symbol == "202").First().ValueD;
         }
 
         public bool ProfileReviewCalculation()
@@ -31,19 +31,19 @@ namespace SheetPileWallAlgorithm
             {
                 // This takes the largest moment by magnitude, so a cantilever's negative moments
                 // count as well as an anchored wall's span moment.
-                OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.PartialResults.Mmax = mPoints.Max(SelectAbsoluteValue);
+                mSPWModel.Results.PartialResults.Mmax = mPoints.Max(SelectAbsoluteValue);
                 // The design bending stress is Mmax * gammaW / (gammaRh * W), with the plastic
                 // modulus for class 3 profiles and the elastic one otherwise. For example, Mmax =
                 // 100, gammaW = 1, gammaRh = 1.1 and W = 0.5 give 100 / 0.55 ≈ 181.8. That result is
                 // then compared with fy / gammaM0.
-                OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.Stress = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.PartialResults.Mmax 
-                    * OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaW
+                mSPWModel.Results.Stress = mSPWModel.Results.PartialResults.Mmax 
+                    * mSPWModel.CalculationCriteria.gammaW
                     /
-                    (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaRh * (OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.WallProfileClass == 3 ?
-                    OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.Wpl : OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.Wel));
+                    (mSPWModel.CalculationCriteria.gammaRh * (mSPWModel.WallGeometry.WallProfileClass == 3 ?
+                    mSPWModel.WallGeometry.Wpl : mSPWModel.WallGeometry.Wel));
 
-                OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.IsWallWellChosen =
-                    !(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.Stress > OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.fy / OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.gammaM0);
+                mSPWModel.Results.IsWallWellChosen =
+                    !(mSPWModel.Results.Stress > mSPWModel.WallGeometry.fy / mSPWModel.WallGeometry.gammaM0);
             }
             return true;   
         }
@@ -53,8 +53,8 @@ namespace SheetPileWallAlgorithm
         {
             // The layers are rebuilt from CharacteristicPoints each time, which discards any
             // resultants computed earlier.
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers = LayersPreparation();
-            OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers = calculateResultant(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers);
+            mSPWModel.Layers = LayersPreparation();
+            mSPWModel.Layers = calculateResultant(mSPWModel.Layers);
         }
 
         private List<SoilLayer> calculateResultant(List<SoilLayer> layers)
@@ -79,7 +79,7 @@ namespace SheetPileWallAlgorithm
         /// </summary>
         public List<SoilLayer> LayersPreparation()
         {
-            var uniqueChPoints = OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CharacteristicPoints;
+            var uniqueChPoints = mSPWModel.CharacteristicPoints;
 
             var layers = uniqueChPoints.GroupBy(o => o.layerNumber)
                 .Select(o => new
@@ -115,7 +115,7 @@ namespace SheetPileWallAlgorithm
             ForceWithLocation individaulEpw = default;
             // The passive force is computed only when the top point's z is at or below the design
             // excavation level z0. Otherwise it keeps whatever value the layer already had.
-            if (layer.UpPoint.z <= OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0)
+            if (layer.UpPoint.z <= mSPWModel.WallGeometry.z0)
             {
                 individaulEpw = new ForceWithLocation();
                 individaulEpw.Force = (layer.UpPoint.ephk + layer.DownPoint.ephk) / 2 * Math.Abs(layer.DownPoint.SoilParameters.h);
@@ -129,7 +129,7 @@ namespace SheetPileWallAlgorithm
                     : 0;
                 // The lever arm is the absolute depth of the resultant, less the absolute z0 of
                 // the geometry.
-                individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0);
+                individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(mSPWModel.WallGeometry.z0);
                 layer.Epk = individaulEpw;
             }
             return layer;
@@ -154,7 +154,7 @@ namespace SheetPileWallAlgorithm
                 ? (Math.Abs(layer.UpPoint.eaghk) + 2 * Math.Abs(layer.DownPoint.eaghk)) / (Math.Abs(layer.UpPoint.eaghk) + Math.Abs(layer.DownPoint.eaghk)) * layer.DownPoint.SoilParameters.h / 3
                 : 0;
 
-            individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0);
+            individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(mSPWModel.WallGeometry.z0);
 
             layer.Eagk = individaulEpw;
             return layer;
@@ -178,7 +178,7 @@ namespace SheetPileWallAlgorithm
             individaulEpw.h = Math.Abs(layer.UpPoint.eaphk) + Math.Abs(layer.DownPoint.eaphk) != 0
                 ? (Math.Abs(layer.UpPoint.eaphk) + 2 * Math.Abs(layer.DownPoint.eaphk)) / (Math.Abs(layer.UpPoint.eaphk) + Math.Abs(layer.DownPoint.eaphk)) * Math.Abs(layer.DownPoint.SoilParameters.h) / 3
                 : 0;
-            individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0);
+            individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(mSPWModel.WallGeometry.z0);
 
             layer.Eapk = individaulEpw;
             return layer;
@@ -202,7 +202,7 @@ namespace SheetPileWallAlgorithm
                 Math.Abs(layer.UpPoint.eawhk) + Math.Abs(layer.DownPoint.eawhk) != 0 ?
                 (Math.Abs(layer.UpPoint.eawhk) + 2 * Math.Abs(layer.DownPoint.eawhk)) / (Math.Abs(layer.UpPoint.eawhk) + Math.Abs(layer.DownPoint.eawhk)) * Math.Abs(layer.DownPoint.SoilParameters.h) / 3
                 : 0;
-            individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0);
+            individaulEpw.r = Math.Abs(layer.UpPoint.z - individaulEpw.h) - Math.Abs(mSPWModel.WallGeometry.z0);
             layer.Eawk = individaulEpw;
             return layer;
 

@@ -34,8 +34,8 @@ namespace SheetPileWallAlgorithm
             // When cohesion drives the pressure below zero, the cohesion term is dropped and only
             // the design Ka times the weight is scaled by the action factor gammaGp.
             point.eaghd = weiTemp < 0 ?
-                point.SoilParameters.Kahd * aboveSoilWeight * this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGp :
-                weiTemp * this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.CalculationCriteria.gammaGp;
+                point.SoilParameters.Kahd * aboveSoilWeight * this.mSPWModel.CalculationCriteria.gammaGp :
+                weiTemp * this.mSPWModel.CalculationCriteria.gammaGp;
 
             // Earth's specific weight above this point
             point.aboveSoilWeightD = aboveSoilWeight;
@@ -44,68 +44,68 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool DesignResultantForceCalculation()
         {
-            for (int layerNumber = 0; layerNumber < this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.Count; ++layerNumber)
+            for (int layerNumber = 0; layerNumber < this.mSPWModel.Layers.Count; ++layerNumber)
             {
                 // An anchored wall's layer that holds the anchor level is divided there, so the
                 // anchor force enters the shear at its own level.
-                double anchorDepth = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.z - this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zA;
-                if (this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.Sd != 0 && anchorDepth > error &&
-                    anchorDepth < this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].h - error)
+                double anchorDepth = this.mSPWModel.Layers[layerNumber].UpPoint.z - this.mSPWModel.WallGeometry.zA;
+                if (this.mSPWModel.Results.Sd != 0 && anchorDepth > error &&
+                    anchorDepth < this.mSPWModel.Layers[layerNumber].h - error)
                 {
-                    this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers = this.DividePlasticLayer(
-                        this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers, layerNumber, anchorDepth);
+                    this.mSPWModel.Layers = this.DividePlasticLayer(
+                        this.mSPWModel.Layers, layerNumber, anchorDepth);
                     layerNumber--;
                 }
                 // Dividing source layer into two layers if we have uderground point here; as in
                 // Calculate's loop check, a product within -error of 0 is no sign change, so the
                 // upper part of a split, whose lower pressure is 0 up to rounding, is not split again.
-                else if (this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd *
-                    this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].DownPoint.ehd < -error)
+                else if (this.mSPWModel.Layers[layerNumber].UpPoint.ehd *
+                    this.mSPWModel.Layers[layerNumber].DownPoint.ehd < -error)
                 {
                     // This branch runs only when the two ends have opposite signs. For up = 10,
                     // down = -5 and h = 3, the denominator is 15 and z0 = 10·3/15 = 2 from the
                     // top; up = -10 and down = 5 give the same.
-                    double denominator = Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd) +
-                        Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].DownPoint.ehd);
+                    double denominator = Math.Abs(this.mSPWModel.Layers[layerNumber].UpPoint.ehd) +
+                        Math.Abs(this.mSPWModel.Layers[layerNumber].DownPoint.ehd);
 
                     double z0 = 0;
                     // The guard keeps the division finite. With a zero denominator, z0 stays 0 and
                     // DividePlasticLayer leaves the list unchanged.
                     if (denominator != 0)
                     {
-                        z0 = Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].UpPoint.ehd) *
-                            this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber].h / denominator;
+                        z0 = Math.Abs(this.mSPWModel.Layers[layerNumber].UpPoint.ehd) *
+                            this.mSPWModel.Layers[layerNumber].h / denominator;
                     }
 
                     // The split removes this layer and appends both parts at the end of the list,
                     // so the list is reassigned, and the layer that moved into this place is
                     // looked at next.
-                    this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers = this.DividePlasticLayer(
-                        this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers, layerNumber, z0);
+                    this.mSPWModel.Layers = this.DividePlasticLayer(
+                        this.mSPWModel.Layers, layerNumber, z0);
                     layerNumber--;
                 }
                 else
                 {
-                    this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber] =
-                        this.GetSoilLayerWithPoints(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber]);
+                    this.mSPWModel.Layers[layerNumber] =
+                        this.GetSoilLayerWithPoints(this.mSPWModel.Layers[layerNumber]);
                 }
             }
 
             // Sort the collection from the top down
-            this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers =
-                this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.OrderBy(x => x.Number).ToList();
+            this.mSPWModel.Layers =
+                this.mSPWModel.Layers.OrderBy(x => x.Number).ToList();
 
             // Shear accumulates across layers in the sorted order above, so every layer's T
             // depends on all layers before it.
             double shearForce = 0;
-            for (int layerNumber = 0; layerNumber < this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.Count; layerNumber++)
+            for (int layerNumber = 0; layerNumber < this.mSPWModel.Layers.Count; layerNumber++)
             {
-                SoilLayer layer = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber];
+                SoilLayer layer = this.mSPWModel.Layers[layerNumber];
                 this.AnchorProcess(layer, ref shearForce);
 
                 // The anchor's point load at a layer's top can turn the shear's sign across the
                 // boundary, so the moment peaks there too.
-                if (layerNumber > 0 && this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[layerNumber - 1].DownPoint.T * layer.UpPoint.T < 0 &&
+                if (layerNumber > 0 && this.mSPWModel.Layers[layerNumber - 1].DownPoint.T * layer.UpPoint.T < 0 &&
                     !this.mPoints.ContainsKey(layer.UpPoint.z))
                 {
                     this.mPoints.Add(layer.UpPoint.z, 0);
@@ -119,7 +119,7 @@ namespace SheetPileWallAlgorithm
         public bool ShearForceCalculation()
         {
             // Layers are ordered by base depth, deepest z first.
-            List<SoilLayer> sortedLayers = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers.OrderByDescending(y => y.DownPoint.z).ToList();
+            List<SoilLayer> sortedLayers = this.mSPWModel.Layers.OrderByDescending(y => y.DownPoint.z).ToList();
             int pointsCount = this.mPoints.Count;
 
             // An index loop with ElementAt is used because mPoints values are written inside the
@@ -154,10 +154,10 @@ namespace SheetPileWallAlgorithm
 
                 // The anchor force Sd acts only on points below the anchor level zA. Its moment
                 // grows linearly with the distance below zA.
-                if (Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zA) < Math.Abs(point.Key))
+                if (Math.Abs(this.mSPWModel.WallGeometry.zA) < Math.Abs(point.Key))
                 {
-                    double temp = Math.Abs(point.Key) - Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zA);
-                    this.mPoints[point.Key] += this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.Sd * temp;
+                    double temp = Math.Abs(point.Key) - Math.Abs(this.mSPWModel.WallGeometry.zA);
+                    this.mPoints[point.Key] += this.mSPWModel.Results.Sd * temp;
                 }
             }
 
@@ -282,13 +282,13 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AnchorProcess(SoilLayer layer, ref double t)
         {
-            double loadForce = Math.Abs(this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Results.Sd);
-            double loadLevel = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.zA;
+            double loadForce = Math.Abs(this.mSPWModel.Results.Sd);
+            double loadLevel = this.mSPWModel.WallGeometry.zA;
             // The anchor force and offset are always read from the first layer in the list,
             // whichever layer is being processed.
-            double anchorForce = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[0].anchorPoint.Force;
-            double anchorLevel = this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.WallGeometry.z0 -
-                this.OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI.Layers[0].anchorPoint.r;
+            double anchorForce = this.mSPWModel.Layers[0].anchorPoint.Force;
+            double anchorLevel = this.mSPWModel.WallGeometry.z0 -
+                this.mSPWModel.Layers[0].anchorPoint.r;
 
             // Below its level each force takes its part off the shear, so the load and the
             // anchor both count.

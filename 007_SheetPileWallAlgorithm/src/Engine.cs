@@ -25,7 +25,6 @@ namespace SheetPileWallAlgorithm
         SheetPileWallModel mSPWModel;
         // The other generations of the engine name the same model these ways; all read mSPWModel.
         SheetPileWallModel model { get => mSPWModel; set => mSPWModel = value; }
-        SheetPileWallModel OFHBICKEPMAHDBPKKFGAFCCGFDLCBKIEDFBI => mSPWModel;
         SheetPileWallModel _sheetPileWallModel => mSPWModel;
         SheetPileWallModel _SheetPileWallModel => mSPWModel;
         #endregion
