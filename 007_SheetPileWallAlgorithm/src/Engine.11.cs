@@ -32,7 +32,7 @@ namespace SheetPileWallAlgorithm
         /// First step of Calculate: a retaining wall stands free (it is held by the soil alone),
         /// every other wall is anchored at zA; the depth limits take their defaults.
         /// </summary>
-        private void FCOBCLLJMPFOJNJLOCIAKGHOBMHEEFAIDHDI()
+        private void InitializeCalculation()
         {
             CantileverSheetPileWallFlag = mSPWModel.AlgorithmSettings.ConstructionElement == ConstructionTypes.RetainingWall;
             ChangeMaxDepthValue();

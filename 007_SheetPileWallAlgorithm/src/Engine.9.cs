@@ -19,7 +19,7 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Calculate()
         {
-            FCOBCLLJMPFOJNJLOCIAKGHOBMHEEFAIDHDI();
+            InitializeCalculation();
             // The point list is emptied before any step runs, so points from an earlier call never
             // mix with the new run.
             mPoints.Clear();
