@@ -44,7 +44,7 @@ namespace SheetPileWallAlgorithm
         /// moment point nor a shear has been computed, or a layer's net design pressure still
         /// changes sign. When the wall is designed, the results are written and the loop ends.
         /// </summary>
-        private bool HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL()
+        private bool IsDesignPassNeeded()
         {
             if (mSPWModel.Layers.Count == 0)
                 return false;

@@ -34,10 +34,10 @@ namespace SheetPileWallAlgorithm
             // If this check passes before the loop, points are rebuilt from the layers and the
             // same check must pass again, otherwise the run ends before any design values are
             // computed.
-            if (HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL())
+            if (IsDesignPassNeeded())
             {
                 UpdateCharacteristicPointsFromLayers();
-                if (!HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL())
+                if (!IsDesignPassNeeded())
                     return;
             }
 
@@ -58,7 +58,7 @@ namespace SheetPileWallAlgorithm
                 // Points are rebuilt from the layers after each profile check, so the next pass of
                 // design values works on the updated points.
                 UpdateCharacteristicPointsFromLayers();
-                if (!HMDPOEFDIBJKGAIIKODAJBEOOKPIKBLDDPLL())
+                if (!IsDesignPassNeeded())
                     return;
             }
         }
