@@ -250,7 +250,7 @@ namespace SheetPileWallAlgorithm
         private void ApplyWaterAddition(CharacteristicPoint point) => SetPointValue_awh(point);
         private void ApplyPassiveAddition(CharacteristicPoint point, double value, bool up) => SetPointValue_ph(point, value, up);
 
-        static Func<CharacteristicPoint, double> HBDIOFOLMLCBKGONEOMECAGEOEHCNMKHNDBN;
+        static Func<CharacteristicPoint, double> firstOrderingValueSelector;
         static Func<CharacteristicPoint, double> HHKBHLGGCMFBLJPCEHGHPNKIGFJLHCHGOCCO;
 
         static double ak(CalculationDataModel soil) => soil.Tlower;

@@ -353,13 +353,13 @@ namespace SheetPileWallAlgorithm
         {
             // The delegate is created on first use and stored in a static field, so later calls
             // reuse the same instance instead of allocating a new one.
-            if (HBDIOFOLMLCBKGONEOMECAGEOEHCNMKHNDBN == null)
+            if (firstOrderingValueSelector == null)
             {
-                HBDIOFOLMLCBKGONEOMECAGEOEHCNMKHNDBN = new Func<CharacteristicPoint, double>(SelectFirstOrderingValue);
+                firstOrderingValueSelector = new Func<CharacteristicPoint, double>(SelectFirstOrderingValue);
             }
             // First() after a descending sort gives the largest value; a group from GroupBy is
             // never empty, so First() and Last() do not throw here.
-            CharacteristicPoint first = group.OrderByDescending(HBDIOFOLMLCBKGONEOMECAGEOEHCNMKHNDBN).First();
+            CharacteristicPoint first = group.OrderByDescending(firstOrderingValueSelector).First();
 
             if (HHKBHLGGCMFBLJPCEHGHPNKIGFJLHCHGOCCO == null)
             {
