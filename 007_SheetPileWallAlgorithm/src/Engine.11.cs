@@ -251,7 +251,7 @@ namespace SheetPileWallAlgorithm
         private void ApplyPassiveAddition(CharacteristicPoint point, double value, bool up) => SetPointValue_ph(point, value, up);
 
         static Func<CharacteristicPoint, double> firstOrderingValueSelector;
-        static Func<CharacteristicPoint, double> HHKBHLGGCMFBLJPCEHGHPNKIGFJLHCHGOCCO;
+        static Func<CharacteristicPoint, double> lastOrderingValueSelector;
 
         static double ak(CalculationDataModel soil) => soil.Tlower;
         static double an(CharacteristicPoint point) => point.z;

@@ -361,14 +361,14 @@ namespace SheetPileWallAlgorithm
             // never empty, so First() and Last() do not throw here.
             CharacteristicPoint first = group.OrderByDescending(firstOrderingValueSelector).First();
 
-            if (HHKBHLGGCMFBLJPCEHGHPNKIGFJLHCHGOCCO == null)
+            if (lastOrderingValueSelector == null)
             {
-                HHKBHLGGCMFBLJPCEHGHPNKIGFJLHCHGOCCO = new Func<CharacteristicPoint, double>(SelectLastOrderingValue);
+                lastOrderingValueSelector = new Func<CharacteristicPoint, double>(SelectLastOrderingValue);
             }
             // Sorting descending and taking Last() yields the smallest value. With equal values
             // the stable sort keeps source order, so first and last can be the same point when the
             // group holds a single point.
-            CharacteristicPoint last = group.OrderByDescending(HHKBHLGGCMFBLJPCEHGHPNKIGFJLHCHGOCCO).Last();
+            CharacteristicPoint last = group.OrderByDescending(lastOrderingValueSelector).Last();
 
             // The group key comes third, matching the third type argument of the result.
             return new j<CharacteristicPoint, CharacteristicPoint, int>(first, last, group.Key);
