@@ -7,11 +7,11 @@ namespace SheetPileWallClassModel.HardCodedData
 	/// </summary>
 	public class TwoValuesElement
 	{
-		private string string_0;
+		private string _symbol;
 
-		private float float_0;
+		private float _valueA;
 
-		private float float_1;
+		private float _valueB;
 
 		/// <summary>
 		/// Symbol is a plain string with no check for null or duplicates across rows.
@@ -21,12 +21,12 @@ namespace SheetPileWallClassModel.HardCodedData
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return string_0;
+				return _symbol;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				string_0 = value;
+				_symbol = value;
 			}
 		}
 
@@ -35,12 +35,12 @@ namespace SheetPileWallClassModel.HardCodedData
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return float_0;
+				return _valueA;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				float_0 = value;
+				_valueA = value;
 			}
 		}
 
@@ -49,12 +49,12 @@ namespace SheetPileWallClassModel.HardCodedData
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return float_1;
+				return _valueB;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				float_1 = value;
+				_valueB = value;
 			}
 		}
 	}
