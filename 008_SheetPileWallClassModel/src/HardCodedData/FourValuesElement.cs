@@ -7,15 +7,15 @@ namespace SheetPileWallClassModel.HardCodedData
 	/// </summary>
 	public class FourValuesElement
 	{
-		private string string_0;
+		private string _symbol;
 
-		private float float_0;
+		private float _valueA;
 
-		private float float_1;
+		private float _valueB;
 
-		private float float_2;
+		private float _valueC;
 
-		private float float_3;
+		private float _valueD;
 
 		/// <summary>
 		/// Symbol is not validated; rows are told apart only by their position in the table.
@@ -25,12 +25,12 @@ namespace SheetPileWallClassModel.HardCodedData
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return string_0;
+				return _symbol;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				string_0 = value;
+				_symbol = value;
 			}
 		}
 
@@ -43,12 +43,12 @@ namespace SheetPileWallClassModel.HardCodedData
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return float_0;
+				return _valueA;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				float_0 = value;
+				_valueA = value;
 			}
 		}
 
@@ -57,12 +57,12 @@ namespace SheetPileWallClassModel.HardCodedData
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return float_1;
+				return _valueB;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				float_1 = value;
+				_valueB = value;
 			}
 		}
 
@@ -71,12 +71,12 @@ namespace SheetPileWallClassModel.HardCodedData
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return float_2;
+				return _valueC;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				float_2 = value;
+				_valueC = value;
 			}
 		}
 
@@ -85,12 +85,12 @@ namespace SheetPileWallClassModel.HardCodedData
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return float_3;
+				return _valueD;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
-				float_3 = value;
+				_valueD = value;
 			}
 		}
 	}
