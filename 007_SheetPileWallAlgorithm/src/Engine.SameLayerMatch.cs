@@ -12,7 +12,7 @@ namespace SheetPileWallAlgorithm
 {
     public partial class Engine
     {
-        private sealed partial class i
+        private sealed partial class SameLayerMatch
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             public bool IsSameLayer(CalculationDataModel item)
