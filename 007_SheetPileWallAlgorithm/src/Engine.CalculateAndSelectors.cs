@@ -70,55 +70,55 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         static double SelectCalculationDataValue(CalculationDataModel value1)
         {
-            return ak(value1);
+            return GetTlower(value1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static double SelectPointValue1(CharacteristicPoint value1)
         {
-            return an(value1);
+            return GetPointLevel(value1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static int SelectPointKey1(CharacteristicPoint value1)
         {
-            return ay(value1);
+            return GetPointLayerNumber(value1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static double SelectPointValue2(CharacteristicPoint value1)
         {
-            return an(value1);
+            return GetPointLevel(value1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static int SelectPointKey2(CharacteristicPoint value1)
         {
-            return ay(value1);
+            return GetPointLayerNumber(value1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static double SelectPointValue3(CharacteristicPoint value1)
         {
-            return an(value1);
+            return GetPointLevel(value1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static int SelectPointKey3(CharacteristicPoint value1)
         {
-            return ay(value1);
+            return GetPointLayerNumber(value1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static double SelectPointValue4(CharacteristicPoint value1)
         {
-            return an(value1);
+            return GetPointLevel(value1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static int SelectPointKey4(CharacteristicPoint value1)
         {
-            return ay(value1);
+            return GetPointLayerNumber(value1);
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         static int SelectSoilLayerKey(SoilLayer value1)
         {
-            return cx(value1);
+            return GetLayerNumber(value1);
         }
 
         /// <summary>
@@ -137,113 +137,113 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         static double SelectSoilLayerPointValue(SoilLayer value1)
         {
-            return an(cm(value1));
+            return GetPointLevel(GetDownPoint(value1));
         }
         
         /// <summary>
         /// This selector and IsFourValuesSymbol9 compare with string.Equals on the cast symbol,
-        /// which throws if the symbol is null; the others go through gf instead.
+        /// which throws if the symbol is null; the others go through SymbolEquals instead.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol1(TwoValuesElement value1)
         {
-            return ((string)ee(value1)).Equals(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(120));
+            return ((string)GetSymbol(value1)).Equals(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(120));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol2(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(138));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(138));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol3(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(156));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(156));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol4(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(174));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(174));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol5(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(192));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(192));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol6(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(210));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(210));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol7(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(228));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(228));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol8(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(246));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(246));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol9(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(264));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(264));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol10(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(292));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(292));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol11(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(316));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(316));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol12(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(340));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(340));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol13(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(368));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(368));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsTwoValuesSymbol14(TwoValuesElement value1)
         {
-            return gf(ee(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(392));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(392));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol1(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(416));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(416));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol2(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(434));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(434));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol3(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(452));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(452));
         }
 
         /// <summary>
@@ -253,79 +253,79 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol4(FourValuesElement value1)
         {
-            return gf(value1.Symbol, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(470));
+            return SymbolEquals(value1.Symbol, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(470));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol5(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(492));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(492));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol6(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(510));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(510));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol7(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(528));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(528));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol8(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(546));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(546));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol9(FourValuesElement value1)
         {
-            return ((string)ef(value1)).Equals(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(562));
+            return ((string)GetSymbol(value1)).Equals(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(562));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol10(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(580));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(580));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol11(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(598));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(598));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol12(FourValuesElement value1)
         {
-            return gf(value1.Symbol, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(616));
+            return SymbolEquals(value1.Symbol, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(616));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol13(FourValuesElement value1)
         {
-            return gf(value1.Symbol, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(632));
+            return SymbolEquals(value1.Symbol, OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(632));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol14(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(650));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(650));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol15(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(668));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(668));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool IsFourValuesSymbol16(FourValuesElement value1)
         {
-            return gf(ef(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(686));
+            return SymbolEquals(GetSymbol(value1), OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(686));
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace SheetPileWallAlgorithm
         [MethodImpl(MethodImplOptions.NoInlining)]
         static int SelectPointKey5(CharacteristicPoint value1)
         {
-            return ay(value1);
+            return GetPointLayerNumber(value1);
         }
 
         /// <summary>
@@ -349,7 +349,7 @@ namespace SheetPileWallAlgorithm
         /// holds the point at 8 and last the point at 2.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static j<CharacteristicPoint, CharacteristicPoint, int> CreateLayerPointRange(IGrouping<int, CharacteristicPoint> group)
+        static LayerPointRange<CharacteristicPoint, CharacteristicPoint, int> CreateLayerPointRange(IGrouping<int, CharacteristicPoint> group)
         {
             // The delegate is created on first use and stored in a static field, so later calls
             // reuse the same instance instead of allocating a new one.
@@ -371,19 +371,19 @@ namespace SheetPileWallAlgorithm
             CharacteristicPoint last = group.OrderByDescending(lastOrderingValueSelector).Last();
 
             // The group key comes third, matching the third type argument of the result.
-            return new j<CharacteristicPoint, CharacteristicPoint, int>(first, last, group.Key);
+            return new LayerPointRange<CharacteristicPoint, CharacteristicPoint, int>(first, last, group.Key);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static double SelectFirstOrderingValue(CharacteristicPoint value1)
         {
-            return an(value1);
+            return GetPointLevel(value1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static double SelectLastOrderingValue(CharacteristicPoint value1)
         {
-            return an(value1);
+            return GetPointLevel(value1);
         }
     }
 }

@@ -253,22 +253,20 @@ namespace SheetPileWallAlgorithm
         static Func<CharacteristicPoint, double> firstOrderingValueSelector;
         static Func<CharacteristicPoint, double> lastOrderingValueSelector;
 
-        static double ak(CalculationDataModel soil) => soil.Tlower;
-        static double an(CharacteristicPoint point) => point.z;
-        static int ay(CharacteristicPoint point) => point.layerNumber;
-        static CharacteristicPoint cm(SoilLayer layer) => layer.DownPoint;
-        static int cx(SoilLayer layer) => layer.Number;
-        static object ee(TwoValuesElement element) => element.Symbol;
-        static object ef(FourValuesElement element) => element.Symbol;
-        static bool gf(object symbol, string value) => (string)symbol == value;
+        static double GetTlower(CalculationDataModel soil) => soil.Tlower;
+        static int GetPointLayerNumber(CharacteristicPoint point) => point.layerNumber;
+        static CharacteristicPoint GetDownPoint(SoilLayer layer) => layer.DownPoint;
+        static object GetSymbol(TwoValuesElement element) => element.Symbol;
+        static object GetSymbol(FourValuesElement element) => element.Symbol;
+        static bool SymbolEquals(object symbol, string value) => (string)symbol == value;
 
-        private sealed class j<TFirst, TLast, TKey>
+        private sealed class LayerPointRange<TFirst, TLast, TKey>
         {
             public TFirst first;
             public TLast last;
             public TKey key;
 
-            public j(TFirst first, TLast last, TKey key)
+            public LayerPointRange(TFirst first, TLast last, TKey key)
             {
                 this.first = first;
                 this.last = last;
@@ -276,7 +274,7 @@ namespace SheetPileWallAlgorithm
             }
         }
 
-        private sealed partial class i
+        private sealed partial class SameLayerMatch
         {
             public CalculationDataModel soil;
         }
