@@ -47,7 +47,7 @@ namespace GeoSoilProfile.SoilViewer
         /// <summary>
         /// Last() throws InvalidOperationException if ellipseList is empty.
         /// </summary>
-        private void mustalapcreate()
+        private void CreateBottomConeTip()
         {
             Polygon tip = new Polygon();
             tip.Points = coneTip2.Points;

@@ -290,20 +290,18 @@ namespace GeoSoilProfile.SoilViewer
             return OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(index);
         }
 
-        // Short accessors the layout code reads and writes the shapes through.
-        private static object eq(DependencyObject element, DependencyProperty property) { return element.GetValue(property); }
-        private static double dq(FrameworkElement element) { return element.Height; }
-        private static double ds(FrameworkElement element) { return element.Width; }
-        private static int dy<T>(List<T> list) { return list.Count; }
-        private static int ed<T>(List<T> list) { return list.Count; }
-        private static int ee<T>(List<T> list) { return list.Count; }
-        private static void de(Line line, double value) { line.Y1 = value; }
-        private static void df(Line line, double value) { line.Y2 = value; }
-        private static void dd(Line line, double value) { line.X2 = value; }
-        private static double dr(Line line) { return line.X1; }
-        private static void el(Shape shape, Brush brush) { shape.Fill = brush; }
-        private static void dg(FrameworkElement element, double value) { element.Width = value; }
-        private static void AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(DependencyObject element, DependencyProperty property, object value) { element.SetValue(property, value); }
+        // Accessors the layout code reads and writes the shapes through.
+        private static object GetElementValue(DependencyObject element, DependencyProperty property) { return element.GetValue(property); }
+        private static double GetHeight(FrameworkElement element) { return element.Height; }
+        private static double GetWidth(FrameworkElement element) { return element.Width; }
+        private static int GetCount<T>(List<T> list) { return list.Count; }
+        private static void SetY1(Line line, double value) { line.Y1 = value; }
+        private static void SetY2(Line line, double value) { line.Y2 = value; }
+        private static void SetX2(Line line, double value) { line.X2 = value; }
+        private static double GetX1(Line line) { return line.X1; }
+        private static void SetFill(Shape shape, Brush brush) { shape.Fill = brush; }
+        private static void SetWidth(FrameworkElement element, double value) { element.Width = value; }
+        private static void SetElementValue(DependencyObject element, DependencyProperty property, object value) { element.SetValue(property, value); }
 
         // The obfuscator's filler between statements: an empty call and a test that always holds.
         private static void NoOp() { }

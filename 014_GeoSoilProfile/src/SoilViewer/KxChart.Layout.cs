@@ -35,7 +35,7 @@ namespace GeoSoilProfile.SoilViewer
             // Visits every second entry of the point list, starting at index 1, so e counts
             // odd-indexed points: 0, 1, 2 and so on. With 7 entries, x takes 1, 3 and 5, and e
             // ends at 3.
-            for (int x = 1; x < dy(points); x += 2, e++)
+            for (int x = 1; x < GetCount(points); x += 2, e++)
             {
                 Ellipse ellipse = points[x];
 
@@ -46,10 +46,10 @@ namespace GeoSoilProfile.SoilViewer
                         // In modes other than Ks and Kw, only the two shapes at index e are moved
                         // to this point's vertical centre. The second one sits 1 unit to the right
                         // of the first.
-                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
-                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse));
-                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(waterLines[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
-                        AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(waterLines[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) + 1d);
+                        SetElementValue(groundWaterColumns[e], Canvas.TopProperty, (double) GetElementValue(ellipse, Canvas.TopProperty) + GetHeight(ellipse) / 2d + 0.5);
+                        SetElementValue(groundWaterColumns[e], Canvas.LeftProperty, (double) GetElementValue(ellipse, Canvas.LeftProperty) + GetWidth(ellipse));
+                        SetElementValue(waterLines[e], Canvas.TopProperty, (double) GetElementValue(ellipse, Canvas.TopProperty) + GetHeight(ellipse) / 2d + 0.5);
+                        SetElementValue(waterLines[e], Canvas.LeftProperty, (double) GetElementValue(ellipse, Canvas.LeftProperty) + GetWidth(ellipse) + 1d);
                         continue;
                     }
 
@@ -64,35 +64,35 @@ namespace GeoSoilProfile.SoilViewer
 
                 // Points pass the ChartMode.Ks checks and the ChartMode.Kw checks, except that in
                 // Kw mode the loop stops here when the gate call returns false.
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalTips[e], Canvas.TopProperty, (double) ellipse.GetValue(Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                SetElementValue(intervalTips[e], Canvas.TopProperty, (double) ellipse.GetValue(Canvas.TopProperty) + GetHeight(ellipse) / 2d + 0.5);
                 NoOp();
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalTips[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) - 10d);
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalLines[e], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
+                SetElementValue(intervalTips[e], Canvas.LeftProperty, (double) GetElementValue(ellipse, Canvas.LeftProperty) + GetWidth(ellipse) - 10d);
+                SetElementValue(intervalLines[e], Canvas.TopProperty, (double) GetElementValue(ellipse, Canvas.TopProperty) + GetHeight(ellipse) / 2d + 0.5);
                 NoOp();
                 if (!AlwaysTrue())
                     break;
 
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(intervalLines[e], Canvas.LeftProperty, (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse) - 10d);
+                SetElementValue(intervalLines[e], Canvas.LeftProperty, (double) GetElementValue(ellipse, Canvas.LeftProperty) + GetWidth(ellipse) - 10d);
 
                 // Once e reaches the count from ed, there is no line left at this index. Slot 0 of
                 // both shape lists is moved to this point instead, so a later point overwrites an
                 // earlier one.
-                if (e >= ed(leaderLines))
+                if (e >= GetCount(leaderLines))
                 {
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns[0], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + ellipse.Height / 2d + 0.5);
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns[0], Canvas.LeftProperty, (double) ellipse.GetValue(Canvas.LeftProperty) + ds(ellipse));
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(waterLines[0], Canvas.TopProperty, (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.5);
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(waterLines[0], Canvas.LeftProperty, (double) ellipse.GetValue(Canvas.LeftProperty) + ds(ellipse) + 1d);
+                    SetElementValue(groundWaterColumns[0], Canvas.TopProperty, (double) GetElementValue(ellipse, Canvas.TopProperty) + ellipse.Height / 2d + 0.5);
+                    SetElementValue(groundWaterColumns[0], Canvas.LeftProperty, (double) ellipse.GetValue(Canvas.LeftProperty) + GetWidth(ellipse));
+                    SetElementValue(waterLines[0], Canvas.TopProperty, (double) GetElementValue(ellipse, Canvas.TopProperty) + GetHeight(ellipse) / 2d + 0.5);
+                    SetElementValue(waterLines[0], Canvas.LeftProperty, (double) ellipse.GetValue(Canvas.LeftProperty) + GetWidth(ellipse) + 1d);
                 }
                 else
                 {
                     // The line is drawn horizontally at the point's vertical centre plus 0.05. It
                     // starts at the point's left plus ds and runs 51 units to the right of that
                     // start.
-                    de(leaderLines[e], (double) eq(ellipse, Canvas.TopProperty) + dq(ellipse) / 2d + 0.05);
-                    df(leaderLines[e], (double) ellipse.GetValue(Canvas.TopProperty) + dq(ellipse) / 2d + 0.05);
-                    leaderLines[e].X1 = (double) eq(ellipse, Canvas.LeftProperty) + ds(ellipse);
-                    dd(leaderLines[e], dr(leaderLines[e]) + 51d);
+                    SetY1(leaderLines[e], (double) GetElementValue(ellipse, Canvas.TopProperty) + GetHeight(ellipse) / 2d + 0.05);
+                    SetY2(leaderLines[e], (double) ellipse.GetValue(Canvas.TopProperty) + GetHeight(ellipse) / 2d + 0.05);
+                    leaderLines[e].X1 = (double) GetElementValue(ellipse, Canvas.LeftProperty) + GetWidth(ellipse);
+                    SetX2(leaderLines[e], GetX1(leaderLines[e]) + 51d);
                 }
             }
 
@@ -104,25 +104,25 @@ namespace GeoSoilProfile.SoilViewer
                 // The second-last shape sits at the bottom edge of the last point and is centred
                 // on it horizontally. The last shape goes 15 units lower and 14 units further
                 // left.
-                AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns[ee(groundWaterColumns) - 2], Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse));
-                groundWaterColumns[ee(groundWaterColumns) - 2].SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5);
+                SetElementValue(groundWaterColumns[GetCount(groundWaterColumns) - 2], Canvas.TopProperty, (double) GetElementValue(lastEllipse, Canvas.TopProperty) + GetHeight(lastEllipse));
+                groundWaterColumns[GetCount(groundWaterColumns) - 2].SetValue(Canvas.LeftProperty, (double) GetElementValue(lastEllipse, Canvas.LeftProperty) + GetWidth(lastEllipse) / 2d + 0.5);
 
                 // The body runs once and then repeats while the call returns false. Setting the
                 // same values again does not move the shapes any further.
                 do
                 {
-                    AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(groundWaterColumns.Last(), Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse) + 15d);
-                    groundWaterColumns.Last().SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5 - 14d);
+                    SetElementValue(groundWaterColumns.Last(), Canvas.TopProperty, (double) GetElementValue(lastEllipse, Canvas.TopProperty) + GetHeight(lastEllipse) + 15d);
+                    groundWaterColumns.Last().SetValue(Canvas.LeftProperty, (double) GetElementValue(lastEllipse, Canvas.LeftProperty) + GetWidth(lastEllipse) / 2d + 0.5 - 14d);
                 }
                 while (!AlwaysTrue());
             }
 
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(waterLines.Last(), Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse));
-            waterLines.Last().SetValue(Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + ds(lastEllipse) / 2d + 0.5);
+            SetElementValue(waterLines.Last(), Canvas.TopProperty, (double) GetElementValue(lastEllipse, Canvas.TopProperty) + GetHeight(lastEllipse));
+            waterLines.Last().SetValue(Canvas.LeftProperty, (double) GetElementValue(lastEllipse, Canvas.LeftProperty) + GetWidth(lastEllipse) / 2d + 0.5);
             // The bottom marker uses the same 15-unit drop and 14-unit left shift as the last
             // shape above. It is placed even when skipBottom is set.
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bottomMarker, Canvas.TopProperty, (double) eq(lastEllipse, Canvas.TopProperty) + dq(lastEllipse) + 15d);
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(bottomMarker, Canvas.LeftProperty, (double) eq(lastEllipse, Canvas.LeftProperty) + lastEllipse.Width / 2d + 0.5 - 14d);
+            SetElementValue(bottomMarker, Canvas.TopProperty, (double) GetElementValue(lastEllipse, Canvas.TopProperty) + GetHeight(lastEllipse) + 15d);
+            SetElementValue(bottomMarker, Canvas.LeftProperty, (double) GetElementValue(lastEllipse, Canvas.LeftProperty) + lastEllipse.Width / 2d + 0.5 - 14d);
         }
 
         /// <summary>
@@ -138,19 +138,19 @@ namespace GeoSoilProfile.SoilViewer
 
             NoOp();
             if (AlwaysTrue())
-                el(depthScaleBar, new SolidColorBrush(Color.FromRgb(145, 145, 145)));
+                SetFill(depthScaleBar, new SolidColorBrush(Color.FromRgb(145, 145, 145)));
 
-            dg(depthScaleBar, 9d);
+            SetWidth(depthScaleBar, 9d);
             // The scale bar covers the vertical span from the first point's top to the last
             // point's top. The 1.5 added to the height matches the 1.5 offset of its top edge.
             // Tops at 20 and 220 give a bar at 21.5 with height 201.5.
-            depthScaleBar.Height = (double) eq(points.Last(), Canvas.TopProperty) - (double) eq(points[0], Canvas.TopProperty) + 1.5;
-            depthScaleBar.SetValue(Canvas.TopProperty, (double) eq(points[0], Canvas.TopProperty) + 1.5);
+            depthScaleBar.Height = (double) GetElementValue(points.Last(), Canvas.TopProperty) - (double) GetElementValue(points[0], Canvas.TopProperty) + 1.5;
+            depthScaleBar.SetValue(Canvas.TopProperty, (double) GetElementValue(points[0], Canvas.TopProperty) + 1.5);
             // Bar width is 9, and moving it 4.5 left of X1 centres it on that line.
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(depthScaleBar, Canvas.LeftProperty, depthAxisLine.X1 - 4.5);
+            SetElementValue(depthScaleBar, Canvas.LeftProperty, depthAxisLine.X1 - 4.5);
             AlwaysTrue();
             // A ZIndex of 80 keeps the bar above canvas children with lower ZIndex values.
-            AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL(depthScaleBar, Panel.ZIndexProperty, 80);
+            SetElementValue(depthScaleBar, Panel.ZIndexProperty, 80);
         }
 
         #endregion
