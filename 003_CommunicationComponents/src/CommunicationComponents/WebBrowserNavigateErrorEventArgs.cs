@@ -11,44 +11,44 @@ namespace CommunicationComponents
         /// Unlike the navigating type, every field here has a public setter, so handlers may
         /// rewrite any value after construction.
         /// </summary>
-        private string BOBCFEEKNGGLIOHOLMBALPCFKFBIIEBEFPIJ;
+        private string _url;
 
-        private string NICACOGKCJAMJPJGBHJKCGJCAOBNDMBKOPCJ;
+        private string _frame;
 
         /// <summary>
         /// Holds the status code passed in; the value is stored and returned unchecked, with no
         /// range enforced.
         /// </summary>
-        private int GBCJENCBPCLMAIKFCIPOLHONJPMGEHCKNGKC;
+        private int _statusCode;
 
         /// <summary>
         /// Handlers set this to ask that the failed navigation be cancelled; its starting value
         /// comes from the constructor argument.
         /// </summary>
-        private bool NMMNMCDCJBJBMPMGCHPKEJOCFOCFCCFFINIB;
+        private bool _cancel;
 
         public string Url
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return this.BOBCFEEKNGGLIOHOLMBALPCFKFBIIEBEFPIJ; }
+            get { return this._url; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.BOBCFEEKNGGLIOHOLMBALPCFKFBIIEBEFPIJ = value; }
+            set { this._url = value; }
         }
 
         public string Frame
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return this.NICACOGKCJAMJPJGBHJKCGJCAOBNDMBKOPCJ; }
+            get { return this._frame; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.NICACOGKCJAMJPJGBHJKCGJCAOBNDMBKOPCJ = value; }
+            set { this._frame = value; }
         }
 
         public int StatusCode
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return this.GBCJENCBPCLMAIKFCIPOLHONJPMGEHCKNGKC; }
+            get { return this._statusCode; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.GBCJENCBPCLMAIKFCIPOLHONJPMGEHCKNGKC = value; }
+            set { this._statusCode = value; }
         }
 
         /// <summary>
@@ -58,9 +58,9 @@ namespace CommunicationComponents
         public bool Cancel
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return this.NMMNMCDCJBJBMPMGCHPKEJOCFOCFCCFFINIB; }
+            get { return this._cancel; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.NMMNMCDCJBJBMPMGCHPKEJOCFOCFCCFFINIB = value; }
+            set { this._cancel = value; }
         }
 
         /// <summary>
@@ -75,10 +75,10 @@ namespace CommunicationComponents
             PDPHLLHNKJMIDMCAEKLBNDDOBDBNNAPHNCKH.OOLGACIPNHKMMHEGJDGFLKCBAHHMBKHANPGO.SLV0fFIsptsZtjvFft17();
             this.AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)this);
 
-            this.BOBCFEEKNGGLIOHOLMBALPCFKFBIIEBEFPIJ = url;
-            this.NICACOGKCJAMJPJGBHJKCGJCAOBNDMBKOPCJ = frame;
-            this.GBCJENCBPCLMAIKFCIPOLHONJPMGEHCKNGKC = statusCode;
-            this.NMMNMCDCJBJBMPMGCHPKEJOCFOCFCCFFINIB = cancel;
+            this._url = url;
+            this._frame = frame;
+            this._statusCode = statusCode;
+            this._cancel = cancel;
         }
 
         /// <summary>
