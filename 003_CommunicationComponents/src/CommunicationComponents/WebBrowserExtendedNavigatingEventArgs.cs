@@ -12,7 +12,7 @@ namespace CommunicationComponents
         /// Stored once by the constructor; this type exposes no setter, so the address is fixed for
         /// the life of the instance.
         /// </summary>
-        private string PNHBEJKLCEEGDBMJCHHPFAJBPOMMJAPOFHPB;
+        private string _url;
 
         /// <summary>
         /// The address the browser is about to navigate to, exactly as passed to the constructor,
@@ -23,11 +23,11 @@ namespace CommunicationComponents
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.PNHBEJKLCEEGDBMJCHHPFAJBPOMMJAPOFHPB;
+                return this._url;
             }
         }
 
-        private string PJANDCKFODDNOCMAELDMEFJBFNMCKGLNDGMN;
+        private string _frame;
 
         /// <summary>
         /// The target frame name, as passed to the constructor; it may be null when no frame was
@@ -38,7 +38,7 @@ namespace CommunicationComponents
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.PJANDCKFODDNOCMAELDMEFJBFNMCKGLNDGMN;
+                return this._frame;
             }
         }
 
@@ -53,8 +53,8 @@ namespace CommunicationComponents
             InitializeProtection();
             AENHFKOMDOELCJJKFJCDPBLMPIFDPLMEIOHL((object)this);
 
-            this.PNHBEJKLCEEGDBMJCHHPFAJBPOMMJAPOFHPB = url;
-            this.PJANDCKFODDNOCMAELDMEFJBFNMCKGLNDGMN = frame;
+            this._url = url;
+            this._frame = frame;
         }
 
         /// <summary>
