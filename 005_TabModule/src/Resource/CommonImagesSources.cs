@@ -74,19 +74,19 @@ namespace TabModule.Resource
 
         // The side menu's icons, one getter a menu element: wall types, soils, wall
         // characteristics and verification.
-        public static ImageSource PECDJKIPICLAAEAKKHDAMKAPILCOIHAIKAIP()
+        public static ImageSource GetSheetPileWallTypesIcon()
         {
             return IcoSheetPileWall_SheetPileWallType;
         }
-        public static ImageSource LGCCONNCNHHOGNIBGCHJBNEPIDOFGALCCOOJ()
+        public static ImageSource GetSoilsIcon()
         {
             return IcoPile_Soils;
         }
-        public static ImageSource EPHHDNFLDIDPCNOHMLIELDCPABGIOAJBAIGJ()
+        public static ImageSource GetSheetPileWallCharacteristicsIcon()
         {
             return IcoSheetPileWall_SheetPileWallCharacterystics;
         }
-        public static ImageSource BJMGAMGMELHCNBCGIHHDNHAFOFDCIMBGGKGG()
+        public static ImageSource GetVerificationIcon()
         {
             return ico_weryfikacja_polaczenia;
         }

@@ -73,7 +73,7 @@ namespace TabModule.View.SideMenu
             element.IsSelected = false;
             element.IsSubItem = false;
             element.MenuElementText = CommonStrings.SheetPileWallTypesTab;
-            element.MenuElementImageSource = CommonImagesSources.PECDJKIPICLAAEAKKHDAMKAPILCOIHAIKAIP();
+            element.MenuElementImageSource = CommonImagesSources.GetSheetPileWallTypesIcon();
             // Shown but disabled and given no click handler, so it never raises
             // OnMenuItemSelected.
             element.IsEnabled = false;
@@ -91,7 +91,7 @@ namespace TabModule.View.SideMenu
             element.IsSelected = true;
             element.IsSubItem = false;
             element.MenuElementText = CommonStrings.SoilTab;
-            element.MenuElementImageSource = CommonImagesSources.LGCCONNCNHHOGNIBGCHJBNEPIDOFGALCCOOJ();
+            element.MenuElementImageSource = CommonImagesSources.GetSoilsIcon();
             element.MenuElementClick = delegate(object sender, MouseButtonEventArgs e)
             {
 
@@ -106,7 +106,7 @@ namespace TabModule.View.SideMenu
             element.IsSelected = false;
             element.IsSubItem = false;
             element.MenuElementText = CommonStrings.SheetPileWallCharacterysticsTab;
-            element.MenuElementImageSource = CommonImagesSources.EPHHDNFLDIDPCNOHMLIELDCPABGIOAJBAIGJ();
+            element.MenuElementImageSource = CommonImagesSources.GetSheetPileWallCharacteristicsIcon();
             element.MenuElementClick = delegate(object sender, MouseButtonEventArgs e)
             {
 
@@ -125,7 +125,7 @@ namespace TabModule.View.SideMenu
             element.IsSelected = false;
             element.IsSubItem = false;
             element.MenuElementText = CommonStrings.VerificationTab;
-            element.MenuElementImageSource = CommonImagesSources.BJMGAMGMELHCNBCGIHHDNHAFOFDCIMBGGKGG();
+            element.MenuElementImageSource = CommonImagesSources.GetVerificationIcon();
             element.MenuElementClick = delegate(object sender, MouseButtonEventArgs e)
             {
                     // Results open only when the clicked label's DataContext is a TabViewModel
