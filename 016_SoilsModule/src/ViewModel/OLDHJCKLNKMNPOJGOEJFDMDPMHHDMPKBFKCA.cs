@@ -20,20 +20,20 @@ namespace SoilsModule.ViewModel
     public class SoilsViewModel : GeoSoilViewModel, ISoilsViewModel
     {
         public double FormationLevel {
-            get { return ENMKLKPEHMGEDMICMGNPKGKDIDONMGMMNEBM; }
-            set { ENMKLKPEHMGEDMICMGNPKGKDIDONMGMMNEBM = value; OnPropertyChanged(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(0)); }
+            get { return formationLevel; }
+            set { formationLevel = value; OnPropertyChanged(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(0)); }
         }
 
         public bool IsFormationEnabled {
-            get { return AACDPKJGCILFEHHIGBNPCCKLJBDFLHECMEAB; }
-            set { AACDPKJGCILFEHHIGBNPCCKLJBDFLHECMEAB = value; OnPropertyChanged(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(32)); }
+            get { return isFormationEnabled; }
+            set { isFormationEnabled = value; OnPropertyChanged(OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(32)); }
         }
 
         protected override void SetCollections()
         {
             // Assigned before the base call so the collections it builds already see this
             // callback.
-            JJHPJANJGNCDECIHMCIAEIGPGHJAHIFOFNNI = CalculateResults;
+            collectionUpdateAction = CalculateResults;
             base.SetCollections();
         }
 
@@ -41,35 +41,35 @@ namespace SoilsModule.ViewModel
         {
             // Recalculation stays off while rows reload, then one explicit calculation runs after
             // the flag is restored.
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = false;
+            canUpdateResults = false;
             base.LoadRows(null);
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = true;
-            AIDGGBFHPFCBDGDHPPEOEGFKICGHNDEHOHBE.CalculateResults();
+            canUpdateResults = true;
+            resultsService.CalculateResults();
         }
 
         protected override void RowDown()
         {
             // Moving a row changes order only, so the recalculation flag is held off for the
             // duration of the move.
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = false;
+            canUpdateResults = false;
             base.RowDown();
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = true;
+            canUpdateResults = true;
         }
 
         protected override void RowUp()
         {
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = false;
+            canUpdateResults = false;
             base.RowUp();
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = true;
+            canUpdateResults = true;
         }
 
         protected override void DeleteRow()
         {
             // The flag is restored after the base delete, so any calculation happens only on later
             // soil edits.
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = false;
+            canUpdateResults = false;
             base.DeleteRow();
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = true;
+            canUpdateResults = true;
         }
 
         //waterchangecommand
@@ -79,63 +79,63 @@ namespace SoilsModule.ViewModel
             {
                 // Created lazily once and reused, so bindings always receive the same command
                 // instance.
-                if (DPIKOAONHDBNMCLNGAMIGGHAMOMNNDKJJGJE == null)
-                    DPIKOAONHDBNMCLNGAMIGGHAMOMNNDKJJGJE = new GetCommand<Object>(
+                if (waterChangeCommand == null)
+                    waterChangeCommand = new GetCommand<Object>(
                                                                 (Object) => {
                                                                     // Resets soil data after a water change; no
                                                                     // recalculation is started here.
-                                                                    AIDGGBFHPFCBDGDHPPEOEGFKICGHNDEHOHBE.ResetSoilCollectionData();
+                                                                    resultsService.ResetSoilCollectionData();
                                                                 }
                 );
-                return DPIKOAONHDBNMCLNGAMIGGHAMOMNNDKJJGJE;
+                return waterChangeCommand;
             }
         }
 
         protected override void InitializeSoils()
         {
             // Initialization fills soils without recalculating; the flag is true afterwards.
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = false;
+            canUpdateResults = false;
             base.InitializeSoils();
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = true;
+            canUpdateResults = true;
         }
 
         protected override void ChangeSoils(Object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             // Without the results object there is nothing to recalculate, so the change is
             // ignored.
-            if (AIDGGBFHPFCBDGDHPPEOEGFKICGHNDEHOHBE == null)
+            if (resultsService == null)
                 return;
             // One property name turns recalculation off and another turns it back on, and this
             // persists for later notifications.
             if (e.PropertyName == OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(96))
-                MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = false;
+                canUpdateResults = false;
             else if (e.PropertyName == OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(112))
-                MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = true;
+                canUpdateResults = true;
             base.ChangeSoils(sender, e);
             // Runs only when layout is not updating, recalculation is allowed, and the property is
             // not the one excluded here.
-            if (!isLayoutUpdating && MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ
+            if (!isLayoutUpdating && canUpdateResults
                 && e.PropertyName != OCJMNCOPBLKPCMPFDOHJFJFPLCDKOMNBKDGK.BEEIBCCMONLOHDHGOJDAKHLPFIJHGBBNCIOG.FFOHOPFCEFIGBDCBAJLKKNMGIHLKBOFMLEFI(144))
             {
-                AIDGGBFHPFCBDGDHPPEOEGFKICGHNDEHOHBE.CalculateResults();
+                resultsService.CalculateResults();
             }
         }
 
         protected override void ChangeMethod()
         {
             // Changing the method suppresses recalculation during the base work.
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = false;
+            canUpdateResults = false;
             base.ChangeMethod();
-            MPODIIFFEJCDPMBBFNJNBPHDIKPJAPMFOIAJ = true;
+            canUpdateResults = true;
         }
 
         #region ISoilsViewModel Members
 
         public SoilsModule.View.ISoilsView CurrentView
         {
-            get { return AMMPGAGNHBLMIJKKNHHKGCFNNENPPECCBFBJ; }
+            get { return currentView; }
             // Links the view back to this view model; a null value throws here.
-            set { AMMPGAGNHBLMIJKKNHHKGCFNNENPPECCBFBJ = value; AMMPGAGNHBLMIJKKNHHKGCFNNENPPECCBFBJ.CurrentViewModel = this; }
+            set { currentView = value; currentView.CurrentViewModel = this; }
         }
 
         #endregion
@@ -143,7 +143,7 @@ namespace SoilsModule.ViewModel
         //calculating results
         void CalculateResults()
         {
-            AIDGGBFHPFCBDGDHPPEOEGFKICGHNDEHOHBE.CalculateResults();
+            resultsService.CalculateResults();
         }
     }
 }
