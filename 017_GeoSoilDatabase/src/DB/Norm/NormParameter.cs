@@ -353,10 +353,10 @@ namespace GeoSoilDatabase.DB.Norm
                 double E = NormCommonCalc.GetE(E0, beta);
                 double M0 = NormCommonCalc.GetM0(E0, poisson);
                 double M = NormCommonCalc.GetM(M0, beta);
-                double FIU_inDegree = NormNonCohesiveCalc.GetNonCohesiveFIU(nonCohesiveRow, ID);
+                double FIU_inRadian = NormNonCohesiveCalc.GetNonCohesiveFIU(nonCohesiveRow, ID);
                 // Sn is fixed at 1.0 for non-cohesive soils, whereas the cohesive path uses 1.1.
                 double Sn = 1.0;
-                double Mi = NormCommonCalc.GetMiFrictionCoef(Sn, FIU_inDegree);
+                double Mi = NormCommonCalc.GetMiFrictionCoef(Sn, FIU_inRadian);
 
                 geoSoilEntity.G_Beta = beta;
                 geoSoilEntity.G_Ni = poisson;
@@ -364,7 +364,7 @@ namespace GeoSoilDatabase.DB.Norm
                 geoSoilEntity.G_E = E;
                 geoSoilEntity.G_Mo = M0;
                 geoSoilEntity.G_M = M;
-                geoSoilEntity.G_FiU = FIU_inDegree;
+                geoSoilEntity.G_FiU = FIU_inRadian;
                 geoSoilEntity.G_Mi = Mi;
                 // Non-cohesive soils carry no cohesion, so any earlier value is overwritten with
                 // zero.
