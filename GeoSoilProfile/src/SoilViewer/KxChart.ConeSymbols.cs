@@ -29,8 +29,8 @@ namespace GeoSoilProfile.SoilViewer
                 coneTip[n].SetValue(Canvas.ZIndexProperty, 100);
                 // Centres the tip on the ellipse's middle plus half a pixel: Top 40 and Height 10
                 // give 45.5.
-                coneTip[n].SetValue(Canvas.TopProperty, (Double)ellipseList[i].GetValue(Canvas.TopProperty) + ((Double)ellipseList[i].Height / 2) + 0.5);
-                coneTip[n].SetValue(Canvas.LeftProperty, (Double)ellipseList[i].GetValue(Canvas.LeftProperty) + ((Double)ellipseList[i].Width));
+                coneTip[n].SetValue(Canvas.TopProperty, (Double)ellipseList[i].GetValue(Canvas.TopProperty) + (ellipseList[i].Height / 2) + 0.5);
+                coneTip[n].SetValue(Canvas.LeftProperty, (Double)ellipseList[i].GetValue(Canvas.LeftProperty) + (ellipseList[i].Width));
 
                 Polyline line = new Polyline();
                 line.Points = coneTip1.Points;
@@ -38,9 +38,9 @@ namespace GeoSoilProfile.SoilViewer
                 line.StrokeThickness = coneTip1.StrokeThickness;
                 coneList.Add(line);
                 coneList[n].SetValue(Canvas.ZIndexProperty, 100);
-                coneList[n].SetValue(Canvas.TopProperty, (Double)ellipseList[i].GetValue(Canvas.TopProperty) + ((Double)ellipseList[i].Height / 2) + 0.5);
+                coneList[n].SetValue(Canvas.TopProperty, (Double)ellipseList[i].GetValue(Canvas.TopProperty) + (ellipseList[i].Height / 2) + 0.5);
                 // Sits one pixel right of the tip, which starts at the ellipse's right edge.
-                coneList[n].SetValue(Canvas.LeftProperty, (Double)ellipseList[i].GetValue(Canvas.LeftProperty) + ((Double)ellipseList[i].Width) + 1);
+                coneList[n].SetValue(Canvas.LeftProperty, (Double)ellipseList[i].GetValue(Canvas.LeftProperty) + (ellipseList[i].Width) + 1);
                 n++;
             }
         }
@@ -62,12 +62,12 @@ namespace GeoSoilProfile.SoilViewer
             coneList.Add(line);
 
             coneTip.Last().SetValue(Canvas.ZIndexProperty, 100);
-            coneTip.Last().SetValue(Canvas.TopProperty, (Double)ellipseList.Last().GetValue(Canvas.TopProperty) + ((Double)ellipseList.Last().Height));
-            coneTip.Last().SetValue(Canvas.LeftProperty, (Double)ellipseList.Last().GetValue(Canvas.LeftProperty) + ((Double)ellipseList.Last().Width / 2) + 0.5);
+            coneTip.Last().SetValue(Canvas.TopProperty, (Double)ellipseList.Last().GetValue(Canvas.TopProperty) + (ellipseList.Last().Height));
+            coneTip.Last().SetValue(Canvas.LeftProperty, (Double)ellipseList.Last().GetValue(Canvas.LeftProperty) + (ellipseList.Last().Width / 2) + 0.5);
             // ZIndex 200 draws this line above its tip, which stays at 100.
             coneList.Last().SetValue(Canvas.ZIndexProperty, 200);
-            coneList.Last().SetValue(Canvas.TopProperty, (Double)ellipseList.Last().GetValue(Canvas.TopProperty) + ((Double)ellipseList.Last().Height));
-            coneList.Last().SetValue(Canvas.LeftProperty, (Double)ellipseList.Last().GetValue(Canvas.LeftProperty) + ((Double)ellipseList.Last().Width / 2) + 0.5);
+            coneList.Last().SetValue(Canvas.TopProperty, (Double)ellipseList.Last().GetValue(Canvas.TopProperty) + (ellipseList.Last().Height));
+            coneList.Last().SetValue(Canvas.LeftProperty, (Double)ellipseList.Last().GetValue(Canvas.LeftProperty) + (ellipseList.Last().Width / 2) + 0.5);
 
             // One transform instance is shared by both shapes, so changing it turns both; it
             // rotates about each shape's top-left corner.
@@ -89,17 +89,17 @@ namespace GeoSoilProfile.SoilViewer
             ellipsePath.Data = Geometry.Parse("M 0,0");
 
             coneTip.Last().SetValue(Canvas.ZIndexProperty, 100);
-            coneTip.Last().SetValue(Canvas.TopProperty, (Double)ellipseList.Last().GetValue(Canvas.TopProperty) + ((Double)ellipseList.Last().Height) + 15);
+            coneTip.Last().SetValue(Canvas.TopProperty, (Double)ellipseList.Last().GetValue(Canvas.TopProperty) + (ellipseList.Last().Height) + 15);
             // The end tip and ellipsePath use the same offsets (15 down, 14 left), so they stay
             // together.
-            coneTip.Last().SetValue(Canvas.LeftProperty, (Double)ellipseList.Last().GetValue(Canvas.LeftProperty) + ((Double)ellipseList.Last().Width / 2) + 0.5 - 14);
+            coneTip.Last().SetValue(Canvas.LeftProperty, (Double)ellipseList.Last().GetValue(Canvas.LeftProperty) + (ellipseList.Last().Width / 2) + 0.5 - 14);
 
             RotateTransform rotate = new RotateTransform(66.5);
             coneTip.Last().RenderTransform = rotate;
 
             ellipsePath.SetValue(Canvas.ZIndexProperty, 100);
-            ellipsePath.SetValue(Canvas.TopProperty, (Double)ellipseList.Last().GetValue(Canvas.TopProperty) + ((Double)ellipseList.Last().Height) + 15);
-            ellipsePath.SetValue(Canvas.LeftProperty, (Double)ellipseList.Last().GetValue(Canvas.LeftProperty) + ((Double)ellipseList.Last().Width / 2) + 0.5 - 14);
+            ellipsePath.SetValue(Canvas.TopProperty, (Double)ellipseList.Last().GetValue(Canvas.TopProperty) + (ellipseList.Last().Height) + 15);
+            ellipsePath.SetValue(Canvas.LeftProperty, (Double)ellipseList.Last().GetValue(Canvas.LeftProperty) + (ellipseList.Last().Width / 2) + 0.5 - 14);
         }
 
     }
