@@ -139,12 +139,7 @@ namespace Platform.ViewModel
                 if(_selectedProjectInfo != null)
                 {
                    _selectedProject = _selectedProjectInfo.Name;
-                   _documentsObservationFiltered.Clear();
-                   foreach (var projectDocument in _selectedProjectInfo.Documents)
-                   {
-                       _documentsObservationFiltered.Add(projectDocument);
-                   }
-                   OnPropertyChanged("Documents");
+                   ProjectSelectionChanged(_selectedProjectInfo);
                 }
             
                 ownerNames.Sort();
