@@ -270,19 +270,6 @@ namespace GeoSoilProfile.SoilViewer
         private static double GetLevelLabelLeft(Line mark) { return mark.X1; }
 
         /// <summary>
-        /// Point on graph just below the depth e, or (0, 0) when no point is deeper.
-        /// </summary>
-        private Point GetNextPoint(double e)
-        {
-            for (int x = 0; x < resultList.Count; x++)
-            {
-                if (-resultList[x].Z > e)
-                    return new Point(-resultList[x].Z, Y(x));
-            }
-            return default(Point);
-        }
-
-        /// <summary>
         /// A caption of the chart: hidden text, answered by the obfuscator's runtime.
         /// </summary>
         private static string Keynote(int index)

@@ -172,10 +172,10 @@ namespace GeoSoilProfile.SoilViewer
             }
 
             // Dividing by the scale factor turns chart units back into depth, which PointBefore
-            // and GetNextPoint compare against.
+            // and CalculateKy compare against.
             double y = newY / depthScale;
             var X1Y2 = PointBefore(y);
-            var X2Y2 = GetNextPoint(y);
+            var X2Y2 = CalculateKy(y);
             // After this line y is the distance below the previous point, not an absolute depth.
             y -= X1Y2.X;
 
