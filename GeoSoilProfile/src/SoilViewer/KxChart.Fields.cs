@@ -139,17 +139,15 @@ namespace GeoSoilProfile.SoilViewer
         /// </summary>
         private void PositionAxes()
         {
-            Line depthAxis = depthAxisLine;
-            Line valueAxis = valueAxisLine;
             double bottom = resultList.Count > 0 ? DepthToY(resultList.Count - 1) : chartTop;
-            depthAxis.X1 = depthAxis.X2 = chartLeft;
-            depthAxis.Y1 = chartTop;
-            depthAxis.Y2 = bottom;
-            valueAxis.X1 = chartLeft;
-            valueAxis.X2 = chartLeft + chartWidth;
-            valueAxis.Y1 = valueAxis.Y2 = chartTop;
-            Canvas.SetLeft(depthAxis, 0d);
-            Canvas.SetLeft(valueAxis, 0d);
+            depthAxisLine.X1 = depthAxisLine.X2 = chartLeft;
+            depthAxisLine.Y1 = chartTop;
+            depthAxisLine.Y2 = bottom;
+            valueAxisLine.X1 = chartLeft;
+            valueAxisLine.X2 = chartLeft + chartWidth;
+            valueAxisLine.Y1 = valueAxisLine.Y2 = chartTop;
+            Canvas.SetLeft(depthAxisLine, 0d);
+            Canvas.SetLeft(valueAxisLine, 0d);
         }
 
         /// <summary>
