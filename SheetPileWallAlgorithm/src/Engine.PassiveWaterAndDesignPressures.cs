@@ -27,7 +27,7 @@ namespace SheetPileWallAlgorithm
                 // At equal depth, the upper layer's point is taken first. If no point lies above
                 // the level, the start is 0.
                 maxPoint_ph = points.Where(p => p.z < level).OrderByDescending(p => p.z).ThenBy(p => p.layerNumber).FirstOrDefault();
-                sum = maxPoint_ph == null ? 0 : maxPoint_ph.ephk;
+                sum = maxPoint_ph == null ? 0 : maxPoint_ph.aboveWallAncorageK;
                 // Starting from the first point's layer means the first point never adds a layer
                 // weight. Only a change of layer further down does.
                 layer = points[0].layerNumber;

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using ResultsModule;
 using SheetPileWallAlgorithm;
 using SheetPileWallClassModel;
+using SheetPileWallClassModel.CharakteristicPoints;
 using SheetPileWallClassModel.Enums;
 using Xunit;
 
@@ -238,6 +239,21 @@ namespace LorneLia.Tests
             Assert.Equal(left.Kph * 19000 * embedment + 2 * 8000 * Math.Sqrt(left.Kph), toe.ephk, 3);
             Assert.Equal((left.Kphd * 19000 * embedment + 2 * 8000 * Math.Sqrt(left.Kphd)) / model.CalculationCriteria.gammaRe, toe.ephd, 3);
             Assert.Equal(toe.eaghd + toe.eaphd + toe.eawhd - toe.ephd, toe.ehd, 6);
+        }
+
+        [Fact]
+        public void PassivePressureRestartsFromTheStressStoredOnThePointBelowTheLevel()
+        {
+            var model = Wall(-4, false);
+            var engine = Calculate(model);
+            // Recomputed from the vertical stress it stores, the toe keeps its passive pressure.
+            var toe = model.CharacteristicPoints.OrderBy(p => p.z).First();
+            double stress = toe.aboveWallAncorageK, ephk = toe.ephk;
+            Assert.True(stress > 0);
+            var points = new List<CharacteristicPoint> { toe };
+            engine.PointsCalculation_e_ph(toe.z + 0.01, ref points);
+            Assert.Equal(stress, toe.aboveWallAncorageK, 6);
+            Assert.Equal(ephk, toe.ephk, 6);
         }
 
         [Fact]
