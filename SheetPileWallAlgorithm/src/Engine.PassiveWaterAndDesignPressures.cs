@@ -227,6 +227,11 @@ namespace SheetPileWallAlgorithm
         {
             for (int i = 0; i < points.Count; i++)
             {
+                if (points[i].SoilParameters == null)
+                {
+                    continue;
+                }
+
                 Point_e_aphd(points[i]);
             }
         }
@@ -248,6 +253,11 @@ namespace SheetPileWallAlgorithm
 
             for (int i = 0; i < points.Count; i++)
             {
+                if (points[i].SoilParameters == null)
+                {
+                    continue;
+                }
+
                 Point_e_aghd(points[i], sum, false);
 
                 if (layer != points[i].layerNumber)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using ResultsModule;
 using SheetPileWallAlgorithm;
@@ -254,6 +255,17 @@ namespace LorneLia.Tests
             engine.PointsCalculation_e_ph(toe.z + 0.01, ref points);
             Assert.Equal(stress, toe.aboveWallAncorageK, 6);
             Assert.Equal(ephk, toe.ephk, 6);
+        }
+
+        [Fact]
+        public void DesignPressureLoopsSkipAPointWithoutSoilParameters()
+        {
+            var engine = new Engine();
+            engine.Initialize(new SheetPileWallModel());
+            var bare = new CharacteristicPoint { SoilParameters = null };
+            var points = new List<CharacteristicPoint> { new CharacteristicPoint(), bare };
+            foreach (string loop in new[] { "Points_e_aghd", "Points_e_aphd" })
+                typeof(Engine).GetMethod(loop, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, new object[] { points });
         }
 
         [Fact]
