@@ -30,7 +30,7 @@ namespace SheetPileWallAlgorithm
             // instead of dividing by zero.
             var ePhlsr = layerthickness == 0
                 ? 0
-                : layersToCalc.Sum(item => item.h + item.Eapk.Force + item.Eagk.Force) / layerthickness;
+                : layersToCalc.Sum(item => item.h * (item.Eapk.Force + item.Eagk.Force)) / layerthickness;
 
             var height = ePhlsr;
             // Adds the vertical distance between z0 and zA regardless of sign. For example, z0 =
