@@ -37,7 +37,7 @@ namespace SheetPileWallAlgorithm
             // -2 and zA = -5 add 3.
             height += System.Math.Abs(System.Math.Abs(_sheetPileWallModel.WallGeometry.z0) - System.Math.Abs(_sheetPileWallModel.WallGeometry.zA));
 
-            _sheetPileWallModel.Results.Ephd = layerthickness;
+            _sheetPileWallModel.Results.Ephd = ePhlsr;
 
             // When height is 0 the RB partial forces are not updated. RBd is then summed from
             // whatever they held before.

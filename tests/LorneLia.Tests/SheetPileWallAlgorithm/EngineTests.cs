@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using ResultsModule;
 using SheetPileWallAlgorithm;
 using SheetPileWallClassModel;
+using SheetPileWallClassModel.CharacteristicPoints;
 using SheetPileWallClassModel.CharakteristicPoints;
 using SheetPileWallClassModel.Enums;
 using Xunit;
@@ -266,6 +267,24 @@ namespace LorneLia.Tests
             var points = new List<CharacteristicPoint> { new CharacteristicPoint(), bare };
             foreach (string loop in new[] { "Points_e_aghd", "Points_e_aphd" })
                 typeof(Engine).GetMethod(loop, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, new object[] { points });
+        }
+
+        [Fact]
+        public void PassiveEarthPressureIsTheThicknessWeightedForce()
+        {
+            var model = new SheetPileWallModel();
+            var engine = new Engine();
+            engine.Initialize(model);
+            SoilLayer Layer(double up, double down, double force)
+            {
+                var layer = new SoilLayer { UpPoint = new CharacteristicPoint { z = up }, DownPoint = new CharacteristicPoint { z = down } };
+                layer.Eagk.Force = force;
+                return layer;
+            }
+            var layers = new List<SoilLayer> { Layer(0, -1, 10), Layer(-1, -4, 30) };
+            typeof(Engine).GetMethod("PassiveEarthPreassureCalculation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, new object[] { layers, 0 });
+            // 1 m at 10 and 3 m at 30 average (10 + 90) / 4 = 25.
+            Assert.Equal(25, model.Results.Ephd, 6);
         }
 
         [Fact]
