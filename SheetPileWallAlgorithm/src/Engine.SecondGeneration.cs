@@ -129,10 +129,10 @@ namespace SheetPileWallAlgorithm
 
                 layer.Ead.gammak = layer.Epk.gammak;
                 layer.Ead.gammad = layer.Epk.gammad;
-                // The Ead set scales the angle up by gammaRe and divides cohesion by it. With
-                // gammaRe 1.2, phi 30 becomes 36 and c 10 becomes 8.33.
-                layer.Ead.phiPrimk = layer.Epk.phiPrimk * calculationCriteria.gammaRe;
-                layer.Ead.phiPrimd = layer.Epk.phiPrimd * calculationCriteria.gammaRe;
+                // The Ead set divides tan(phi) and cohesion by gammaRe. With gammaRe 1.2, phi 30
+                // becomes atan(0.577 / 1.2), about 25.7, and c 10 becomes 8.33.
+                layer.Ead.phiPrimk = Math.Atan(Math.Tan(layer.Epk.phiPrimk * Math.PI / 180) / calculationCriteria.gammaRe) * 180 / Math.PI;
+                layer.Ead.phiPrimd = Math.Atan(Math.Tan(layer.Epk.phiPrimd * Math.PI / 180) / calculationCriteria.gammaRe) * 180 / Math.PI;
                 layer.Ead.cPrimk = layer.Epk.cPrimk / calculationCriteria.gammaRe;
                 layer.Ead.cPrimd = layer.Epk.cPrimd / calculationCriteria.gammaRe;
 
