@@ -169,6 +169,7 @@ namespace BIMCommonUtils
          StreamingContext context, string name, IList items)
         {
             BinaryFormatter formatter = new BinaryFormatter(null, context);
+            formatter.Binder = new SavedTypesBinder(info.ObjectType);
 
             int n = (int)info.GetValue(
               name + ResourceConstants.CountName,
@@ -272,6 +273,7 @@ namespace BIMCommonUtils
           StreamingContext context, string name)
         {
             BinaryFormatter formatter = new BinaryFormatter(null, context);
+            formatter.Binder = new SavedTypesBinder(info.ObjectType);
 
             string s = (string)info.GetValue(name,
               typeof(string));

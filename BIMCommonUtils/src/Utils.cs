@@ -172,7 +172,7 @@ namespace BIMCommonUtils
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static int Deserialize(SerializationInfo info, StreamingContext context, string name, IList items)
         {
-            var binding = new BinaryFormatter(null, context);
+            var binding = new BinaryFormatter(null, context) { Binder = new SavedTypesBinder(info.ObjectType) };
             int count = (int)info.GetValue(name + CountName, typeof(int));
             if (count > 0)
             {
@@ -274,7 +274,7 @@ namespace BIMCommonUtils
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static object Deserialize(SerializationInfo info, StreamingContext context, string name)
         {
-            var binding = new BinaryFormatter(null, context);
+            var binding = new BinaryFormatter(null, context) { Binder = new SavedTypesBinder(info.ObjectType) };
             var text = (string)info.GetValue(name, typeof(string));
             object item = null;
             using (var stream = new MemoryStream())

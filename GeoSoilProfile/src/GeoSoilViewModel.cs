@@ -655,6 +655,7 @@ namespace GeoSoilProfile
                 try
                 {
                     BinaryFormatter bformatter = new BinaryFormatter();
+                    bformatter.Binder = new BIMCommonUtils.SavedTypesBinder(typeof(GeoDataService), typeof(GeoSoilDataModel));
 
                     using (Stream stream = File.OpenRead(FilePath))
                     {

@@ -1,6 +1,8 @@
 using System.Globalization;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using BIMCommonUtils;
 using BIMCommonUtils.Resources;
 using GeoCommonUtils;
 using Xunit;
@@ -20,11 +22,16 @@ namespace LorneLia.Tests
             properties.IsMetricStructureDimension = true;
             try
             {
-                var formatter = new BinaryFormatter();
+                // The start reads the settings file with only the settings' own types admitted.
+                var formatter = new BinaryFormatter { Binder = new SavedTypesBinder(typeof(ProjectProperties)) };
                 var stream = new MemoryStream();
                 formatter.Serialize(stream, properties);
                 stream.Position = 0;
                 var restored = (ProjectProperties)formatter.Deserialize(stream);
+                var other = new MemoryStream();
+                formatter.Serialize(other, new System.Collections.Hashtable { { "_workingLanguage", "de-DE" } });
+                other.Position = 0;
+                Assert.Throws<SerializationException>(() => formatter.Deserialize(other));
 
                 Assert.NotSame(properties, restored);
                 Assert.Equal("pl-PL", restored.WorkingLanguage);

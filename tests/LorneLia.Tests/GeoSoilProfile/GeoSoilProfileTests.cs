@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using BIMCommonUtils;
 using GeoSoilDatabase;
 using GeoSoilDatabase.DB;
 using GeoSoilProfile;
@@ -63,7 +65,13 @@ namespace LorneLia.Tests
             var stream = new MemoryStream();
             formatter.Serialize(stream, saved);
             stream.Position = 0;
+            // Opening reads only the profile's own types; a file holding any other type is refused.
+            formatter.Binder = new SavedTypesBinder(typeof(GeoDataService), typeof(GeoSoilDataModel));
             var file = (GeoDataService)formatter.Deserialize(stream);
+            var other = new MemoryStream();
+            formatter.Serialize(other, new System.Collections.ArrayList { saved });
+            other.Position = 0;
+            Assert.Throws<SerializationException>(() => formatter.Deserialize(other));
 
             Assert.Equal(LocalizationNameEnum.PL_048, file.DatabaseLanguage);
             Assert.NotEqual(new GeoDataService().DatabaseLanguage, file.DatabaseLanguage);

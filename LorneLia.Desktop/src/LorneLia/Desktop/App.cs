@@ -49,6 +49,7 @@ namespace LorneLia.Desktop
                         {
                             stream = System.IO.File.Open(settingsPath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                             var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                            formatter.Binder = new BIMCommonUtils.SavedTypesBinder(typeof(GeoCommonUtils.ProjectProperties));
                             projectProperties = (GeoCommonUtils.ProjectProperties)formatter.Deserialize(stream);
                             stream.Close();
                             stream.Dispose();
