@@ -63,9 +63,11 @@ namespace PilesModule.ViewModel
             }
             set
             {
+                // A name not in the list, such as the null or old-language name the combo box sends
+                // when the list is rebuilt for a new language, leaves the choice as it is.
+                if (allSupportsDistributions.IndexOf(value) < 0)
+                    return;
                 supportsDistributionAlongAxis = value;
-                // IndexOf returns -1 for a name not in the list, and that -1 is cast to the enum
-                // unchecked.
                 PileDataModel.GetPileModel().CurrentSupportsDistribution = (PileDataModel.AllSupportsDistributions)
                     allSupportsDistributions.IndexOf(supportsDistributionAlongAxis);
                 PileDataModel.GetPileModel().CurrentSupportsDistributionName = supportsDistributionAlongAxis;

@@ -25,6 +25,11 @@ namespace LorneLia.Tests
                 Assert.Equal(hI, pile.HI);
                 viewModel.HI = pile.Length / 4;
                 Assert.Equal(pile.Length * 3 / 4, viewModel.HII);
+
+                // A name not in the list, as the combo box sends while its list is rebuilt, keeps the choice.
+                viewModel.SupportsDistributionAlongAxis = null;
+                Assert.Equal(PileDataModel.AllSupportsDistributions.Zones, pile.CurrentSupportsDistribution);
+                Assert.Equal(ResultsModuleStrings.Pile_M_Positioning_01, viewModel.SupportsDistributionAlongAxis);
             }
             finally
             {
