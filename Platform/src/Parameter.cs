@@ -34,8 +34,8 @@ namespace Platform
         public static implicit operator Parameter(double parameter)
         {
             Parameter p = new Parameter();
-            // Formats with the current culture.
-            p.Value = parameter.ToString();
+            // Formats with the invariant culture, which GetValue and the double operator read.
+            p.Value = parameter.ToString(CultureInfo.InvariantCulture);
             p.Type = ParameterType.Double;
 
             return p;            
@@ -97,14 +97,14 @@ namespace Platform
 
         /// <summary>
         /// Gives -1 only when the type is not Double. A failed parse gives 0, and parsing uses the
-        /// current culture.
+        /// invariant culture.
         /// </summary>
         public static implicit operator double(Parameter parameter)
         {
             double result = -1;
             if (parameter._type == ParameterType.Double)
             {
-                double.TryParse(parameter.Value, out result);
+                double.TryParse(parameter.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result);
             }
 
             return result;

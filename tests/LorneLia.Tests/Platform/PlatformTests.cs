@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -101,6 +102,23 @@ namespace LorneLia.Tests
             Assert.True(read.TryGetValue("zA", out value));
             Assert.Equal(2.5, value);
             Assert.False(read.TryGetValue("zD", out value));
+        }
+
+        [Fact]
+        public void DoubleParameterReadsBackOnAMachineWithADecimalComma()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("pl-PL");
+            try
+            {
+                Parameter zA = 2.5;
+                Assert.Equal(2.5, zA.GetValue());
+                Assert.Equal(2.5, (double)zA);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
