@@ -69,9 +69,14 @@ namespace GeoSoilDatabase.DB
 
             column.ColumnName = "G_NaturalMoisture";
 
-            // Adding a column alters only the in-memory table; Update writes rows, not schema, so
-            // the column never reaches the stored table.
+            // Update writes rows, not schema, so the column is added to the stored table as well.
             modifiedTable.Columns.Add(column);
+            using (SQLiteConnection connection = new SQLiteConnection(this.connectionString))
+            using (SQLiteCommand alter = new SQLiteCommand("ALTER TABLE SoilLibrary ADD COLUMN G_NaturalMoisture REAL", connection))
+            {
+                connection.Open();
+                alter.ExecuteNonQuery();
+            }
             UpdateGrunty(modifiedTable);
         }
 

@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Data.SQLite;
+using System.IO;
 using System.Linq;
 using GeoSoilDatabase;
 using GeoSoilDatabase.DB;
@@ -85,6 +87,22 @@ namespace LorneLia.Tests
             Assert.Equal("宁波、深圳地区", layer.G_Consolid);
             Assert.True(layer.G_Eo > 0);
             Assert.True(layer.G_C > 0);
+        }
+
+        [Fact]
+        public void ColumnAddedToTheSoilLibraryIsStored()
+        {
+            string connection = "Data Source=" + Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            using (var db = new SQLiteConnection(connection))
+            using (var create = new SQLiteCommand("CREATE TABLE SoilLibrary (ID INTEGER PRIMARY KEY, Name TEXT)", db))
+            {
+                db.Open();
+                create.ExecuteNonQuery();
+            }
+
+            new GeoDB(connection).AddColumnToGrunty(new GeoDB(connection).GetAllGrunty());
+
+            Assert.True(new GeoDB(connection).GetAllGrunty().Columns.Contains("G_NaturalMoisture"));
         }
 
         [Fact]
