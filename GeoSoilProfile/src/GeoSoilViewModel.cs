@@ -861,7 +861,7 @@ namespace GeoSoilProfile
                 else
                     DataTest[temp + 1].H = DataTest[temp + 1].GetPreviousModel().H;
 
-                DataTest[temp + 1].GetPreviousModel().IsLastLayer = true;
+                DataTest[temp].IsLastLayer = true;
             }
 
             SwapRows(temp, temp + 1);
