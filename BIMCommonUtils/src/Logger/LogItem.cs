@@ -20,6 +20,11 @@ namespace BIMCommonUtils.Logger {
         /// </summary>
         public string Date { get { return _date.ToShortTimeString(); } }
 
+        /// <summary>
+        /// The full date and time stored, by which the log sorts its entries.
+        /// </summary>
+        internal DateTime Time { get { return _date; } }
+
         public int ConnectionId {
             get { return _connId; }
             set { _connId = value; }

@@ -185,9 +185,9 @@ namespace BIMCommonUtils.Logger
         public IOrderedEnumerable<LogItem> GetAllItems()
         {
             var lst = items;
-            // Sorted by Date at enumeration time, so the result reflects the list as it is when
-            // iterated, not when this method was called.
-            return lst.OrderBy(c => c.Date);
+            // Sorted by the stored date and time at enumeration time, so the result reflects the
+            // list as it is when iterated, not when this method was called.
+            return lst.OrderBy(c => c.Time);
         }
 
         /// <summary>

@@ -124,9 +124,9 @@ namespace BIMCommonUtils.Logger
 
         public IOrderedEnumerable<LogItem> GetAllItems()
         {
-            // Deferred and stable: sorted when enumerated, and entries with equal dates keep
-            // insertion order.
-            var itms = LogItems.OrderBy(c => c.Date);
+            // Deferred and stable: sorted by the stored date and time when enumerated, and entries
+            // with equal times keep insertion order.
+            var itms = LogItems.OrderBy(c => c.Time);
             return itms;
         }
 
