@@ -85,6 +85,7 @@ namespace TabModule.View.SideMenu
 						if (index != -1 && index != this.CurrentSelectedIndex)
 						{
 							ReferenceToSelection(GroupUnitName, RoundingNameList[index]);
+							this.CurrentSelectedIndex = index;
 						}
 					}
 				};
