@@ -37,16 +37,16 @@ namespace SheetPileWallAlgorithm
             SetPreFactoredValues();
             Calculatemlim();
             AddCharacteristicPointes();
+            // Points added by AddCharacteristicPointes are appended at the end of the list, so
+            // they are only in depth order after this sort. CalculateHDind and CalculateHDds pair
+            // each point with its neighbours, so they run after it.
+            Model.SortCharacteristicPoints();
             CalculateHDind();
             CalculateHDds();
             CalculateRightSigma();
             CalculateLeftSigma();
             CalculateTs();
             SetPreFactoredTs();
-            // Points added by AddCharacteristicPointes are appended at the end of the list, so
-            // they are only in depth order after this sort. CalculateHDind, CalculateHDds and the
-            // sigma passes all run before it, on the list in insertion order.
-            Model.SortCharacteristicPoints();
             CalculateResult(Geometry, CalculationGeometry, CalculationCriteria);
             RoundValues();
 
