@@ -950,7 +950,7 @@ namespace BIMCommonUtils.ReportProcesor
                             textRun.Text = textRun.Text.Replace(Key, string.Empty);
                             for (var i = 0; i < lines.Count(); i++)
                             {
-                                var parts = lines[i].Split(new[] { "" }, StringSplitOptions.None);
+                                var parts = lines[i].Split(new[] { "UNDERLINE_SEPARATOR" }, StringSplitOptions.None);
                                 Inline inline;
                                 // A line that does not split stays plain, two points smaller than
                                 // the marker run. A line that splits keeps only its second part,
