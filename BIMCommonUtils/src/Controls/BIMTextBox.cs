@@ -66,9 +66,9 @@ namespace BIMCommonUtils.Controls
 
             if (binding.ValidateWithoutUpdate())
             {
-                // Only an explicit LostFocus trigger pushes here. A binding left at Default is not
-                // pushed.
-                if (binding.ParentBinding.UpdateSourceTrigger == UpdateSourceTrigger.LostFocus)
+                // A LostFocus trigger, explicit or Text's Default, pushes here, before the binding
+                // is reapplied below and the old expression can push no more.
+                if (binding.ParentBinding.UpdateSourceTrigger == UpdateSourceTrigger.LostFocus || binding.ParentBinding.UpdateSourceTrigger == UpdateSourceTrigger.Default)
                     binding.UpdateSource();
 
                 // Re-applying the same Binding creates a fresh expression, which re-reads the
