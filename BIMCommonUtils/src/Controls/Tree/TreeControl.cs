@@ -177,15 +177,16 @@ namespace BIMCommonUtils.Controls.Tree
                     var indLast = allElems.IndexOf(current);
 
                     // Anchor at index 2 and click at 5 selects 2 to 5. Anchor at 5 and click at 2
-                    // selects 2 to 4, with the anchor already set above.
-                    if (indFirst <= indLast)
+                    // selects 2 to 4, with the anchor already set above. An anchor among the
+                    // clicked node's own children is not in this list (index -1), so no range is set.
+                    if (indFirst >= 0 && indFirst <= indLast)
                     {
                         for (int n1 = indFirst; n1 <= indLast; n1++)
                         {
                             allElems[n1].IsNodeSelected = true;
                         }
                     }
-                    else
+                    else if (indFirst > indLast)
                     {
                         for (int n1 = indLast; n1 < indFirst; n1++)
                         {

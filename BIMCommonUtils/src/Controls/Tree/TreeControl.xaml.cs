@@ -240,15 +240,16 @@ namespace BIMCommonUtils.Controls.Tree
                     // The range runs between the anchor and the clicked node. With the anchor at
                     // index 2 and the click at 5, indexes 2 to 5 are set. With the anchor at 6 and
                     // the click at 3, indexes 3 to 5 are set, and index 6 is already set through
-                    // listNodes.
-                    if (indexEnd <= indexStart)
+                    // listNodes. An anchor among the clicked node's own children is not in this
+                    // list (index -1), so no range is set.
+                    if (indexEnd >= 0 && indexEnd <= indexStart)
                     {
                         for (int i = indexEnd; i <= indexStart; i++)
                         {
                             allChildList [i].IsNodeSelected = true;
                         }
                     }
-                    else
+                    else if (indexEnd > indexStart)
                     {
                         for (int i = indexStart; i < indexEnd; i++)
                         {
