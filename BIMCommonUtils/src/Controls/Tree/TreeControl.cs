@@ -125,7 +125,8 @@ namespace BIMCommonUtils.Controls.Tree
             // selected children of the clicked node, or else its selected siblings.
             List<ITreeNode> models = new List<ITreeNode>();
 
-            models = current.GetChildrens.Where(c => c.IsNodeSelected == true).ToList();
+            // A leaf's null GetChildrens counts as no children.
+            models = (current.GetChildrens ?? Enumerable.Empty<ITreeNode>()).Where(c => c.IsNodeSelected == true).ToList();
 
             if (models.Count == 0)
             {
