@@ -107,8 +107,8 @@ namespace BIMCommonUtils.Revit.Controls
             postData.Append("&lang=").Append(appLangCode);
 
             // Local help sits in a per-language subfolder, e.g. "C:\Help" and "ru" give
-            // "C:\Help\ru".
-            this.alternateLocation = System.IO.Path.Combine(alternateLocation, appLangCode);
+            // "C:\Help\ru". An empty location stays empty, so there is no local fallback.
+            this.alternateLocation = alternateLocation == string.Empty ? string.Empty : System.IO.Path.Combine(alternateLocation, appLangCode);
 
             // Each call to SetContent adds another subscription, and the fallback removes only
             // one.
