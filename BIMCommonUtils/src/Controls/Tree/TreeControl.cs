@@ -187,7 +187,7 @@ namespace BIMCommonUtils.Controls.Tree
                             allElems[n1].IsNodeSelected = true;
                         }
                     }
-                    else if (indFirst > indLast)
+                    else
                     {
                         for (int n1 = indLast; n1 < indFirst; n1++)
                         {

@@ -249,7 +249,7 @@ namespace BIMCommonUtils.Controls.Tree
                             allChildList [i].IsNodeSelected = true;
                         }
                     }
-                    else if (indexEnd > indexStart)
+                    else
                     {
                         for (int i = indexStart; i < indexEnd; i++)
                         {
