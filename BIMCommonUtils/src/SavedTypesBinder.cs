@@ -8,9 +8,9 @@ namespace BIMCommonUtils
     using System.Runtime.Serialization;
 
     /// <summary>
-    /// Lets a binary formatter read only the types that the program's saved files hold: the types of the
-    /// assemblies of the given types, and of the system types the primitives, strings, dates and the lists and
-    /// observable collections of admitted types. Any other type in a stream is refused.
+    /// Lets a binary formatter read only the types that the program's saved files hold: every type of the
+    /// given types' assemblies, the primitives, strings, decimals, dates, time spans and GUIDs, and the lists,
+    /// observable collections and arrays of admitted types. Any other type in a stream is refused.
     /// </summary>
     public class SavedTypesBinder : SerializationBinder
     {
