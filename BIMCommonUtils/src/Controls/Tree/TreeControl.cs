@@ -125,8 +125,8 @@ namespace BIMCommonUtils.Controls.Tree
             // selected children of the clicked node, or else its selected siblings.
             List<ITreeNode> models = new List<ITreeNode>();
 
-            // A leaf's null GetChildrens counts as no children.
-            models = (current.GetChildrens ?? Enumerable.Empty<ITreeNode>()).Where(c => c.IsNodeSelected == true).ToList();
+            // A leaf, whose GetChildrens is null, adds no children.
+            current.GetSelectedChilds(models);
 
             if (models.Count == 0)
             {

@@ -185,8 +185,9 @@ namespace BIMCommonUtils.Controls.Tree
 
             // This is the anchor set for Shift: the clicked node's selected children, or its
             // selected siblings if it has none. It is read before the Ctrl check below can clear
-            // it. A leaf's null GetChildrens counts as no children.
-            var listNodes = (treeItem.GetChildrens ?? Enumerable.Empty<ITreeNode>()).Where(c => c.IsNodeSelected).ToList();
+            // it. A leaf, whose GetChildrens is null, adds no children.
+            var listNodes = new List<ITreeNode>();
+            treeItem.GetSelectedChilds(listNodes);
             if (listNodes.Count == 0)
             {
                 listNodes = ((ITreeNode) treeItem.Parent).GetChildrens.Where(c => c.IsNodeSelected).ToList();
